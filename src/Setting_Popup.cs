@@ -260,7 +260,7 @@ public class Setting_Popup : UI_Popup_Base
     public void Set_CantactUs()
     {
         SoundManager.GetInstance().Play_Common_SE(COMMON.eSE.eSE_Button);
-        if (Language.korean == UserData.language)
+        if (Language.Korea == UserData.language)
             Application.OpenURL("https://support.example/hc/ko");
         else
             Application.OpenURL("https://support.example/hc/en-us");
