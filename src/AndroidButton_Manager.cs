@@ -62,10 +62,12 @@ public class AndroidButton_Manager : MonoBehaviour
                     FindObjectOfType<Select_Chapter>().Show_ExitPopup();
                     break;
                 case eSceneType.eMainMenu:
-                    FindObjectOfType<StageSelectManager>().Back_Scene();
+                    // joined when StageSelectManager enters the build
+                    // FindObjectOfType<StageSelectManager>().Back_Scene();
                     break;
                 case eSceneType.eInGame:
-                    FindObjectOfType<InGameManager>().Show_PopupExit();
+                    // joined when InGameManager enters the build
+                    // FindObjectOfType<InGameManager>().Show_PopupExit();
                     break;
             }
         }
@@ -96,7 +98,8 @@ public class AndroidButton_Manager : MonoBehaviour
         // In game the inventory button turns into the close button while any popup is open.
         if (m_StateStack.Count == 1 && m_SceneState == eSceneType.eInGame)
         {
-            FindObjectOfType<InGameManager>().Show_PopupCloseButton();
+            // joined when InGameManager enters the build
+            // FindObjectOfType<InGameManager>().Show_PopupCloseButton();
         }
     }
 
@@ -115,7 +118,8 @@ public class AndroidButton_Manager : MonoBehaviour
 
         if (m_StateStack.Count == 0 && m_SceneState == eSceneType.eInGame)
         {
-            FindObjectOfType<InGameManager>().Show_MenuButton();
+            // joined when InGameManager enters the build
+            // FindObjectOfType<InGameManager>().Show_MenuButton();
         }
     }
 

@@ -179,18 +179,28 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A free channel, or the one after the last used when every channel is busy.
+    /// A free channel. When every channel is busy, the next one after the last used that is not
+    /// looping, so a loop plays on until it is stopped.
     /// </summary>
     private int Get_FreeChannel()
     {
-        for (int i = 0; i < m_StageSourceList.Count; i++)
+        int t_Count = m_StageSourceList.Count;
+        for (int i = 0; i < t_Count; i++)
         {
             if (!m_StageSourceList[i].isPlaying)
             {
                 return i;
             }
         }
-        return (m_SE_Index + 1) % m_StageSourceList.Count;
+        for (int n = 1; n <= t_Count; n++)
+        {
+            int t_Channel = (m_SE_Index + n) % t_Count;
+            if (!m_StageSourceList[t_Channel].loop)
+            {
+                return t_Channel;
+            }
+        }
+        return (m_SE_Index + 1) % t_Count;
     }
 
     private int Play_Stage(eSE_InGame _se, bool _isLoop)
