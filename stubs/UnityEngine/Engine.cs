@@ -83,7 +83,9 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears time, input, saved prefs and the records of the stand-ins.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in Objects()) if (go.transform.parent == null) go.DestroyNow();
+            // OnDisable/OnDestroy may make new objects (singletons created on first use); those go too.
+            for (int i = 0; i < 4 && s_Objects.Count > 0; i++)
+                foreach (GameObject go in Objects()) if (go.transform.parent == null) go.DestroyNow();
             s_Objects.Clear();
             s_Invokes.Clear();
             s_Later.Clear();

@@ -14,6 +14,8 @@ public static class TestHelpers
     {
         Engine.Reset();
         typeof(COMMON.Common).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        UserData.ClearHandler();
+        UserData.LoadData();
     }
 
     /// <summary>A new object holding T. The fill runs before Awake, as the inspector's values are in place before it in Unity.</summary>
