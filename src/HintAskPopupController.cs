@@ -1,0 +1,51 @@
+using UnityEngine;
+using COMMON;
+
+/// <summary>
+/// The god-hand confirmation dialog, built like ShopAskPopupController: Yes closes the popup and
+/// then runs the pending callback.
+/// </summary>
+public class HintAskPopupController : MonoBehaviour
+{
+    [SerializeField] private UI_Popup_Base m_UI_Popup_Base;
+    [SerializeField] private UILabel m_Title;
+    [SerializeField] private UILabel m_Text;
+    [SerializeField] private UILabel m_Yes;
+    [SerializeField] private UILabel m_No;
+
+    vv_Handler HandlerFuc;
+
+    public void Show_GodHandAskPopup(vv_Handler _handlerFunc)
+    {
+        HandlerFuc = _handlerFunc;
+
+        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eGodHandAskPopupTitle);
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eGodHandAskPopupText);
+
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
+
+        if (!m_UI_Popup_Base.gameObject.activeSelf)
+        {
+            SoundManager.GetInstance().Play_Common_SE(COMMON.eSE.eSE_Button);
+
+            m_UI_Popup_Base.Show_Popup();
+        }
+    }
+
+    public void Set_Yes()
+    {
+        if (HandlerFuc != null)
+        {
+            Popup_Close();
+            HandlerFuc();
+        }
+    }
+
+    public void Popup_Close()
+    {
+        SoundManager.GetInstance().Play_Common_SE(COMMON.eSE.eSE_Button);
+
+        AndroidButton_Manager.GetInstance().PopState();
+    }
+}
