@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Velrovo;
 
 /// <summary>
 /// Startup consent gate. It decides from Velrovo.Common.gdprCountryCode whether to show the
