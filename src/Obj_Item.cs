@@ -171,20 +171,20 @@ public class Obj_Item : Obj
                 case 53: // 비커로 액체 퍼서 옮기기
                     if (name.Equals("c5_s6_item_beaker2_black"))
                     {
-						TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName(), isChange: true);
+						TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName());
 						Inventory.Shared.RemoveUsingItem();
 					}
 					break;
                 case 56: // 집게로 스콘 집기
                     if (name.Equals("c6_s3_item_tongs_2"))
                     {
-						TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName(), isChange:true);
+						TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName());
 						Inventory.Shared.RemoveUsingItem();
 					}
                     else if (name.Equals("c6_s3_item_tongs_3"))
                     {
 						SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S12_snd_e43_02);
-						TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName(), isChange: true);
+						TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName());
 						Inventory.Shared.RemoveUsingItem();
 					}
                     break;

@@ -131,17 +131,17 @@ public class Obj_Normal : Obj_ExistHidedItem
 				case 1:
 					if (name.Equals("pendant2"))
 					{
-						TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName(), isChange:true);
+						TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName());
 						Inventory.Shared.RemoveUsingItem();
 					}
 					else if (name.Equals("pendant1"))
 					{
-						TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName(), isChange: true);
+						TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName());
 						Inventory.Shared.RemoveUsingItem();
 					}
 					else if (name.Equals("pendant3"))
 					{
-						TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName(), isChange: true);
+						TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName());
 						Inventory.Shared.RemoveUsingItem();
 					}
 					break;

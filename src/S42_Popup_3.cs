@@ -31,7 +31,7 @@ public class S42_Popup_3 : UI_Popup_Base
 		if (Inventory.Shared.IsUsingItem("c4_s6_Item_nipper") && m_Botton_Off_List[_index].activeSelf)
 		{
 			SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S2_snd_e15);
-			TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName(), UsingItemReset: true);
+			TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName(), true);
 			m_Botton_Off_List[_index].SetActive(false);
 			m_Botton_On_List[_index].SetActive(true);
 			SolutionCheck();
