@@ -62,12 +62,10 @@ public class AndroidButton_Manager : MonoBehaviour
                     FindObjectOfType<Select_Chapter>().Show_ExitPopup();
                     break;
                 case eSceneType.eMainMenu:
-                    // joined when StageSelectManager enters the build
-                    // FindObjectOfType<StageSelectManager>().Back_Scene();
+                    FindObjectOfType<StageSelectManager>().Back_Scene();
                     break;
                 case eSceneType.eInGame:
-                    // joined when InGameManager enters the build
-                    // FindObjectOfType<InGameManager>().Show_PopupExit();
+                    FindObjectOfType<InGameManager>().Show_PopupExit();
                     break;
             }
         }
@@ -98,8 +96,7 @@ public class AndroidButton_Manager : MonoBehaviour
         // In game the inventory button turns into the close button while any popup is open.
         if (m_StateStack.Count == 1 && m_SceneState == eSceneType.eInGame)
         {
-            // joined when InGameManager enters the build
-            // FindObjectOfType<InGameManager>().Show_PopupCloseButton();
+            FindObjectOfType<InGameManager>().Show_PopupCloseButton();
         }
     }
 
@@ -118,8 +115,7 @@ public class AndroidButton_Manager : MonoBehaviour
 
         if (m_StateStack.Count == 0 && m_SceneState == eSceneType.eInGame)
         {
-            // joined when InGameManager enters the build
-            // FindObjectOfType<InGameManager>().Show_MenuButton();
+            FindObjectOfType<InGameManager>().Show_MenuButton();
         }
     }
 

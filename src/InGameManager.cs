@@ -61,6 +61,7 @@ public class InGameManager : MonoBehaviour {
 
 	void Awake()
 	{
+		CurStage = COMMON.Common.Shared.m_SelectStage;
 		UserData.ClearHandler ();
 	}
 	

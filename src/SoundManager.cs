@@ -153,9 +153,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     private AudioClip Get_StageClip(eSE_InGame _se)
     {
-        // Joined as InGameManager.CurStage once InGameManager enters the build; both hold the
-        // selected stage in game.
-        int t_Stage = Common.Shared.m_SelectStage;
+        int t_Stage = InGameManager.CurStage;
         if (t_Stage != m_StageClipStage)
         {
             m_StageClipList.Clear();

@@ -41,7 +41,7 @@ public class TutorialController : MonoBehaviour
 
         switch(m_eTutorial_State)
         {
-            case eTutorial_State.eStage_1:
+            case eTutorial_State.eStage_1_Tuto_1:
                 m_eTutorial_Text = eTutorial_Text.eStage_1_TutoText_1;
                 break;
         }

@@ -16,7 +16,7 @@ public class SoundTests
     {
         TestHelpers.Reset();
 
-        Common.Shared.m_SelectStage = 13;
+        InGameManager.CurStage = 13;
         SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_e01);
         int t_Channel = SoundManager.GetInstance().Get_SE_Index();
         Assert.Equal("snd_e01", Sources().Single(s => s.isPlaying).clip.name);
@@ -27,7 +27,7 @@ public class SoundTests
         Assert.Equal("snd_s46_02", Sources().Single(s => s.isPlaying).clip.name);
         SoundManager.GetInstance().Play_Stage_SE_LoopEndStop(SoundManager.GetInstance().Get_SE_Index());
 
-        Common.Shared.m_SelectStage = 2;
+        InGameManager.CurStage = 2;
         SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_s46_02);
         Assert.Equal("snd_e01", Sources().Single(s => s.isPlaying).clip.name);
     }
@@ -36,7 +36,7 @@ public class SoundTests
     public void LoopStopsOnItsChannelAndStoppingAgainDoesNothing()
     {
         TestHelpers.Reset();
-        Common.Shared.m_SelectStage = 58;
+        InGameManager.CurStage = 58;
 
         int t_Channel = SoundManager.GetInstance().Play_Stage_SE_Loop(eSE_InGame.eSE_S58_snd_s65_06);
         SoundManager.GetInstance().Set_LoopIndex(t_Channel);
