@@ -30,6 +30,45 @@ public static class TestHelpers
         return c;
     }
 
+    /// <summary>
+    /// Like Make, and every serialized field still unset gets what a scene would hold: engine and UI components on
+    /// child objects, GameObjects, sprites by name, a 0→1 curve, and lists of those with listSize entries.
+    /// Game classes are left for the fill to wire.
+    /// </summary>
+    public static T Auto<T>(string name = null, int listSize = 10, Action<T> fill = null, Transform parent = null) where T : Component
+    {
+        return Make<T>(name, c =>
+        {
+            for (Type t = typeof(T); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    object v = f.GetValue(c);
+                    if (v is System.Collections.IList list && list.Count == 0 && f.FieldType.IsGenericType && Makes(f.FieldType.GetGenericArguments()[0]))
+                        for (int i = 0; i < listSize; i++) list.Add(Part(f.FieldType.GetGenericArguments()[0], f.Name + "_" + i, c.transform));
+                    else if (v == null && Makes(f.FieldType)) f.SetValue(c, Part(f.FieldType, f.Name, c.transform));
+                }
+            fill?.Invoke(c);
+        }, parent);
+    }
+
+    private static bool Makes(Type type)
+    {
+        return type == typeof(Sprite) || type == typeof(AnimationCurve) || type == typeof(GameObject)
+            || (typeof(Component).IsAssignableFrom(type) && type.Assembly == typeof(GameObject).Assembly);
+    }
+
+    private static object Part(Type type, string name, Transform parent)
+    {
+        if (type == typeof(Sprite)) return new Sprite { name = name };
+        if (type == typeof(AnimationCurve)) return AnimationCurve.Linear(0, 0, 1, 1);
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        if (type == typeof(GameObject)) return go;
+        if (type == typeof(Transform)) return go.transform;
+        return go.AddComponent(type == typeof(Collider2D) ? typeof(BoxCollider2D) : type);
+    }
+
     /// <summary>Sets a field by name, private or inherited, as the inspector does.</summary>
     public static T Set<T>(this T target, string field, object value)
     {
