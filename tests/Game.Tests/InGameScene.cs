@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Com.LuisPedroFonseca.ProCamera2D;
 using Spine.Unity;
 using UnityEngine;
@@ -101,17 +102,34 @@ public static class InGameScene
         TestHelpers.Run(1f);
     }
 
-    /// <summary>A world object holding T, with a sprite and a 1x1 box collider, at (x, y); fill runs before Awake.</summary>
-    public static T Place<T>(string name, float x, float y, Action<T> fill = null) where T : Component
+    /// <summary>A world object holding T, with a sprite and a 1x1 box collider, at (x, y); its serialized arrays start empty, as the
+    /// inspector leaves them, and fill runs before Awake.</summary>
+    public static T Place<T>(string name, float x, float y, Action<T> fill = null, bool active = true) where T : Component
     {
         GameObject go = Inactive(name, null);
         go.transform.position = new Vector3(x, y, 0);
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<BoxCollider2D>();
         T c = go.AddComponent<T>();
+        for (Type t = typeof(T); t != typeof(MonoBehaviour); t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (f.FieldType.IsArray && f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
         fill?.Invoke(c);
-        go.SetActive(true);
+        go.SetActive(active);
         return c;
+    }
+
+    /// <summary>A door (direction 0 Prev, 1 Next, 2 Clear, 3 SecretClear) with its closed sprite and its hidden open-door child 0.</summary>
+    public static Obj_Door Door(string name, int direction, float x, float y, int moveRoomNum = 1, Action<Obj_Door> fill = null)
+    {
+        return Place<Obj_Door>(name, x, y, d =>
+        {
+            Child("Open", d.transform, false);
+            FieldInfo dir = typeof(Obj_Door).GetField("direction", BindingFlags.Instance | BindingFlags.NonPublic);
+            dir.SetValue(d, Enum.ToObject(dir.FieldType, direction));
+            d.m_MoveRoomNum = moveRoomNum;
+            fill?.Invoke(d);
+        });
     }
 
     /// <summary>Presses and releases the pointer over the object, through TouchController, and lets the frames run.</summary>
