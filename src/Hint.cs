@@ -142,6 +142,12 @@ public class Hint : MonoBehaviour
         }
     }
 
+    // The hint popup is reopened after a language change in the pause popup.
+    private void OnEnable()
+    {
+        Reload();
+    }
+
     public void Reload()
     {
         // m_CurStage is only set in Start, so a Reload before Start does nothing.
@@ -226,7 +232,7 @@ public class Hint : MonoBehaviour
         {
             // Blocks puzzle input while the ad plays. Get_VideoAd_Complete lowers the flag again.
             Common.Shared.m_isPopupAni = true;
-            AdsManager.GetInstance().ShowRewardAd(eRewardVideoType.eVideo_Hint);
+            AdsManager.GetInstance().ShowRewardAd(eRewardVideoType.eVideo_Hint, this);
         }
     }
     public void Get_VideoAd_Complete()

@@ -79,6 +79,9 @@ public class InGameStartAni : MonoBehaviour {
 	{
 		TouchController.GetInstance ().IsNoTouch = false;
 		COMMON.Common.Shared.m_isPopupAni = false;
+		// Stage 1's tutorial starts once the start animation is over.
+		if (InGameManager.CurStage == 1)
+			TutorialController.GetInstance ().Show_TutoPopup (COMMON.eTutorial_State.eStage_1_Tuto_1);
 		gameObject.SetActive (false);
 	}
 }

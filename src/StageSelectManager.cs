@@ -38,6 +38,7 @@ public class StageSelectManager : MonoBehaviour {
 
     void Awake() {
         AndroidButton_Manager.GetInstance().SetSceneState(eSceneType.eMainMenu);
+        Common.Shared.Load_StageDataList();
         UserData.ClearHandler();
     }
 

@@ -47,6 +47,8 @@ public class TutorialController : MonoBehaviour
         }
 
         m_TutoPopup.gameObject.SetActive(true);
+        // Popup_Close pops this state.
+        AndroidButton_Manager.GetInstance().PushState(m_TutoPopup.gameObject);
 
         m_TutoPopup.state.SetAnimation(0, "tutorial_bg_1", false);
 

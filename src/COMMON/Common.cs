@@ -87,6 +87,14 @@ namespace COMMON
             {
                 Load_StageData(2, i);
             }
+
+            // The first stage of each chapter (offsets as in Stage_Detail_Controller) is open from
+            // the start.
+            foreach (int _stage in new int[] { 1, 15, 29, 37, 48, 54, 64 })
+            {
+                if (m_DataManager.Load_Data("Stage_" + _stage + "_Open") == null)
+                    m_DataManager.Save_Data("Stage_" + _stage + "_Open", bool.TrueString);
+            }
         }
         
         private void Load_StageData(int _chapter, int _index)
