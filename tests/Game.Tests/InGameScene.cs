@@ -28,6 +28,7 @@ public static class InGameScene
     public static Popup_InGameExit Exit;
     public static Popup_Review Review;
     public static RightTop_Menu Menu;
+    public static TutorialController Tutorial;
 
     /// <summary>Builds the scene for a stage whose item data knows these items, runs the start animation and calls its end event.</summary>
     public static void Build(int stage, params string[] items)
@@ -93,6 +94,9 @@ public static class InGameScene
             .Set("m_Button_Home", Child("Button_Home", p.transform)).Set("m_Button_Next", Child("Button_Next", p.transform)).Set("m_Button_Replay", Child("Button_Replay", p.transform)));
         Exit = Popup<Popup_InGameExit>("Popup_InGameExit", null);
         Review = Popup<Popup_Review>("Popup_Review", p => p.Set("m_Text", Add<UILabel>("Text", p.transform)));
+        Tutorial = Add<TutorialController>("TutorialController", UIRoot, t => t
+            .Set("m_TutoPopup", Add<SkeletonAnimation>("TutoPopup", t.transform, p => p.gameObject.AddComponent<UI_Popup_Base>(), false))
+            .Set("m_TextAni", Add<Animator>("TextAni", t.transform)).Set("m_Text", Add<UILabel>("Text", t.transform)));
         Manager = Add<InGameManager>("InGameManager", null, m =>
         {
             m.m_InGame_CameraController = CameraController; m.m_Inventory = Inventory; m.m_InGameReview = Review;
