@@ -46,6 +46,10 @@ public class Shop_Controller : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        UserData.RegisterCoinCountHandler(new vv_Handler(Set_Coin), false);
+        Set_Coin();
+
+        m_Hp_Price.text = (300 + (90 * ((UserData.hp - 5) / 2))).ToString();
     }
 
     public void Set_Coin()
@@ -146,6 +150,8 @@ public class Shop_Controller : MonoBehaviour
 
             if (m_Spine_FreeCoin != null)
                 m_Spine_FreeCoin.SetActive(false);
+
+            AdsManager.GetInstance().ShowRewardAd(eRewardVideoType.eVideo_Inapp_Shop);
         }
     }
 
