@@ -129,7 +129,8 @@ public class Shop_Controller : MonoBehaviour
     }
 
     /// <summary>
-    /// Only hides the free-coin button; the coins are granted later in Complete_BuyCoin_Free.
+    /// Hides the free-coin button and asks for the video; the coins are granted later in
+    /// Complete_BuyCoin_Free.
     /// </summary>
     public void Set_BuyCoin_Free()
     {
