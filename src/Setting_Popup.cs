@@ -254,6 +254,7 @@ public class Setting_Popup : UI_Popup_Base
     public void Set_Privacy()
     {        
         SoundManager.GetInstance().Play_Common_SE(COMMON.eSE.eSE_Button);
+        Application.OpenURL("http://gdprinfo.example:33364/GdprServer/aosdesc.html");
     }
 
     //Cantact Us
@@ -318,6 +319,7 @@ public class Setting_Popup : UI_Popup_Base
         {
             COMMON.Common.Shared.m_isPopupAni = false;
             StageSelectManager.GetInstance().m_Loading.SetActive(false);
+            m_Popup_ContactUsChaeck.Show_Popup();
             m_Popup_ContactUsChaeck.Set_Popup(false, 0);
 
             www.Dispose();
