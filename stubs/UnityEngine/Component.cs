@@ -158,9 +158,20 @@ namespace UnityEngine
 
     public sealed class WaitForSecondsRealtime : CustomYieldInstruction
     {
-        private readonly float m_Until;
-        public WaitForSecondsRealtime(float time) { m_Until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_Until; } }
+        private float m_Until = -1f;
+        public float waitTime { get; set; }
+        public WaitForSecondsRealtime(float time) { waitTime = time; }
+        /// <summary>The wait starts when first asked and starts over once it has ended, so one instance can be yielded again, as in Unity.</summary>
+        public override bool keepWaiting
+        {
+            get
+            {
+                if (m_Until < 0f) m_Until = Time.realtimeSinceStartup + waitTime;
+                bool wait = Time.realtimeSinceStartup < m_Until;
+                if (!wait) m_Until = -1f;
+                return wait;
+            }
+        }
     }
 
     public class AsyncOperation : YieldInstruction
