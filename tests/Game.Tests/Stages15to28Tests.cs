@@ -10,29 +10,29 @@ public class Stages15to28Tests
 {
     private static float s_X;
 
-    /// <summary>The stage's world: a main camera and TouchController with its hand and use-item sprite.</summary>
-    private static void Scene(int _stage)
+    /// <summary>The stage's in-game scene, items known to its data list; world objects then go in a row.</summary>
+    private static void Scene(int _stage, params string[] _items)
     {
         TestHelpers.Reset();
-        InGameManager.CurStage = _stage;
+        InGameScene.Build(_stage, _items);
         s_X = -8f;
-        Camera t_Cam = TestHelpers.Make<Camera>("Main Camera");
-        t_Cam.gameObject.tag = "MainCamera";
-        TouchHand t_Hand = TestHelpers.Make<TouchHand>("Touch");
-        t_Hand.gameObject.AddComponent<Spine.Unity.SkeletonAnimation>();
-        Animator t_Use = TestHelpers.Make<Animator>("Touch_UseItem");
-        t_Use.gameObject.AddComponent<SpriteRenderer>();
-        TestHelpers.Make<TouchController>("TouchController", t => { t.m_UICamera = t_Cam; t.m_Touch = t_Hand.transform; t.m_Touch_UseItem = t_Use; });
     }
 
-    /// <summary>A tappable object: its own spot in a row and a unit box collider.</summary>
-    private static T Obj<T>(Action<T> _fill = null) where T : Component
+    /// <summary>A tappable world object at the next spot of the row.</summary>
+    private static T Obj<T>(Action<T> _fill = null, string _name = null) where T : Component
     {
-        T t_Obj = TestHelpers.Make<T>(null, _fill);
-        t_Obj.transform.position = new Vector3(s_X, 0f, 0f);
         s_X += 1.5f;
-        t_Obj.gameObject.AddComponent<BoxCollider2D>();
-        return t_Obj;
+        return InGameScene.Place<T>(_name ?? typeof(T).Name, s_X - 1.5f, 0f, _fill);
+    }
+
+    /// <summary>A closed clear door; child 0 is its open look.</summary>
+    private static Obj_Door ClearDoor(params GameObject[] _affected)
+    {
+        Type t_Direction = typeof(Obj_Door).GetNestedType("Direction", System.Reflection.BindingFlags.NonPublic);
+        Obj_Door t_Door = Obj<Obj_Door>(d => d.Set("direction", Enum.ToObject(t_Direction, 2)).Set("affectedObjs", _affected.ToList()), "Door_Clear");
+        new GameObject("Open").transform.SetParent(t_Door.transform, false);
+        t_Door.transform.GetChild(0).gameObject.SetActive(false);
+        return t_Door;
     }
 
     private static GameObject Go(bool _active = false)
@@ -46,18 +46,21 @@ public class Stages15to28Tests
 
     private static List<Sprite> Nums() { return Enumerable.Range(0, 10).Select(i => Resources.Load<Sprite>("num_" + i)).ToList(); }
 
-    /// <summary>A press and a release over the object, one frame each.</summary>
     private static void Tap(Component _obj, int _times = 1)
     {
-        Vector3 p = _obj.transform.position;
-        float x = (p.x / (5f * 16f / 9f) + 1f) * 640f, y = (p.y / 5f + 1f) * 360f;
-        for (int i = 0; i < _times; i++)
-        {
-            Input.PressMouse(x, y);
-            TestHelpers.Run(1f / 60f);
-            Input.ReleaseMouse(x, y);
-            TestHelpers.Run(1f / 60f);
-        }
+        for (int i = 0; i < _times; i++) InGameScene.Tap(_obj.gameObject);
+    }
+
+    /// <summary>A press and a release over the object, one frame of the given length each.</summary>
+    private static void Tap(Component _obj, float _dt)
+    {
+        Camera t_Cam = Camera.main;
+        Vector3 p = _obj.transform.position - t_Cam.transform.position;
+        float x = (p.x / (t_Cam.orthographicSize * t_Cam.aspect) + 1f) * Screen.width / 2f, y = (p.y / t_Cam.orthographicSize + 1f) * Screen.height / 2f;
+        Input.PressMouse(x, y);
+        TestHelpers.Run(_dt, _dt);
+        Input.ReleaseMouse(x, y);
+        TestHelpers.Run(_dt, _dt);
     }
 
     /// <summary>The success animation has played: its end event shows the door.</summary>
@@ -75,9 +78,7 @@ public class Stages15to28Tests
     public void S15_ButtonsOneThreeFour_ShowAllIndicatorsAndOpenTheClearDoor()
     {
         Scene(15);
-        Obj_Door t_Door = Obj<Obj_Door>(d => { d.name = "Door_Clear"; d.Set("direction", Enum.ToObject(typeof(Obj_Door).GetNestedType("Direction", System.Reflection.BindingFlags.NonPublic), 2)); });
-        new GameObject("Open").transform.SetParent(t_Door.transform, false);
-        t_Door.transform.GetChild(0).gameObject.SetActive(false);
+        Obj_Door t_Door = ClearDoor();
         t_Door.gameObject.SetActive(false);
         S15_BasePuzzle t_Puzzle = TestHelpers.Make<S15_BasePuzzle>(null, p => p.Set("m_TextAniList", new List<Animator> { Ani(), Ani(), Ani(), Ani() }).Set("m_SuccessAni", Ani()).Set("m_Door", t_Door.gameObject));
         var t_Buttons = Enumerable.Range(1, 4).Select(i => Obj<S15_BasePuzzleButton>(b => b.Set("m_BasePuzzle", t_Puzzle).Set("m_ButtonOn", Go()).Set("m_Index", i))).ToList();
@@ -93,6 +94,42 @@ public class Stages15to28Tests
         AssertDoor(t_Puzzle, t_Door.gameObject);
 
         // Stage 15's clear door needs no key: the tap opens it.
+        Tap(t_Door);
+        Assert.True(t_Door.transform.GetChild(0).gameObject.activeSelf);
+    }
+
+    // ---- Stage 16 ----
+    [Fact]
+    public void S16_StonesInTurn_UncoverTheKey_TheKeyInUseOpensTheClearDoor()
+    {
+        Scene(16, "c2_s7_item_key");
+        GameObject t_DoorAni = TestHelpers.Make<Animator>(null, a => a.enabled = false).gameObject;
+        Obj_Door t_Door = ClearDoor(t_DoorAni);
+        Obj_Item t_Key = Obj<Obj_Item>(null, "c2_s7_item_key");
+        Collider2D t_Next = t_Key.GetComponent<Collider2D>();
+        t_Next.enabled = false;
+        var t_Stones = new List<S16_Stone>();
+        for (int i = 0; i < 3; i++)
+        {
+            Collider2D t_NextObj = t_Next;
+            t_Stones.Insert(0, Obj<S16_Stone>(s => s.Set("m_Animator", Ani()).Set("m_NextObj", t_NextObj)));
+            t_Next = t_Stones[0].GetComponent<Collider2D>();
+            if (i < 2) t_Next.enabled = false;
+        }
+
+        Tap(t_Door); // no key in use: refused
+        Tap(t_Stones[1]); // not uncovered yet
+        Assert.False(TestHelpers.Get<Animator>(t_Stones[1], "m_Animator").enabled);
+        foreach (S16_Stone t_Stone in t_Stones) Tap(t_Stone);
+        Assert.All(t_Stones, s => Assert.False(s.GetComponent<Collider2D>().enabled));
+        Tap(t_Key);
+        TestHelpers.Run(1.1f); // the pickup animation
+        Assert.Equal("c2_s7_item_key", InGameScene.Inventory.m_SlotList[0].Get_ItemName());
+
+        InGameScene.UseItem("c2_s7_item_key");
+        Tap(t_Door);
+        Assert.True(t_DoorAni.GetComponent<Animator>().enabled);
+        Assert.True(InGameScene.Inventory.m_SlotList[0].Get_IsEmpty());
         Tap(t_Door);
         Assert.True(t_Door.transform.GetChild(0).gameObject.activeSelf);
     }
@@ -146,11 +183,13 @@ public class Stages15to28Tests
     [Fact]
     public void S19_Dials1953_OpenTheDoor()
     {
-        Scene(19);
+        // The stage starts with its coins in the inventory.
+        Scene(19, "c2_s8_item_coin_0938", "c2_s8_item_coin_3273", "c2_s8_item_coin_5729", "c2_s8_item_coin_7279", "c2_s8_item_coin_9041", "c2_s8_item_coin");
         GameObject t_Door = Go();
         S19_BasePuzzle t_Puzzle = TestHelpers.Make<S19_BasePuzzle>(null, p => p.Set("m_SuccessAni", Ani()).Set("m_Door", t_Door).Set("m_NumSpriteList", Nums()));
         var t_Dials = Enumerable.Range(0, 4).Select(i => Obj<S19_BasePuzzleButton>(b => b.Set("m_BasePuzzle", t_Puzzle).Set("m_NumSprite", TestHelpers.Make<SpriteRenderer>()).Set("m_SlotIndex", i))).ToList();
 
+        Assert.Equal("c2_s8_item_coin", InGameScene.Inventory.m_SlotList[5].Get_ItemName());
         Tap(t_Dials[0], 1);
         Tap(t_Dials[1], 9);
         Tap(t_Dials[2], 5);
@@ -175,9 +214,9 @@ public class Stages15to28Tests
         t_Button.Set("m_BasePuzzle", t_Puzzle);
         Action<float> t_StartThenStopAfter = _seconds =>
         {
-            Tap(t_Button);
+            Tap(t_Button, dt);
             TestHelpers.Run(_seconds, dt);
-            Tap(t_Button);
+            Tap(t_Button, dt);
             TestHelpers.Run(0.5f, dt);
         };
 
