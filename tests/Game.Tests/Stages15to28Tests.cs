@@ -202,14 +202,13 @@ public class Stages15to28Tests
 
     // ---- Stage 20 ----
     [Fact]
-    public void S20_StopwatchStoppedInsideTheWindow_OpensTheDoor()
+    public void S20_StopwatchStoppedInsideTheWindow_OpensTheDoor_OutsideItResets()
     {
         Scene(20);
         const float dt = 1f / 16f; // two frames to each 0.1 s real-time tick
         GameObject t_Door = Go(), t_Start = Go(true), t_Stop = Go();
-        S20_BasePuzzle t_Puzzle = null;
         S20_BasePuzzleButton t_Button = Obj<S20_BasePuzzleButton>(b => b.Set("m_Start", t_Start).Set("m_Stop", t_Stop));
-        t_Puzzle = TestHelpers.Make<S20_BasePuzzle>(null, p => p.Set("m_S20_BasePuzzleButton", t_Button).Set("m_SuccessAni", Ani()).Set("m_Door", t_Door)
+        S20_BasePuzzle t_Puzzle = TestHelpers.Make<S20_BasePuzzle>(null, p => p.Set("m_S20_BasePuzzleButton", t_Button).Set("m_SuccessAni", Ani()).Set("m_Door", t_Door)
             .Set("m_NumSpriteList", Nums()).Set("m_NumList", new List<SpriteRenderer> { TestHelpers.Make<SpriteRenderer>(), TestHelpers.Make<SpriteRenderer>() }));
         t_Button.Set("m_BasePuzzle", t_Puzzle);
         Action<float> t_StartThenStopAfter = _seconds =>
