@@ -204,6 +204,46 @@ public class Stages29to36Tests
         Assert.True(t_Opened.activeSelf);
     }
 
+    [Fact]
+    public void S30_CdPlayer_TakesTheCdInsteadOfOpening()
+    {
+        TestHelpers.Reset();
+        InGameScene.Build(30, "c3_s7_item_cd_2");
+        UI_Popup_Base t_Popup = Popup<UI_Popup_Base>();
+        GameObject t_CdOn = Go("CD_On");
+        Obj_Popup t_Opener = Opener("Popup_CD_Off", t_Popup, 0, t_CdOn);
+        InGameScene.GiveItem("c3_s7_item_cd_2");
+        InGameScene.UseItem("c3_s7_item_cd_2");
+
+        InGameScene.Tap(t_Opener.gameObject);
+
+        Assert.False(t_Popup.gameObject.activeSelf);
+        Assert.True(t_CdOn.activeSelf);
+        Assert.False(t_Opener.GetComponent<Collider2D>().enabled || t_Opener.GetComponent<SpriteRenderer>().enabled);
+        Assert.False(InGameScene.Inventory.IsExistUsingItem());
+    }
+
+    [Fact]
+    public void S30_ClearDoor_OpensWithTheKey_AndClearsTheStage()
+    {
+        TestHelpers.Reset();
+        InGameScene.Build(30, "c3_s7_item_key");
+        Obj_Door t_Door = Door(false);
+        InGameScene.GiveItem("c3_s7_item_key");
+
+        InGameScene.Tap(t_Door.gameObject);
+        Assert.False(TestHelpers.Get<bool>(t_Door, "m_isOpen"));
+        InGameScene.UseItem("c3_s7_item_key");
+        InGameScene.Tap(t_Door.gameObject);
+        Assert.False(InGameScene.Inventory.IsExistUsingItem());
+        InGameScene.Tap(t_Door.gameObject);
+        Assert.True(DoorShownOpen(t_Door));
+        InGameScene.Tap(t_Door.gameObject);
+        TestHelpers.Run(3f);
+
+        Assert.Equal(bool.TrueString, DataManager.Shard.Load_Data("Stage_31_Open"));
+    }
+
     // ---- Stage 31 ----
 
     [Fact]
