@@ -46,11 +46,7 @@ public class Stages29to36Tests
     /// <summary>A clear door in the room; its child 0 is the open door.</summary>
     private static Obj_Door Door(bool locked = true)
     {
-        return InGameScene.Place<Obj_Door>("Door_Clear", 3, 0, d =>
-        {
-            d.Set("direction", Enum.ToObject(typeof(Obj_Door).GetNestedType("Direction", System.Reflection.BindingFlags.NonPublic), 2)).Set("m_isPuzzleLock", locked);
-            Go("Open").transform.SetParent(d.transform, false);
-        });
+        return InGameScene.Door("Door_Clear", 2, 3, 0, 1, d => d.Set("m_isPuzzleLock", locked));
     }
 
     private static bool DoorShownOpen(Obj_Door door) { return door.transform.GetChild(0).gameObject.activeSelf; }
@@ -452,7 +448,7 @@ public class Stages29to36Tests
         InGameScene.Build(34);
         Animator t_Ani = Go("PillowAni", true).AddComponent<Animator>();
         t_Ani.enabled = false;
-        S34_Pillow t_Pillow = InGameScene.Place<S34_Pillow>("Pillow", 0, 0, p => p.Set("m_Pillow", t_Ani).Set("hided_Obj_Items", new Obj_Item[0]));
+        S34_Pillow t_Pillow = InGameScene.Place<S34_Pillow>("Pillow", 0, 0, p => p.Set("m_Pillow", t_Ani));
 
         InGameScene.Tap(t_Pillow.gameObject);
         Assert.True(t_Ani.enabled);
@@ -543,7 +539,7 @@ public class Stages29to36Tests
         InGameScene.Build(35, t_Items);
         GameObject t_View = Go("Popup_Microscope");
         S35_Microscope t_Microscope = InGameScene.Place<S35_Microscope>("Microscope", 0, 0, m => m.Set("m_LightLens", Go("LightLens"))
-            .Set("m_Lens", Go("Lens")).Set("m_Blood", Go("Blood")).Set("m_Popup", t_View).Set("hided_Obj_Items", new Obj_Item[0]));
+            .Set("m_Lens", Go("Lens")).Set("m_Blood", Go("Blood")).Set("m_Popup", t_View));
         foreach (string t_Item in t_Items)
         {
             InGameScene.GiveItem(t_Item);
