@@ -145,7 +145,7 @@ public class HintTests
         UI_Popup_Base t_ShopPopup = Hidden<UI_Popup_Base>("ShopPopup");
         UIToggle t_CoinTab = TestHelpers.Make<UIToggle>("Toggle_Coin");
         TestHelpers.Make<Shop_Controller>("Shop_Controller", s => s.Set("m_ShopPopup", t_ShopPopup).Set("m_Toggle_Coin", t_CoinTab)
-            .Set("m_FreeCoin_On", new GameObject("FreeCoin_On")).Set("m_FreeCoin_Off", new GameObject("FreeCoin_Off")));
+            .Set("m_Coin", TestHelpers.Make<UILabel>()).Set("m_Hp_Price", TestHelpers.Make<UILabel>()).Set("m_FreeCoin_On", new GameObject("FreeCoin_On")).Set("m_FreeCoin_Off", new GameObject("FreeCoin_Off")));
         TestHelpers.Make<Hint_Controller>("Hint_Controller", c => c.Set("m_ShopAskPopupController", t_ShopAsk));
         Hint t_Hint = MakeHint(1, 1);
 
