@@ -572,9 +572,46 @@ public class Stages01to14Tests
         Assert.True(ShownOpen(t_Door));
         Assert.False(t_Popup.gameObject.activeSelf);
     }
+    [Fact]
+    public void Stage12_WormBoxOpensAndTheHammerBreaksTheVaseAndTheHandleWorksTheLever()
+    {
+        Begin(12, "s2_hammer", "c1_s12_item_handle", "c1_s12_item_worm", "c1_s12_item_key");
+        Obj_Item t_Worm = InGameScene.Place<Obj_Item>("c1_s12_item_worm", -6, -2, null, false);
+        Obj_Normal t_WormBox = InGameScene.Place<Obj_Normal>("wormbox_1", -6, 3, c => c.Set("hided_Obj_Items", new[] { t_Worm }));
+        InGameScene.Tap(t_WormBox.gameObject);
+        Assert.True(t_Worm.gameObject.activeSelf);
+
+        Sprite t_Broken = Resources.Load<Sprite>("vase_broken");
+        Obj_Item t_Key = InGameScene.Place<Obj_Item>("c1_s12_item_key", -2, -2, null, false);
+        Obj_Normal t_Vase = InGameScene.Place<Obj_Normal>("flowervase_1", -2, 3, c => c.Set("m_ObjSpriteOn", t_Broken).Set("hided_Obj_Items", new[] { t_Key }));
+        InGameScene.Tap(t_Vase.gameObject);
+        Assert.False(t_Key.gameObject.activeSelf);
+        TapWith(t_Vase, "s2_hammer");
+        Assert.Same(t_Broken, t_Vase.GetComponent<SpriteRenderer>().sprite);
+        Assert.True(t_Key.gameObject.activeSelf);
+
+        Obj_ActiveChild t_Lever = InGameScene.Place<Obj_ActiveChild>("Lever", 2, 3, c => c.Set("b_activeChild", true));
+        GameObject t_Pulled = Go("lever_on", false);
+        t_Pulled.transform.SetParent(t_Lever.transform, false);
+        InGameScene.Tap(t_Lever.gameObject);
+        Assert.False(t_Pulled.activeSelf);
+        TapWith(t_Lever, "c1_s12_item_handle");
+        Assert.True(t_Pulled.activeSelf);
+    }
     #endregion
 
     #region Stage 13
+    [Fact]
+    public void Stage13_SpongeTakesTheTornPieceOffTheBoard()
+    {
+        Begin(13, "c1_s13_item_sponge1", "c1_s13_item_sponge2");
+        Obj_Item t_Piece = InGameScene.Place<Obj_Item>("c1_s13_item_sponge2", 2, 3);
+        InGameScene.Tap(t_Piece.gameObject);
+        Assert.False(Has("c1_s13_item_sponge2"));
+        TapWith(t_Piece, "c1_s13_item_sponge1");
+        Assert.True(Has("c1_s13_item_sponge2") && !Has("c1_s13_item_sponge1"));
+    }
+
     [Fact]
     public void Stage13_NipperCutsTheVentLockAndShowsTheRedKey()
     {
