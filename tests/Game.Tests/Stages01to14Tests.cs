@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using COMMON;
 using Spine.Unity;
 using UnityEngine;
 using Xunit;
@@ -88,7 +87,7 @@ public class Stages01to14Tests
         return t_Screen;
     }
 
-    /// <summary>Stage 1, 3, 4 and 5 objects that take an item: a tap with another item in hand leaves them as they are.</summary>
+    /// <summary>Takes the item in hand and taps the object with it.</summary>
     private static void TapWith(Component _obj, string _item)
     {
         Hold(_item);
@@ -237,15 +236,23 @@ public class Stages01to14Tests
 
     #region Stage 4
     [Fact]
-    public void Stage4_RemoteTurnsTheLedOnAndKeyThreeOpensTheDoor()
+    public void Stage4_DrawerHoldsTheRemoteThatTurnsTheLedOnAndKeyThreeOpensTheDoor()
     {
         Begin(4, "item_s4_remote", "item_key3");
+        Obj_Item t_Remote = InGameScene.Place<Obj_Item>("item_s4_remote", -6, -2, null, false);
+        Obj_Normal_repeat t_Drawer = InGameScene.Place<Obj_Normal_repeat>("drawer_01", -6, 3, c => c.Set("hided_Obj_Items", new[] { t_Remote }));
+        InGameScene.Tap(t_Drawer.gameObject);
+        InGameScene.Tap(t_Remote.gameObject);
+        Assert.True(Has("item_s4_remote"));
+        TestHelpers.Run(1.1f);
+
         Obj_Normal t_Next = InGameScene.Place<Obj_Normal>("tuto_s4_led_open", 2, 3);
         t_Next.GetComponent<Collider2D>().enabled = false;
         Obj_ActiveChild t_Led = InGameScene.Place<Obj_ActiveChild>("tuto_s4_led_close", -2, 3, c => c.Set("affectedObjs", new List<GameObject> { t_Next.gameObject }));
         InGameScene.Tap(t_Led.gameObject);
         Assert.False(t_Next.GetComponent<Collider2D>().enabled);
-        TapWith(t_Led, "item_s4_remote");
+        InGameScene.UseItem("item_s4_remote");
+        InGameScene.Tap(t_Led.gameObject);
         Assert.True(t_Next.GetComponent<Collider2D>().enabled);
 
         GameObject t_Shut = Go("door_shut"), t_Unlocked = Go("door_unlocked", false);
