@@ -46,6 +46,10 @@ public class Shop_Controller : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        UserData.RegisterCoinCountHandler(new vv_Handler(Set_Coin), false);
+        Set_Coin();
+
+        m_Hp_Price.text = (300 + (90 * ((UserData.hp - 5) / 2))).ToString();
     }
 
     public void Set_Coin()
@@ -125,7 +129,8 @@ public class Shop_Controller : MonoBehaviour
     }
 
     /// <summary>
-    /// Only hides the free-coin button; the coins are granted later in Complete_BuyCoin_Free.
+    /// Hides the free-coin button and asks for the video; the coins are granted later in
+    /// Complete_BuyCoin_Free.
     /// </summary>
     public void Set_BuyCoin_Free()
     {
@@ -146,6 +151,8 @@ public class Shop_Controller : MonoBehaviour
 
             if (m_Spine_FreeCoin != null)
                 m_Spine_FreeCoin.SetActive(false);
+
+            AdsManager.GetInstance().ShowRewardAd(eRewardVideoType.eVideo_Inapp_Shop);
         }
     }
 
