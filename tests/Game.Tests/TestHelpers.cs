@@ -21,13 +21,7 @@ public static class TestHelpers
     /// <summary>A new object holding T. The fill runs before Awake, as the inspector's values are in place before it in Unity.</summary>
     public static T Make<T>(string name = null, Action<T> fill = null, Transform parent = null) where T : Component
     {
-        GameObject go = new GameObject(name ?? typeof(T).Name);
-        if (parent != null) go.transform.SetParent(parent, false);
-        go.SetActive(false);
-        T c = go.AddComponent<T>();
-        fill?.Invoke(c);
-        go.SetActive(true);
-        return c;
+        return Screens.Add(name ?? typeof(T).Name, parent, fill);
     }
 
     /// <summary>
