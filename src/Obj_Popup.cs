@@ -1170,7 +1170,9 @@ public class Obj_Popup : Obj
                         affectedObjs[2].SetActive(false);
                     }
                 }
-                else if (this.name.Equals("Popup_Robota1"))
+                break;
+            case 57:
+                if (this.name.Equals("Popup_Robota1"))
                 {
                     // Indices 0 and 1 toggle between slots 0 and 1. Indices 2 and 3 toggle between
                     // slots 2 and 3. Index 4 hides slot 4.
@@ -1199,9 +1201,7 @@ public class Obj_Popup : Obj
                         affectedObjs[4].SetActive(false);
                     }
                 }
-                break;
-            case 57:
-                if (this.name.Equals("Popup_Robota2"))
+                else if (this.name.Equals("Popup_Robota2"))
                 {
                     if (_index == 0)
                     {
