@@ -33,11 +33,7 @@ public class Stages56to66Tests
     /// <summary>Places the popup's world object and taps it; the popup shows.</summary>
     private static Obj_Popup Open(string name, UI_Popup_Base popup, params GameObject[] affected)
     {
-        Obj_Popup t_Opener = InGameScene.Place<Obj_Popup>(name, 0, 0, o =>
-        {
-            o.Set("m_UI_Popup_Base", popup).Set("affectedObjs", affected.ToList());
-            o.gameObject.AddComponent<Animator>().enabled = false;
-        });
+        Obj_Popup t_Opener = InGameScene.Place<Obj_Popup>(name, 0, 0, o => o.Set("m_UI_Popup_Base", popup).Set("affectedObjs", affected.ToList()));
         InGameScene.Tap(t_Opener.gameObject);
         Assert.True(popup.gameObject.activeSelf);
         return t_Opener;
@@ -485,6 +481,7 @@ public class Stages56to66Tests
         GameObject t_Behind = Go("behind", true);
         t_Behind.AddComponent<BoxCollider2D>().enabled = false;
         Obj_Popup t_Statue = Open("Popup_statue", t_Popup, t_Behind);
+        t_Statue.gameObject.AddComponent<Animator>().enabled = false;
 
         Dial(t_Popup, 6, 8, 3, 1);
         TestHelpers.Run(1.5f);
@@ -512,22 +509,26 @@ public class Stages56to66Tests
     }
 
     [Fact]
-    public void S60_Circles_21_16_10_3_StartTheDoorAndLockThePuzzle()
+    public void S60_Circles_21_16_10_3_StartTheDoor_AndLockThePuzzle()
     {
         Begin(60);
         S60_Popup_3 t_Popup = Popup<S60_Popup_3>(4);
-        Animator t_DoorAni = Ani("door_ani");
+        Obj_Door t_Door = Door(false);
+        Animator t_DoorAni = t_Door.gameObject.AddComponent<Animator>();
+        t_DoorAni.enabled = false;
         List<GameObject> t_Parts = Gos(6, true);
         t_Parts.ForEach(g => g.AddComponent<BoxCollider2D>());
-        Obj_Popup t_Opener = Open("Popup_DoorPuzzle", t_Popup, t_Parts.Prepend(t_DoorAni.gameObject).ToArray());
+        Obj_Popup t_Opener = Open("Popup_DoorPuzzle", t_Popup, t_Parts.Prepend(t_Door.gameObject).ToArray());
 
         Dial(t_Popup, 21, 16, 10, 2);
         Assert.False(t_DoorAni.enabled);
         Dial(t_Popup, 0, 0, 0, 1);
         TestHelpers.Run(1.5f);
-
         Assert.True(t_DoorAni.enabled);
         Assert.False(t_Popup.gameObject.activeSelf || Tappable(t_Opener) || t_Parts.Any(g => Tappable(g.transform)));
+        InGameScene.Tap(t_Door.gameObject);
+
+        Assert.True(ShownOpen(t_Door));
     }
 
     // ---- Stage 61 ----
