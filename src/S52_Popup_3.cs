@@ -118,7 +118,7 @@ public class S52_Popup_3 : UI_Popup_Base
 
     public void Get_Box_1()
     {
-        // Unlike slots 2–4, this does not call Set_Get_Item with the slot name.
+        UI_GetItem.GetInstance().Set_Get_Item(m_Box_1.name);
         m_Box_1_Collider.enabled = true;
     }
 

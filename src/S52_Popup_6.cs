@@ -75,12 +75,12 @@ public class S52_Popup_6 : UI_Popup_Base
             m_PuzzleIndexList[14] = 5;
             m_PuzzleIndexList[15] = 1;
 
-            // Block i is parented to slot m_PuzzleIndexList[i]. For example, block 0 goes to slot
-            // 8.
+            // Slot i holds block m_PuzzleIndexList[i], as the moves read it. For example, slot 0
+            // holds block 8.
             for (int i = 0; i < m_PuzzleIndexList.Count; i++)
             {
-                m_PuzzleBlock[i].SetParent(m_PuzzleList_1[m_PuzzleIndexList[i]]);
-                m_PuzzleBlock[i].localPosition = Vector3.zero;
+                m_PuzzleBlock[m_PuzzleIndexList[i]].SetParent(m_PuzzleList_1[i]);
+                m_PuzzleBlock[m_PuzzleIndexList[i]].localPosition = Vector3.zero;
             }
         }
     }
@@ -194,7 +194,7 @@ public class S52_Popup_6 : UI_Popup_Base
             a.SetParent(m_PuzzleList_1[9]); b.SetParent(m_PuzzleList_1[10]); c.SetParent(m_PuzzleList_1[11]); d.SetParent(m_PuzzleList_1[8]);
 
             tempA = m_PuzzleIndexList[8]; tempB = m_PuzzleIndexList[9]; tempC = m_PuzzleIndexList[10]; tempD = m_PuzzleIndexList[11];
-            m_PuzzleIndexList[8] = tempB; m_PuzzleIndexList[9] = tempC; m_PuzzleIndexList[10] = tempD; m_PuzzleIndexList[11] = tempA;
+            m_PuzzleIndexList[8] = tempD; m_PuzzleIndexList[9] = tempA; m_PuzzleIndexList[10] = tempB; m_PuzzleIndexList[11] = tempC;
         }
         else if (_LineIndex == 3)
         {
@@ -202,7 +202,7 @@ public class S52_Popup_6 : UI_Popup_Base
             a.SetParent(m_PuzzleList_1[13]); b.SetParent(m_PuzzleList_1[14]); c.SetParent(m_PuzzleList_1[15]); d.SetParent(m_PuzzleList_1[12]);
 
             tempA = m_PuzzleIndexList[12]; tempB = m_PuzzleIndexList[13]; tempC = m_PuzzleIndexList[14]; tempD = m_PuzzleIndexList[15];
-            m_PuzzleIndexList[12] = tempB; m_PuzzleIndexList[13] = tempC; m_PuzzleIndexList[14] = tempD; m_PuzzleIndexList[15] = tempA;
+            m_PuzzleIndexList[12] = tempD; m_PuzzleIndexList[13] = tempA; m_PuzzleIndexList[14] = tempB; m_PuzzleIndexList[15] = tempC;
         }
 
         // Snaps the four moved blocks onto their new parents.
