@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -25,7 +24,7 @@ public class Stages46to55Tests
         S46_DieFloor floor = TestHelpers.Make<S46_DieFloor>("DieFloor", f => f.Set("m_DieFloorList", floors));
         InGame_GameOver over = TestHelpers.Make<InGame_GameOver>("GameOver", g => g.Set("m_GameOverObj", Obj()).Set("m_BlackBG", Sprites(1)[0])
             .Set("m_GameOverBG", Sprites(1)[0]).Set("m_GameOverTitle", Sprites(1)[0]).Set("m_TitleSpriteList", Images(2)).Set("m_Popup_Clear", InGameScene.Clear));
-        S46_Star star = InGameScene.Place<S46_Star>("Star_1", 1, 1, s => { s.gameObject.AddComponent<Animator>(); s.Set("m_Index", 1).Set("m_S46_DieFloor", floor).Set("hided_Obj_Items", new Obj_Item[0]); });
+        S46_Star star = InGameScene.Place<S46_Star>("Star_1", 1, 1, s => { s.gameObject.AddComponent<Animator>(); s.Set("m_Index", 1).Set("m_S46_DieFloor", floor); });
 
         for (int i = 1; i <= 3; i++)
         {
@@ -46,15 +45,13 @@ public class Stages46to55Tests
     {
         S46_Popup_5 p = Open<S46_Popup_5>(46, "Popup_Password", "", x => x.Set("m_ScreenOpen", Obj())
             .Set("m_Num_1_List", Objs(12)).Set("m_Num_2_List", Objs(5)).Set("m_Num_3_List", Objs(9)));
-        Obj_Door door = InGameScene.Place<Obj_Door>("Door_Room1", 3, 0, d => d.Set("m_isPuzzleLock", true)
-            .Set("direction", Enum.ToObject(typeof(Obj_Door).GetNestedType("Direction", BindingFlags.NonPublic), 1)));
-        GameObject open = Obj("Open", false, door.transform);
+        Obj_Door door = InGameScene.Door("Door_Room1", 1, 3, 0, 1, d => d.Set("m_isPuzzleLock", true));
         TestHelpers.Get<List<GameObject>>(m_Opener, "affectedObjs").Add(door.gameObject);
 
         Dials(p, 8, 1, 5);
         Assert.True(TestHelpers.Get<GameObject>(p, "m_ScreenOpen").activeSelf);
         TestHelpers.Run(1.5f);
-        Assert.True(open.activeSelf);
+        Assert.True(door.transform.GetChild(0).gameObject.activeSelf);
         Assert.False(p.gameObject.activeSelf);
     }
 
@@ -163,7 +160,8 @@ public class Stages46to55Tests
     [Fact]
     public void S49_Popup4_Pendant_WheelsMakeTheRedPlus()
     {
-        S49_Popup_4 p = Open(49, "Popup_DoorPuzzle", "100", Pendant(), "c5_s2_item_pendant");
+        S49_Popup_4 p = Open(49, "Popup_DoorPuzzle", "10", Pendant(), "c5_s2_item_pendant");
+        Obj_Door door = HiddenClearDoor();
         p.Use_Item();
         Assert.Equal("010", Slots());
         foreach (int w in new[] { 1, 1, 1, 3, 4, 3, 2, 1, 2, 4, 2, 4 })
@@ -173,6 +171,7 @@ public class Stages46to55Tests
         }
         TestHelpers.Run(1.5f);
         Assert.Equal("011", Slots());
+        Assert.True(TestHelpers.Get<bool>(door, "m_isOpen"));
         Assert.False(m_Opener.gameObject.activeSelf);
     }
 
@@ -509,7 +508,9 @@ public class Stages46to55Tests
     public void GodHand_SolvesEachPuzzle()
     {
         Solve(Open(48, "Popup_Puzzle", "100", Ring(), "c5_s1_item_ring"), "011");
-        Solve(Open(49, "Popup_DoorPuzzle", "100", Pendant(), "c5_s2_item_pendant"), "011");
+        S49_Popup_4 p49 = Open(49, "Popup_DoorPuzzle", "10", Pendant(), "c5_s2_item_pendant");
+        HiddenClearDoor();
+        Solve(p49, "011");
         Solve(Open(50, "Popup_DoorPuzzle", "000", Wand(), "c5_s3_item_wand_3"), "011");
         Solve(Open(51, "Popup_DoorPuzzle", "000", Sword(), "c5_s4_item_s_sword"), "011");
         Solve(Open(52, "Popup_DoorPuzzle", "00", Blocks()), "11");
@@ -612,6 +613,15 @@ public class Stages46to55Tests
         m_Opener = InGameScene.Place<Obj_Popup>(_name, 0, 0, o => o.Set("m_UI_Popup_Base", popup).Set("affectedObjs", _slots.Select(c => Obj("Slot", c == '1')).ToList()));
         InGameScene.Tap(m_Opener.gameObject);
         return popup;
+    }
+
+    // A hidden clear door as the opener's next affected object.
+    private Obj_Door HiddenClearDoor()
+    {
+        Obj_Door door = InGameScene.Door("Door_Clear", 2, 3, 0);
+        door.gameObject.SetActive(false);
+        TestHelpers.Get<List<GameObject>>(m_Opener, "affectedObjs").Add(door.gameObject);
+        return door;
     }
 
     private string Slots()
