@@ -37,6 +37,14 @@ public static class InGameScene
         StartAni.StartAniEnd();
     }
 
+    /// <summary>Reads stage 1's tutorial, which opens when the start animation ends, through to its close: Yes on each text.</summary>
+    public static void ReadTutorial()
+    {
+        TestHelpers.Run(1.1f);
+        Tutorial.Set_Yes(); Tutorial.Set_Yes(); Tutorial.Set_Yes();
+        TestHelpers.Run(1f);
+    }
+
     /// <summary>Builds the scene and runs one second of frames: the start animation is still up and touch is blocked.</summary>
     public static void Open(int stage, params string[] items)
     {

@@ -149,8 +149,7 @@ public class InGameTests
     {
         TestHelpers.Reset();
         InGameScene.Build(1, "s1_pendant1");
-        for (int i = 0; i < 3; i++) { TestHelpers.Run(1.1f); InGameScene.Tutorial.Set_Yes(); }
-        TestHelpers.Run(1f);
+        InGameScene.ReadTutorial();
         Sprite placed = Resources.Load<Sprite>("pendant_placed");
         Obj_Normal holder = InGameScene.Place<Obj_Normal>("pendant1", -2, 0, o => o.Set("m_ObjSpriteOn", placed));
         InGameScene.GiveItem("s1_pendant1");

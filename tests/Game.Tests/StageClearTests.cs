@@ -18,6 +18,7 @@ public class StageClearTests
     {
         TestHelpers.Reset();
         InGameScene.Build(1);
+        InGameScene.ReadTutorial();
         Obj_Door door = InGameScene.Door("Door_Clear", 2, 4, 0);
         InGameScene.Tap(door.gameObject);
         InGameScene.Tap(door.gameObject);

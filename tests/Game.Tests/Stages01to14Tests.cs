@@ -101,16 +101,9 @@ public class Stages01to14Tests
     {
         // Stage 1 opens with its tutorial, read through to its end.
         TestHelpers.Reset();
-        InGameScene.Open(1, "item_s1_hammer", "s1_pendant1", "s1_pendant2", "s1_pendant3");
-        SkeletonAnimation t_TutoPopup = TestHelpers.Make<SkeletonAnimation>("TutoPopup", s => s.gameObject.AddComponent<UI_Popup_Base>(), InGameScene.UIRoot);
-        t_TutoPopup.gameObject.SetActive(false);
-        TutorialController t_Tutorial = TestHelpers.Make<TutorialController>("TutorialController", t => t.Set("m_TutoPopup", t_TutoPopup)
-            .Set("m_TextAni", TestHelpers.Make<Animator>()).Set("m_Text", TestHelpers.Make<UILabel>()));
-        InGameScene.StartAni.StartAniEnd();
-        TestHelpers.Run(1.1f);
-        t_Tutorial.Set_Yes(); t_Tutorial.Set_Yes(); t_Tutorial.Set_Yes();
-        TestHelpers.Run(0.7f);
-        Assert.False(t_TutoPopup.gameObject.activeSelf);
+        InGameScene.Build(1, "item_s1_hammer", "s1_pendant1", "s1_pendant2", "s1_pendant3");
+        InGameScene.ReadTutorial();
+        Assert.False(TestHelpers.Get<SkeletonAnimation>(InGameScene.Tutorial, "m_TutoPopup").gameObject.activeSelf);
 
         Obj_ActiveChild t_Box = InGameScene.Place<Obj_ActiveChild>("tuto_s1_box_1", -6, 3, c => c.Set("b_activeChild", true));
         GameObject t_Broken = Go("broken", false);
