@@ -37,6 +37,21 @@ public static class InGameScene
         StartAni.StartAniEnd();
     }
 
+    /// <summary>Whether the item lies in an inventory slot.</summary>
+    public static bool Has(string item) { return Inventory.m_SlotList.Any(s => !s.Get_IsEmpty() && s.Get_ItemName() == item); }
+
+    /// <summary>Whether the door shows open: its child 0 is the open door.</summary>
+    public static bool ShownOpen(Obj_Door door) { return door.transform.GetChild(0).gameObject.activeSelf; }
+
+    /// <summary>n blank digit sprites, num_0 up, as a keypad's image list holds them.</summary>
+    public static List<Sprite> Images(int n) { return Enumerable.Range(0, n).Select(i => Resources.Load<Sprite>("num_" + i)).ToList(); }
+
+    /// <summary>Presses the popup's buttons whose handlers are named.</summary>
+    public static void Press(object popup, params string[] handlers)
+    {
+        foreach (string h in handlers) popup.GetType().GetMethod(h).Invoke(popup, null);
+    }
+
     /// <summary>Reads stage 1's tutorial, which opens when the start animation ends, through to its close: Yes on each text.</summary>
     public static void ReadTutorial()
     {

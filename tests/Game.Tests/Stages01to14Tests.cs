@@ -4,6 +4,7 @@ using System.Linq;
 using Spine.Unity;
 using UnityEngine;
 using Xunit;
+using static InGameScene;
 
 public class Stages01to14Tests
 {
@@ -21,7 +22,6 @@ public class Stages01to14Tests
         InGameScene.UseItem(_item);
     }
 
-    private static bool Has(string _item) { return InGameScene.Inventory.m_SlotList.Any(s => !s.Get_IsEmpty() && s.Get_ItemName() == _item); }
 
     private static GameObject Go(string _name, bool _active = true)
     {
@@ -38,11 +38,6 @@ public class Stages01to14Tests
     private static List<UI2DSprite> Sprites(int _count)
     {
         return Enumerable.Range(0, _count).Select(i => TestHelpers.Make<UI2DSprite>("Sprite_" + i)).ToList();
-    }
-
-    private static List<Sprite> Images(int _count)
-    {
-        return Enumerable.Range(0, _count).Select(i => Resources.Load<Sprite>("num_" + i)).ToList();
     }
 
     private static AnimationCurve Curve() { return AnimationCurve.Linear(0, 0, 1, 1); }
@@ -75,7 +70,6 @@ public class Stages01to14Tests
         return InGameScene.Door(_name, _direction, -4, 1, 1, d => d.Set("m_isPuzzleLock", _puzzleLock).Set("affectedObjs", _affected.ToList()));
     }
 
-    private static bool ShownOpen(Obj_Door _door) { return _door.transform.GetChild(0).gameObject.activeSelf; }
 
     /// <summary>The game-over screen as the scene holds it.</summary>
     private static GameObject GameOverScreen()

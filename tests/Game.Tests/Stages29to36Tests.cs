@@ -4,6 +4,7 @@ using System.Linq;
 using COMMON;
 using UnityEngine;
 using Xunit;
+using static InGameScene;
 
 /// <summary>
 /// Stage puzzles 29 to 36, each started as the player starts it: a popup opened by tapping its world
@@ -49,7 +50,6 @@ public class Stages29to36Tests
         return InGameScene.Door("Door_Clear", 2, 3, 0, 1, d => d.Set("m_isPuzzleLock", locked));
     }
 
-    private static bool DoorShownOpen(Obj_Door door) { return door.transform.GetChild(0).gameObject.activeSelf; }
 
     private static GameObject Go(string name, bool active = false)
     {
@@ -62,18 +62,9 @@ public class Stages29to36Tests
     private static List<GameObject> Gos(int n, bool active = false) { return Enumerable.Range(0, n).Select(i => Go("g" + i, active)).ToList(); }
     private static UI2DSprite Sprite(bool active = false) { UI2DSprite s = Go("s", true).AddComponent<UI2DSprite>(); s.gameObject.SetActive(active); return s; }
     private static List<UI2DSprite> Sprites(int n, bool active = false) { return Enumerable.Range(0, n).Select(i => Sprite(active)).ToList(); }
-    private static List<Sprite> Images(int n) { return Enumerable.Range(0, n).Select(i => Resources.Load<Sprite>("num_" + i)).ToList(); }
     private static Collider2D Collider(bool enabled) { BoxCollider2D c = Go("Collider", true).AddComponent<BoxCollider2D>(); c.enabled = enabled; return c; }
     private static AnimationCurve Curve() { return AnimationCurve.Linear(0, 0, 1, 1); }
 
-    /// <summary>Presses the buttons whose handlers are named.</summary>
-    private static void Press(object popup, params string[] handlers)
-    {
-        foreach (string h in handlers)
-        {
-            popup.GetType().GetMethod(h).Invoke(popup, null);
-        }
-    }
 
     /// <summary>Types a code on Touch_NumPad_&lt;char&gt; keys.</summary>
     private static void Type(object popup, string code) { Press(popup, code.Select(c => "Touch_NumPad_" + c).ToArray()); }
@@ -233,7 +224,7 @@ public class Stages29to36Tests
         InGameScene.Tap(t_Door.gameObject);
         Assert.False(InGameScene.Inventory.IsExistUsingItem());
         InGameScene.Tap(t_Door.gameObject);
-        Assert.True(DoorShownOpen(t_Door));
+        Assert.True(ShownOpen(t_Door));
         InGameScene.Tap(t_Door.gameObject);
         TestHelpers.Run(3f);
 
@@ -333,7 +324,7 @@ public class Stages29to36Tests
 
         Assert.False(t_Popup.gameObject.activeSelf);
         Assert.True(t_Opened.activeSelf);
-        Assert.True(DoorShownOpen(t_Door));
+        Assert.True(ShownOpen(t_Door));
     }
 
     // ---- Stage 32 ----
@@ -392,7 +383,7 @@ public class Stages29to36Tests
         Assert.False(t_Popup.gameObject.activeSelf);
         Assert.True(t_Opened.activeSelf);
         Assert.False(t_Door.Get_IsPuzzle_UnLock());
-        Assert.False(DoorShownOpen(t_Door));
+        Assert.False(ShownOpen(t_Door));
     }
 
     // ---- Stage 33 ----
@@ -436,7 +427,7 @@ public class Stages29to36Tests
         Assert.False(t_Popup.gameObject.activeSelf);
         Assert.True(t_Opened.activeSelf && t_On.activeSelf);
         Assert.False(t_Off.activeSelf);
-        Assert.True(DoorShownOpen(t_Door));
+        Assert.True(ShownOpen(t_Door));
     }
 
     // ---- Stage 34 ----
@@ -628,7 +619,7 @@ public class Stages29to36Tests
 
         Assert.False(t_Popup.gameObject.activeSelf);
         Assert.False(t_Opener.GetComponent<Collider2D>().enabled);
-        Assert.True(DoorShownOpen(t_Door));
+        Assert.True(ShownOpen(t_Door));
     }
 
     // ---- Stage 36 ----
@@ -789,6 +780,6 @@ public class Stages29to36Tests
         TestHelpers.Run(2.6f);
 
         Assert.False(t_Popup.gameObject.activeSelf);
-        Assert.True(DoorShownOpen(t_Door));
+        Assert.True(ShownOpen(t_Door));
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using COMMON;
 using UnityEngine;
 using Xunit;
+using static InGameScene;
 
 /// <summary>
 /// Stage puzzles 37 to 45, each started as the player starts it: a popup opened by tapping its world
@@ -43,7 +44,6 @@ public class Stages37to45Tests
         return InGameScene.Door("Door_Clear", 2, _x, 0, 1, d => d.Set("m_isPuzzleLock", _locked).Set("affectedObjs", _affected.ToList()));
     }
 
-    private static bool DoorShownOpen(Obj_Door _door) { return _door.transform.GetChild(0).gameObject.activeSelf; }
 
     /// <summary>The game-over screen as the scene holds it; returns its hidden root, which Show_GameOver shows.</summary>
     private static GameObject GameOver()
@@ -65,16 +65,7 @@ public class Stages37to45Tests
     private static List<GameObject> Gos(int _n, bool _active = false) { return Enumerable.Range(0, _n).Select(i => Go("g" + i, _active)).ToList(); }
     private static Animator Ani() { Animator a = Go("Ani", true).AddComponent<Animator>(); a.enabled = false; return a; }
     private static List<T> List<T>(object _popup, string _field) { return TestHelpers.Get<List<T>>(_popup, _field); }
-    private static bool Has(string _item) { return InGameScene.Inventory.m_SlotList.Any(s => !s.Get_IsEmpty() && s.Get_ItemName() == _item); }
 
-    /// <summary>Presses the buttons whose handlers are named.</summary>
-    private static void Press(object _popup, params string[] _handlers)
-    {
-        foreach (string h in _handlers)
-        {
-            _popup.GetType().GetMethod(h).Invoke(_popup, null);
-        }
-    }
 
     /// <summary>Types a code on Touch_NumPad_&lt;char&gt; keys.</summary>
     private static void Type(object _popup, string _code) { Press(_popup, _code.Select(c => "Touch_NumPad_" + c).ToArray()); }
@@ -116,7 +107,7 @@ public class Stages37to45Tests
 
         t_Set(_solve ? new[] { 20, 4, 16, 8, 12 } : new[] { 4, 8, 12, 16, 19 });
 
-        Assert.Equal(_solve, DoorShownOpen(t_Door));
+        Assert.Equal(_solve, ShownOpen(t_Door));
         Assert.Equal(!_solve, t_Over.activeSelf);
     }
 
@@ -163,11 +154,11 @@ public class Stages37to45Tests
             Assert.Same(t_Nums[6], TestHelpers.Get<UI2DSprite>(t_Popup, "m_Num_10").sprite2D);
             Assert.Same(t_Nums[5], TestHelpers.Get<UI2DSprite>(t_Popup, "m_Num_1").sprite2D);
             Assert.False(t_Popup.gameObject.activeSelf || t_Closed.activeSelf);
-            Assert.True(t_Opened.activeSelf && DoorShownOpen(t_Door));
+            Assert.True(t_Opened.activeSelf && ShownOpen(t_Door));
             return;
         }
         Assert.True(t_Effect.gameObject.activeSelf);
-        Assert.False(DoorShownOpen(t_Door));
+        Assert.False(ShownOpen(t_Door));
         t_Effect.GameOver(); // the effect animation's end event
         Assert.True(t_Over.activeSelf);
     }
@@ -248,7 +239,7 @@ public class Stages37to45Tests
         Assert.True(t_Unlocked.activeSelf && t_Door.GetComponent<Collider2D>().enabled);
 
         InGameScene.Tap(t_Door.gameObject);
-        Assert.True(DoorShownOpen(t_Door));
+        Assert.True(ShownOpen(t_Door));
         Assert.False(t_Knives.activeSelf || t_Buttons.activeSelf);
     }
 
@@ -345,7 +336,7 @@ public class Stages37to45Tests
         TestHelpers.Run(1.5f);
 
         Assert.False(t_Popup.gameObject.activeSelf || t_Opener.GetComponent<Collider2D>().enabled);
-        Assert.True(t_Shown.activeSelf && DoorShownOpen(t_Door));
+        Assert.True(t_Shown.activeSelf && ShownOpen(t_Door));
     }
 
     // ---- Stage 42 ----
@@ -498,7 +489,7 @@ public class Stages37to45Tests
         Dial(t_Popup, 1, 0, 3, 5);
         Assert.True(TestHelpers.Get<GameObject>(t_Popup, "m_Open").activeSelf);
         TestHelpers.Run(1.5f);
-        Assert.True(t_Shown.activeSelf && DoorShownOpen(t_Door));
+        Assert.True(t_Shown.activeSelf && ShownOpen(t_Door));
 
         InGameScene.Tap(t_Door.gameObject);
         TestHelpers.Run(3.1f);
@@ -660,7 +651,7 @@ public class Stages37to45Tests
         TestHelpers.Run(2.6f);
 
         Assert.False(t_Popup.gameObject.activeSelf);
-        Assert.True(DoorShownOpen(t_Door));
+        Assert.True(ShownOpen(t_Door));
     }
 
     // ---- Stage 45 ----
@@ -691,7 +682,7 @@ public class Stages37to45Tests
         Dial(t_Popup, 7, 5, 9, 4, 5, 7, 4, _case == "right" ? 5 : 6);
         t_Popup.SolutionCheck();
         TestHelpers.Run(2f);
-        Assert.Equal(_case == "right", DoorShownOpen(t_Door));
+        Assert.Equal(_case == "right", ShownOpen(t_Door));
         Assert.Equal(_case == "wrong", t_Over.activeSelf);
         if (_case == "right")
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static InGameScene;
 
 /// <summary>The puzzles of stages 46 to 55, each opened and solved as the player does it.</summary>
 public class Stages46to55Tests
@@ -629,11 +630,6 @@ public class Stages46to55Tests
         return string.Concat(TestHelpers.Get<List<GameObject>>(m_Opener, "affectedObjs").Select(o => o.activeSelf ? '1' : '0'));
     }
 
-    private static bool Has(string _item)
-    {
-        return InGameScene.Inventory.m_SlotList.Any(s => s.Get_ItemName() == _item);
-    }
-
     // Presses the buttons that name these handlers, in order.
     private static void Press(UI_Popup_Base _p, string _handlers)
     {
@@ -668,10 +664,5 @@ public class Stages46to55Tests
     private static List<UI2DSprite> Sprites(int _count)
     {
         return Objs(_count).Select(o => o.AddComponent<UI2DSprite>()).ToList();
-    }
-
-    private static List<Sprite> Images(int _count)
-    {
-        return Enumerable.Range(0, _count).Select(i => Resources.Load<Sprite>("num_" + i)).ToList();
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static InGameScene;
 
 /// <summary>
 /// Stage puzzles 56 to 66, each started as the player starts it: a popup opened by tapping its world
@@ -52,8 +53,6 @@ public class Stages56to66Tests
             .Set("m_ObjColliderOffList", new List<Collider2D> { c.GetComponent<Collider2D>() }));
     }
 
-    private static bool ShownOpen(Obj_Door door) { return door.transform.GetChild(0).gameObject.activeSelf; }
-    private static bool Has(string item) { return InGameScene.Inventory.m_SlotList.Any(s => !s.Get_IsEmpty() && s.Get_ItemName() == item); }
     private static bool Tappable(Component c) { return c.GetComponent<Collider2D>().enabled; }
 
     private static GameObject Go(string name, bool active = false)
@@ -73,7 +72,6 @@ public class Stages56to66Tests
         return t_Ani;
     }
 
-    private static List<Sprite> Images(int n) { return Enumerable.Range(0, n).Select(i => Resources.Load<Sprite>("num_" + i)).ToList(); }
 
     private static V Part<V>(object popup, string field) { return TestHelpers.Get<V>(popup, field); }
 
