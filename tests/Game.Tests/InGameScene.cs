@@ -46,6 +46,15 @@ public static class InGameScene
     /// <summary>n blank digit sprites, num_0 up, as a keypad's image list holds them.</summary>
     public static List<Sprite> Images(int n) { return Enumerable.Range(0, n).Select(i => Resources.Load<Sprite>("num_" + i)).ToList(); }
 
+    /// <summary>A plain object under the UI root, as a popup's parts sit there.</summary>
+    public static GameObject Go(string name, bool active = false)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(UIRoot, false);
+        go.SetActive(active);
+        return go;
+    }
+
     /// <summary>Presses the popup's buttons whose handlers are named.</summary>
     public static void Press(object popup, params string[] handlers)
     {

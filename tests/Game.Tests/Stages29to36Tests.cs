@@ -51,13 +51,6 @@ public class Stages29to36Tests
     }
 
 
-    private static GameObject Go(string name, bool active = false)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(InGameScene.UIRoot, false);
-        go.SetActive(active);
-        return go;
-    }
 
     private static List<GameObject> Gos(int n, bool active = false) { return Enumerable.Range(0, n).Select(i => Go("g" + i, active)).ToList(); }
     private static UI2DSprite Sprite(bool active = false) { UI2DSprite s = Go("s", true).AddComponent<UI2DSprite>(); s.gameObject.SetActive(active); return s; }

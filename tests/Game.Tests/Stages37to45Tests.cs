@@ -54,13 +54,6 @@ public class Stages37to45Tests
         return t_Root;
     }
 
-    private static GameObject Go(string _name, bool _active = false)
-    {
-        GameObject go = new GameObject(_name);
-        go.transform.SetParent(InGameScene.UIRoot, false);
-        go.SetActive(_active);
-        return go;
-    }
 
     private static List<GameObject> Gos(int _n, bool _active = false) { return Enumerable.Range(0, _n).Select(i => Go("g" + i, _active)).ToList(); }
     private static Animator Ani() { Animator a = Go("Ani", true).AddComponent<Animator>(); a.enabled = false; return a; }
