@@ -38,7 +38,13 @@ public class HintAskPopupController : MonoBehaviour
         if (HandlerFuc != null)
         {
             Popup_Close();
+
+            // The close raises the busy flag for the Hide animation, and the god hand's puzzle checks
+            // it; as Shop_Controller.Set_ShowPopup_StmainaTap does, it is lowered for the callback and
+            // raised again until the hide ends.
+            Common.Shared.m_isPopupAni = false;
             HandlerFuc();
+            Common.Shared.m_isPopupAni = true;
         }
     }
 

@@ -30,7 +30,11 @@ public class Hint_Controller : MonoBehaviour
 
     void Show_Shop_Coin()
     {
+        // The ask popup's close has raised the busy flag for its Hide animation; it is lowered to open
+        // the shop and raised again until the hide ends, as Shop_Controller.Set_ShowPopup_StmainaTap does.
+        COMMON.Common.Shared.m_isPopupAni = false;
         Shop_Controller.GetInstance().Show_Popup();
+        COMMON.Common.Shared.m_isPopupAni = true;
         Shop_Controller.GetInstance().Set_CoinTap();
     }
 }

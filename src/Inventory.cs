@@ -91,6 +91,7 @@ public class Inventory : UI_Popup_Base
             m_PopupAni.SetTrigger("Show");
         }
         AndroidButton_Manager.GetInstance().PushState(gameObject);
+        RightTop_Menu.GetInstance().PuzzlePopup_InvenShow();
     }
 
     private bool _isAni = false;
@@ -99,6 +100,7 @@ public class Inventory : UI_Popup_Base
         Common.Shared.m_isPopupAni = false;
         _isAni = false;
         transform.GetChild(0).gameObject.SetActive(false);
+        RightTop_Menu.GetInstance().PuzzlePopup_InvenHide();
 
     }
 

@@ -67,6 +67,10 @@ public class UI_Popup_Base : MonoBehaviour
             m_PopupAni.SetTrigger("Show");
         }
         AndroidButton_Manager.GetInstance().PushState(gameObject);
+        if (m_IsPuzzlePopup)
+        {
+            RightTop_Menu.GetInstance().Show_GodHand(false);
+        }
     }
 
     /// <summary>
@@ -102,6 +106,10 @@ public class UI_Popup_Base : MonoBehaviour
     {
         Common.Shared.m_isPopupAni = false;
         gameObject.SetActive(false);
+        if (m_IsPuzzlePopup)
+        {
+            RightTop_Menu.GetInstance().Show_GodHand(false);
+        }
     }
 
     /// <summary>

@@ -59,7 +59,7 @@ public class HintTests
     /// <summary>The right-top menu with its god-hand ask popup.</summary>
     void MakeMenu()
     {
-        m_AskPopup = Hidden<UI_Popup_Base>("HintAskPopup");
+        m_AskPopup = Hidden<UI_Popup_Base>("HintAskPopup", p => p.gameObject.AddComponent<Animator>());
         m_Ask = TestHelpers.Make<HintAskPopupController>("HintAskPopupController", c => c.Set("m_UI_Popup_Base", m_AskPopup)
             .Set("m_Title", TestHelpers.Make<UILabel>()).Set("m_Text", TestHelpers.Make<UILabel>()).Set("m_Yes", TestHelpers.Make<UILabel>()).Set("m_No", TestHelpers.Make<UILabel>()));
         m_Menu = TestHelpers.Make<RightTop_Menu>("RightTop_Menu", m =>
@@ -72,7 +72,7 @@ public class HintTests
 
     static T Puzzle<T>(System.Action<T> _fill = null) where T : UI_Popup_Base
     {
-        T t_Puzzle = Hidden<T>("Puzzle", p => { p.m_IsPuzzlePopup = true; _fill?.Invoke(p); });
+        T t_Puzzle = Hidden<T>("Puzzle", p => { p.gameObject.AddComponent<Animator>(); p.m_IsPuzzlePopup = true; _fill?.Invoke(p); });
         t_Puzzle.tag = "PuzzlePopup";
         return t_Puzzle;
     }
@@ -142,7 +142,7 @@ public class HintTests
         TestHelpers.Reset();
         UserData.coin = 5;
         ShopAskPopupController t_ShopAsk = Screens.AskPopup();
-        UI_Popup_Base t_ShopPopup = Hidden<UI_Popup_Base>("ShopPopup");
+        UI_Popup_Base t_ShopPopup = Hidden<UI_Popup_Base>("ShopPopup", p => p.gameObject.AddComponent<Animator>());
         UIToggle t_CoinTab = TestHelpers.Make<UIToggle>("Toggle_Coin");
         TestHelpers.Make<Shop_Controller>("Shop_Controller", s => s.Set("m_ShopPopup", t_ShopPopup).Set("m_Toggle_Coin", t_CoinTab)
             .Set("m_Coin", TestHelpers.Make<UILabel>()).Set("m_Hp_Price", TestHelpers.Make<UILabel>()).Set("m_FreeCoin_On", new GameObject("FreeCoin_On")).Set("m_FreeCoin_Off", new GameObject("FreeCoin_Off")));
@@ -165,8 +165,9 @@ public class HintTests
         Assert.Equal(2, UserData.coin);
         Assert.Equal(Text(eTextData.eAskPopupCoinFailTitle), TestHelpers.Get<UILabel>(t_ShopAsk, "m_Title").text);
         t_ShopAsk.Set_Yes();
-        TestHelpers.Run(0.02f);
+        TestHelpers.Run(0.4f);
         Assert.False(TestHelpers.Get<UI_Popup_Base>(t_ShopAsk, "m_UI_Popup_Base").gameObject.activeSelf);
+        Assert.False(Common.Shared.m_isPopupAni);
         Assert.True(t_ShopPopup.gameObject.activeSelf);
         Assert.True(t_CoinTab.value);
     }
@@ -210,7 +211,7 @@ public class HintTests
     }
 
     [Fact]
-    public void The_god_hand_asks_first_unless_free_and_the_open_puzzle_solves_itself()
+    public void The_god_hand_asks_first_and_its_yes_solves_the_open_puzzle()
     {
         TestHelpers.Reset();
         InGameManager.CurStage = 53;
@@ -220,7 +221,6 @@ public class HintTests
         t_Puzzle.Show_Popup();
         t_Puzzle.Set_Func(i => t_Result = i, i => { });
         TestHelpers.Run(0.02f);
-        m_Menu.Show_GodHand(false);
         Assert.True(m_Menu.m_GodHandOn.activeSelf);
 
         m_Menu.Show_GodHandPopup();
@@ -228,45 +228,50 @@ public class HintTests
         Assert.Equal(Text(eTextData.eGodHandAskPopupTitle), TestHelpers.Get<UILabel>(m_Ask, "m_Title").text);
         Assert.Equal(Text(eTextData.eGodHandAskPopupText), TestHelpers.Get<UILabel>(m_Ask, "m_Text").text);
         m_Ask.Set_Yes();
-        Assert.False(m_AskPopup.gameObject.activeSelf);
         Assert.True(m_Menu.m_GodHandOff.activeSelf);
-        TestHelpers.Run(1.1f);
+        TestHelpers.Run(1.4f);
         // Stage 53's own GodHand turns every tile home and takes the puzzle's success path.
         Assert.Equal(1, t_Result);
         Assert.False(t_Puzzle.gameObject.activeSelf);
+        Assert.False(m_AskPopup.gameObject.activeSelf);
+        Assert.False(Common.Shared.m_isPopupAni);
 
+        // A popup with no solved layout of its own reports 0 and closes behind the ask popup.
         UI_Popup_Base t_Plain = Puzzle<UI_Popup_Base>();
         t_Plain.Show_Popup();
         t_Plain.Set_Func(i => t_Result = 10 + i, i => { });
-        m_Menu.Show_GodHand(true);
         m_Menu.Show_GodHandPopup();
-        Assert.False(m_AskPopup.gameObject.activeSelf);
+        m_Ask.Set_Yes();
         Assert.Equal(10, t_Result);
+        TestHelpers.Run(0.4f);
         Assert.False(t_Plain.gameObject.activeSelf);
+        Assert.False(m_AskPopup.gameObject.activeSelf);
     }
 
     [Fact]
-    public void The_menu_button_turns_into_close_while_popups_are_open_and_the_god_hand_comes_back_after_the_inventory()
+    public void The_menu_button_turns_into_close_and_the_god_hand_lights_while_a_puzzle_popup_is_open()
     {
         TestHelpers.Reset();
         InGame(5);
         UI_Popup_Base t_Puzzle = Puzzle<UI_Popup_Base>();
         t_Puzzle.Show_Popup();
-        m_Menu.Show_GodHand(true);
+        Assert.True(m_Menu.m_GodHandOn.activeSelf);
+        Assert.False(m_Menu.m_GodHandOff.activeSelf);
         Assert.True(m_Menu.m_Close.activeSelf);
         Assert.False(m_Menu.m_Menu.activeSelf);
 
         // The puzzle popup's inventory button, then the inventory's close button.
         m_Manager.Show_Inventory();
-        m_Menu.PuzzlePopup_InvenShow();
         m_Manager.Popup_Close();
-        m_Menu.PuzzlePopup_InvenHide();
-        Assert.True(m_Menu.m_GodHandOn.activeSelf && m_Menu.m_GodHandOnFree.activeSelf);
+        Assert.True(m_Menu.m_GodHandOn.activeSelf);
         Assert.True(m_Menu.m_Close.activeSelf);
 
         t_Puzzle.Popup_Close();
         Assert.True(m_Menu.m_Menu.activeSelf);
         Assert.False(m_Menu.m_Close.activeSelf);
+        TestHelpers.Run(0.4f);
+        Assert.True(m_Menu.m_GodHandOff.activeSelf);
+        Assert.False(m_Menu.m_GodHandOn.activeSelf);
     }
 
     [Fact]
