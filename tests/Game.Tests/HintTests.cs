@@ -214,38 +214,26 @@ public class HintTests
     public void The_god_hand_asks_first_and_its_yes_solves_the_open_puzzle()
     {
         TestHelpers.Reset();
-        InGameManager.CurStage = 53;
         MakeMenu();
         int t_Result = -1;
-        S53_Popup_7 t_Puzzle = Puzzle<S53_Popup_7>(p => p.Set("m_ButtonList", new List<Transform> { new GameObject("Tile_1").transform, new GameObject("Tile_2").transform }));
+        UI_Popup_Base t_Puzzle = Puzzle<UI_Popup_Base>();
         t_Puzzle.Show_Popup();
         t_Puzzle.Set_Func(i => t_Result = i, i => { });
-        TestHelpers.Run(0.02f);
-        Assert.True(m_Menu.m_GodHandOn.activeSelf);
 
         m_Menu.Show_GodHandPopup();
         Assert.True(m_AskPopup.gameObject.activeSelf);
         Assert.Equal(Text(eTextData.eGodHandAskPopupTitle), TestHelpers.Get<UILabel>(m_Ask, "m_Title").text);
         Assert.Equal(Text(eTextData.eGodHandAskPopupText), TestHelpers.Get<UILabel>(m_Ask, "m_Text").text);
+        Assert.Equal(-1, t_Result);
+        // A popup with no solved layout of its own reports 0 and closes behind the ask popup;
+        // stages 48 to 53 solve their own layouts (Stages46to55Tests).
         m_Ask.Set_Yes();
+        Assert.Equal(0, t_Result);
         Assert.True(m_Menu.m_GodHandOff.activeSelf);
-        TestHelpers.Run(1.4f);
-        // Stage 53's own GodHand turns every tile home and takes the puzzle's success path.
-        Assert.Equal(1, t_Result);
+        TestHelpers.Run(0.4f);
         Assert.False(t_Puzzle.gameObject.activeSelf);
         Assert.False(m_AskPopup.gameObject.activeSelf);
         Assert.False(Common.Shared.m_isPopupAni);
-
-        // A popup with no solved layout of its own reports 0 and closes behind the ask popup.
-        UI_Popup_Base t_Plain = Puzzle<UI_Popup_Base>();
-        t_Plain.Show_Popup();
-        t_Plain.Set_Func(i => t_Result = 10 + i, i => { });
-        m_Menu.Show_GodHandPopup();
-        m_Ask.Set_Yes();
-        Assert.Equal(10, t_Result);
-        TestHelpers.Run(0.4f);
-        Assert.False(t_Plain.gameObject.activeSelf);
-        Assert.False(m_AskPopup.gameObject.activeSelf);
     }
 
     [Fact]

@@ -104,6 +104,8 @@ public static class InGameScene
             m.m_Menu = Child("Menu", m.transform); m.m_Close = Child("Close", m.transform, false);
             m.m_GodHandOff = Child("GodHandOff", m.transform); m.m_GodHandOn = Child("GodHandOn", m.transform, false); m.m_GodHandOnFree = Child("GodHandOnFree", m.transform, false);
             m.m_Hint = Child("Hint", m.transform);
+            m.m_HintAskPopupController = Add<HintAskPopupController>("HintAskPopupController", UIRoot, h => h.Set("m_UI_Popup_Base", Popup<UI_Popup_Base>("HintAskPopup", null))
+                .Set("m_Title", Add<UILabel>("Title", h.transform)).Set("m_Text", Add<UILabel>("Text", h.transform)).Set("m_Yes", Add<UILabel>("Yes", h.transform)).Set("m_No", Add<UILabel>("No", h.transform)));
         });
         Inventory = MakeInventory();
         DataList = Add<InGame_DataList>("InGame_DataList", null, d => d

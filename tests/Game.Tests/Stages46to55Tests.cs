@@ -518,13 +518,13 @@ public class Stages46to55Tests
         Solve(Open(53, "Popup_doorPuzzle", "100", Tiles(), "c5_s6_item_coin"), "011");
     }
 
-    // Uses the held item if any, then the menu's free god hand on the open popup.
+    // Uses the held item if any, then the menu's god hand on the open popup, confirmed with Yes.
     private void Solve(UI_Popup_Base _p, string _slots)
     {
         _p.SendMessage("Use_Item", SendMessageOptions.DontRequireReceiver);
         _p.gameObject.tag = "PuzzlePopup";
-        InGameScene.Menu.m_GodHandOnFree.SetActive(true);
         InGameScene.Menu.Show_GodHandPopup();
+        InGameScene.Menu.m_HintAskPopupController.Set_Yes();
         TestHelpers.Run(1.5f);
         Assert.Equal(_slots, Slots());
         Assert.True(_p.Get_IsSuccess());
