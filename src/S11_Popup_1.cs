@@ -151,8 +151,8 @@ public class S11_Popup_1 : UI_Popup_Base
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S2_snd_s2_01);
             Common.Shared.m_isPopupAni = true;
             m_IsSuccess = true;
-            // On success the m_ScreenOpen object is hidden.
-            m_ScreenOpen.SetActive(false);
+            // On success the m_ScreenOpen object is shown.
+            m_ScreenOpen.SetActive(true);
 
             Invoke("SuccessEnd", 1f);
             

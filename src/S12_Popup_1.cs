@@ -65,9 +65,8 @@ public class S12_Popup_1 : UI_Popup_Base
         if (m_NumListIndex + 1 <= 4)
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S3_snd_s3_01);
-            // Digit 1 maps to sprite 0, so the 0 key reads m_NumImageList[-1]; a digit image list
-            // indexed this way has no slot for 0.
-            m_NumList[m_NumListIndex].sprite2D = m_NumImageList[_index - 1];
+            // Digit 1 maps to sprite 0 and the 0 key to sprite 9, the slot after digit 9.
+            m_NumList[m_NumListIndex].sprite2D = m_NumImageList[(_index + 9) % 10];
             m_NumList[m_NumListIndex].gameObject.SetActive(true);
             m_NumCountList[m_NumListIndex] = _index;
 

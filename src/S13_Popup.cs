@@ -435,6 +435,7 @@ public class S13_Popup_7 : UI_Popup_Base
                 m_Green[i].SetActive(false);
             }
 
+            COMMON.Common.Shared.m_isPopupAni = true;
             StopCoroutine("MoveLoop");
             StartCoroutine("MoveLoop");
         }

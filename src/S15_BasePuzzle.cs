@@ -214,6 +214,7 @@ public class S15_BasePuzzle : MonoBehaviour
         if (isSuccess)
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S1_snd_e01);
+            m_isSuccess = true;
             m_SuccessAni.enabled = true;
         }
         else

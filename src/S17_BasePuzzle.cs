@@ -40,8 +40,8 @@ public class S17_BasePuzzle : MonoBehaviour {
         m_ButtonCountList[2] = 0;
         m_ButtonCountList[3] = 0;
 
-        // Only the nineteenth consecutive press of button 2 solves it; a twentieth press moves
-        // past 19 and never triggers again without pressing another button first.
+        // Only the nineteenth consecutive press of button 2 solves it; presses after that are
+        // ignored.
         if (m_ButtonCountList[1] == 19) {
             SolutionCheck();
         }
@@ -74,6 +74,8 @@ public class S17_BasePuzzle : MonoBehaviour {
             m_Close.SetActive(false);
             m_Open.SetActive(true);
 
+            m_isSuccess = true;
+            Common.Shared.m_isPopupAni = true;
             m_SuccessAni.enabled = true;
         }
     }

@@ -561,10 +561,16 @@ public class Stages01to14Tests
     {
         Begin(12);
         Obj_Door t_Door = Door("Door_Clear", 2, true);
-        S12_Popup_1 t_Popup = Popup<S12_Popup_1>(c => c.Set("m_NumList", Sprites(4)).Set("m_NumImageList", Images(9))
+        S12_Popup_1 t_Popup = Popup<S12_Popup_1>(c => c.Set("m_NumList", Sprites(4)).Set("m_NumImageList", Images(10))
             .Set("m_ScreenNum", Go("Num")).Set("m_ScreenError", Go("Error", false)).Set("m_ScreenOpen", Go("Open", false))
             .Set("m_ScreenErrorList", Sprites(1)).Set("m_ScreenOpenList", Sprites(1)).Set("m_AnimationCurve", Curve()));
         Open(Opener("Popup_NumLock", t_Popup, t_Door.gameObject));
+
+        // The zero key enters 0 and shows the last sprite, the one after 9.
+        t_Popup.Touch_NumPad_0();
+        Assert.Same(TestHelpers.Get<List<Sprite>>(t_Popup, "m_NumImageList")[9], TestHelpers.Get<List<UI2DSprite>>(t_Popup, "m_NumList")[0].sprite2D);
+        Assert.Equal(0, TestHelpers.Get<List<int>>(t_Popup, "m_NumCountList")[0]);
+        t_Popup.Touch_NumPad_Del();
 
         t_Popup.Touch_NumPad_7(); t_Popup.Touch_NumPad_2(); t_Popup.Touch_NumPad_3(); t_Popup.Touch_NumPad_8();
         Assert.True(TestHelpers.Get<GameObject>(t_Popup, "m_ScreenError").activeSelf);
@@ -754,6 +760,15 @@ public class Stages01to14Tests
         TestHelpers.Run(2.5f);
         Assert.Equal(16, TestHelpers.Get<int>(t_Popup, "m_NumCount"));
         Assert.Equal(0, TestHelpers.Get<int>(t_Popup, "m_PlateAngleIndex"));
+
+        // Out of moves, the plate turns back; a press during that turn is refused.
+        Turn(16, false);
+        t_Popup.Use_Right_Arrow();
+        t_Popup.Use_Left_Arrow();
+        TestHelpers.Run(1f);
+        Assert.Equal(16, TestHelpers.Get<int>(t_Popup, "m_NumCount"));
+        Assert.Equal(0, TestHelpers.Get<int>(t_Popup, "m_PlateAngleIndex"));
+        Assert.Equal(0f, t_Plate.localEulerAngles.z);
 
         Turn(3, false); t_Popup.SolutionCheck();
         Turn(5, true); t_Popup.SolutionCheck();
