@@ -227,6 +227,7 @@ public class S31_Popup_3 : UI_Popup_Base
 
         // Restores full alpha so the next error flash starts visible.
         m_ScreenError.color = new Color(1, 1, 1, 1);
+        m_ScreenError.gameObject.SetActive(false);
 
         Common.Shared.m_isPopupAni = false;
     }

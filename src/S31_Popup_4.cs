@@ -169,6 +169,7 @@ public class S31_Popup_4 : UI_Popup_Base
 		this.m_ErrorTime = 1.66f;
 		this.m_ErrorTimer = 0f;
 		this.m_ScreenError.color = new Color(1f, 1f, 1f, 1f);
+		this.m_ScreenError.gameObject.SetActive(false);
 		for (int i = 0; i < this.m_NumList.Count; i++)
 		{
 			this.m_NumList[i].gameObject.SetActive(false);

@@ -128,6 +128,7 @@ public class S32_Popup_1 : UI_Popup_Base
 		{
 			this.m_Left_Button_Off_List[this.m_Left_Select_Button_Num].SetActive(true);
 			this.m_Left_Button_On_List[this.m_Left_Select_Button_Num].SetActive(false);
+			this.m_Left_Select_Button_Num = -1;
 		}
 		if (this.m_Right_Select_Button_Num != -1)
 		{
@@ -395,6 +396,7 @@ public class S32_Popup_1 : UI_Popup_Base
 		this.m_ErrorTime = 1.66f;
 		this.m_ErrorTimer = 0f;
 		this.m_ScreenError.color = new Color(1f, 1f, 1f, 1f);
+		this.m_ScreenError.gameObject.SetActive(false);
 		// After a wrong answer all ten wires are cleared, not only the wrong ones.
 		this.Fail_Button();
 		Common.Shared.m_isPopupAni = false;

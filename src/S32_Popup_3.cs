@@ -131,6 +131,7 @@ public class S32_Popup_3 : UI_Popup_Base
 		this.m_ErrorTime = 1.66f;
 		this.m_ErrorTimer = 0f;
 		this.m_ScreenError.color = new Color(1f, 1f, 1f, 1f);
+		this.m_ScreenError.gameObject.SetActive(false);
 		for (int i = 0; i < this.m_NumOn_List.Count; i++)
 		{
 			this.m_NumOn_List[i].gameObject.SetActive(false);

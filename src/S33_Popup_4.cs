@@ -188,6 +188,7 @@ public class S33_Popup_4 : UI_Popup_Base {
 
 		// Restored to opaque so the next error shows fully visible before fading.
 		m_ScreenError.color = new Color(1f, 1f, 1f, 1.0f);
+		m_ScreenError.gameObject.SetActive(false);
 
 		for (int i = 0; i < m_NumOn_List.Count; ++i)
 		{

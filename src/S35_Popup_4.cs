@@ -56,9 +56,9 @@ public class S35_Popup_4 : UI_Popup_Base
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S6_snd_e08);
 
-            // Sprites are indexed by digit minus one, so digit 1 uses entry 0; digit 0 gives index
-            // -1 here.
-            m_NumList[m_NumListIndex].sprite2D = m_NumImageList[_index - 1];
+            // Sprites are indexed by digit minus one, so digit 1 uses entry 0; digit 0 uses the
+            // last entry, 9.
+            m_NumList[m_NumListIndex].sprite2D = m_NumImageList[(_index + 9) % 10];
             m_NumList[m_NumListIndex].gameObject.SetActive(true);
 
             m_NumCountList[m_NumListIndex] = _index;

@@ -89,9 +89,9 @@ public class S36_Popup_9 : UI_Popup_Base
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_s41_01);
 
-            // Digit minus one picks the sprite, so digit 1 maps to entry 0; digit 0 gives index -1
-            // here.
-            m_NumList[m_NumListIndex].sprite2D = m_NumImageList[_index - 1];
+            // Digit minus one picks the sprite, so digit 1 maps to entry 0; digit 0 maps to the
+            // last entry, 9.
+            m_NumList[m_NumListIndex].sprite2D = m_NumImageList[(_index + 9) % 10];
             m_NumList[m_NumListIndex].gameObject.SetActive(true);
 
             m_NumCountList[m_NumListIndex] = _index;

@@ -289,9 +289,10 @@ public class S40_Popup_1 : UI_Popup_Base
 			m_ErrorTimer += Time.deltaTime;
 		}
 
-		// The error image is left opaque after the fade. The timers and entry count reset and
-		// input is unblocked.
+		// The error image is hidden and made opaque again for the next error. The timers and
+		// entry count reset and input is unblocked.
 		m_ScreenError.color = new Color(1f, 1f, 1f, 1f);
+		m_ScreenError.gameObject.SetActive(false);
 		m_ErrorTime = 1.66f;
 		m_ErrorTimer = 0f;
 

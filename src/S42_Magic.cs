@@ -26,8 +26,8 @@ public class S42_Magic : Obj_ExistHidedItem
 	private GameObject m_Success;
 
 	/// <summary>
-	/// Next free slot in m_Index; it has no upper guard, so a sixth potion after five would index
-	/// out of range.
+	/// Next free slot in m_Index, moved past the end once the check has run; it has no upper
+	/// guard, so a sixth potion after five would index out of range.
 	/// </summary>
 	private int _index;
 
@@ -99,10 +99,11 @@ public class S42_Magic : Obj_ExistHidedItem
 			m_Index[_index] = 1;
 			_index++;
 		}
-		// The check fires only once the fifth potion is poured, not earlier.
+		// The check fires only once, as the fifth potion is poured, not earlier or later.
 		if (_index == 5)
 		{
 			SuccessCheck();
+			_index++;
 		}
 		return true;
 	}

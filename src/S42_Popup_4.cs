@@ -152,7 +152,7 @@ public class S42_Popup_4 : UI_Popup_Base
 			Common.Shared.m_isPopupAni = true;
 			m_IsSuccess = true;
 			SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_s44_01);
-			m_ScreenOpen.SetActive(false);
+			m_ScreenOpen.SetActive(true);
 			Invoke("SuccessEnd", 1f);
 		}
 	}

@@ -70,9 +70,9 @@ public class S44_Popup_3 : UI_Popup_Base
         if ((m_NumListIndex + 1) <= 4)
         {
             SoundManager.GetInstance().Play_Stage_SE(COMMON.eSE_InGame.eSE_S13_snd_s8_01);
-            // Digit 0 reads index -1 here, so m_NumImageList is indexed by digit minus one for 1
-            // to 9.
-            m_NumList[m_NumListIndex].sprite2D = m_NumImageList[_index - 1];
+            // m_NumImageList is indexed by digit minus one for 1 to 9; digit 0 uses the last
+            // entry, 9.
+            m_NumList[m_NumListIndex].sprite2D = m_NumImageList[(_index + 9) % 10];
             m_NumList[m_NumListIndex].gameObject.SetActive(true);
             m_NumCountList[m_NumListIndex] = _index;
             m_NumListIndex++;

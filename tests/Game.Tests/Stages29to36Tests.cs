@@ -286,6 +286,7 @@ public class Stages29to36Tests
         Press(t_Popup, t_Pattern.Take(17).Append(1).Select(n => "Touch_NumPad_" + n).ToArray());
         TestHelpers.Run(1.8f);
         Assert.DoesNotContain(t_Tiles, t => t.activeSelf);
+        Assert.False(TestHelpers.Get<UI2DSprite>(t_Popup, "m_ScreenError").gameObject.activeSelf);
 
         Press(t_Popup, t_Pattern.Select(n => "Touch_NumPad_" + n).ToArray());
         Assert.True(t_Open.activeSelf);
@@ -311,6 +312,7 @@ public class Stages29to36Tests
         Type(t_Popup, "31372");
         TestHelpers.Run(1.8f);
         Assert.DoesNotContain(t_Nums, n => n.gameObject.activeSelf);
+        Assert.False(TestHelpers.Get<UI2DSprite>(t_Popup, "m_ScreenError").gameObject.activeSelf);
 
         Type(t_Popup, "31371");
         TestHelpers.Run(1.5f);
@@ -345,8 +347,12 @@ public class Stages29to36Tests
         TestHelpers.Run(1.8f);
         Assert.False(TestHelpers.Get<List<GameObject>>(t_Popup, "m_Left_Wire_1_On_List")[2].activeSelf);
         Assert.True(TestHelpers.Get<List<GameObject>>(t_Popup, "m_Left_Wire_Off_List")[0].activeSelf);
+        Assert.False(TestHelpers.Get<UI2DSprite>(t_Popup, "m_ScreenError").gameObject.activeSelf);
 
-        Press(t_Popup, new[] { "Touch_1", "Touch_White", "Touch_2", "Touch_Yellow", "Touch_3", "Touch_Blue", "Touch_4", "Touch_Purple", "Touch_5", "Touch_Red" }.Concat(t_Right).ToArray());
+        Press(t_Popup, "Touch_1", "Touch_A", "Touch_Yellow"); // the right button picked last takes the colour
+        Assert.True(TestHelpers.Get<List<GameObject>>(t_Popup, "m_Right_Wire_1_On_List")[2].activeSelf);
+        Assert.False(TestHelpers.Get<List<GameObject>>(t_Popup, "m_Left_Wire_1_On_List")[2].activeSelf);
+        Press(t_Popup, new[] { "Touch_1", "Touch_White", "Touch_2", "Touch_Yellow", "Touch_3", "Touch_Blue", "Touch_4", "Touch_Purple", "Touch_5", "Touch_Red" }.Concat(t_Right.Skip(2)).ToArray());
         TestHelpers.Run(1.5f);
 
         Assert.False(t_Popup.gameObject.activeSelf);
@@ -369,6 +375,7 @@ public class Stages29to36Tests
         Type(t_Popup, "13459");
         TestHelpers.Run(1.8f);
         Assert.DoesNotContain(t_Lamps, l => l.activeSelf);
+        Assert.False(TestHelpers.Get<UI2DSprite>(t_Popup, "m_ScreenError").gameObject.activeSelf);
 
         Type(t_Popup, "13458");
         TestHelpers.Run(1.5f);
@@ -413,6 +420,7 @@ public class Stages29to36Tests
         Press(t_Popup, "Touch_NumPad_3", "Touch_NumPad_4", "Touch_NumPad_14", "Touch_NumPad_15");
         TestHelpers.Run(1.8f);
         Assert.DoesNotContain(t_Pads, l => l.activeSelf);
+        Assert.False(TestHelpers.Get<UI2DSprite>(t_Popup, "m_ScreenError").gameObject.activeSelf);
 
         Press(t_Popup, "Touch_NumPad_16", "Touch_NumPad_3", "Touch_NumPad_14", "Touch_NumPad_4");
         TestHelpers.Run(1.5f);
@@ -594,13 +602,18 @@ public class Stages29to36Tests
         TestHelpers.Reset();
         InGameScene.Build(35);
         List<UI2DSprite> t_Nums = Sprites(6);
+        List<Sprite> t_Images = Images(10);
         GameObject t_Error = Go("ScreenError");
         S35_Popup_4 t_Popup = Popup<S35_Popup_4>(p => p.Set("m_ScreenNum", Go("ScreenNum", true)).Set("m_ScreenError", t_Error)
-            .Set("m_ScreenOpen", Go("ScreenOpen")).Set("m_AnimationCurve", Curve()).Set("m_NumList", t_Nums).Set("m_NumImageList", Images(9))
+            .Set("m_ScreenOpen", Go("ScreenOpen")).Set("m_AnimationCurve", Curve()).Set("m_NumList", t_Nums).Set("m_NumImageList", t_Images)
             .Set("m_ScreenErrorList", Sprites(2, true)).Set("m_ScreenOpenList", Sprites(2, true)));
         Obj_Door t_Door = Door();
         Obj_Popup t_Opener = Open("Popup_Door", t_Popup, t_Door.gameObject);
 
+        Type(t_Popup, "0");
+        Assert.Equal(0, TestHelpers.Get<List<int>>(t_Popup, "m_NumCountList")[0]);
+        Assert.Same(t_Images[9], t_Nums[0].sprite2D);
+        t_Popup.Touch_NumPad_Del();
         Type(t_Popup, "697955");
         Assert.True(t_Error.activeSelf);
         TestHelpers.Run(1.8f);
@@ -747,11 +760,12 @@ public class Stages29to36Tests
         TestHelpers.Reset();
         InGameScene.Build(36, "c3_s8_item_botton_star1");
         List<UI2DSprite> t_Nums = Sprites(9);
+        List<Sprite> t_Images = Images(10);
         Collider2D t_Cover = Collider(false);
         GameObject t_Password = Go("Password");
         S36_Popup_9 t_Popup = Popup<S36_Popup_9>(p => p.Set("m_ScreenNum", Go("ScreenNum", true)).Set("m_ScreenError", Go("ScreenError"))
             .Set("m_ScreenOpen", Go("ScreenOpen")).Set("m_DriverArea", Go("DriverArea", true)).Set("m_Cover_Collider", t_Cover).Set("m_Password", t_Password)
-            .Set("m_AnimationCurve", Curve()).Set("m_NumList", t_Nums).Set("m_NumImageList", Images(9))
+            .Set("m_AnimationCurve", Curve()).Set("m_NumList", t_Nums).Set("m_NumImageList", t_Images)
             .Set("m_ScreenErrorList", Sprites(1, true)).Set("m_ScreenOpenList", Sprites(1, true)));
         GameObject t_CoverWorld = Go("cover", true);
         Obj_Door t_Door = Door();
@@ -765,6 +779,10 @@ public class Stages29to36Tests
         Assert.True(t_Password.activeSelf);
         Assert.False(t_CoverWorld.activeSelf);
 
+        Type(t_Popup, "0");
+        Assert.Equal(0, TestHelpers.Get<List<int>>(t_Popup, "m_NumCountList")[0]);
+        Assert.Same(t_Images[9], t_Nums[0].sprite2D);
+        t_Popup.Touch_NumPad_Del();
         Type(t_Popup, "583271469");
         TestHelpers.Run(1.8f);
         Assert.DoesNotContain(t_Nums, n => n.gameObject.activeSelf);

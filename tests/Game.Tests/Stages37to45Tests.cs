@@ -224,6 +224,7 @@ public class Stages37to45Tests
         Type(t_Popup, "8544");
         TestHelpers.Run(1.8f);
         Assert.Equal(0, TestHelpers.Get<int>(t_Popup, "m_OnCount"));
+        Assert.False(TestHelpers.Get<UI2DSprite>(t_Popup, "m_ScreenError").gameObject.activeSelf);
 
         Type(t_Popup, "8543");
         Assert.True(TestHelpers.Get<GameObject>(t_Popup, "m_ScreenOpen").activeSelf);
@@ -440,13 +441,14 @@ public class Stages37to45Tests
     public void S42_DoorDials_851216_OpenTheDoor()
     {
         Scene(42);
-        S42_Popup_4 t_Popup = Popup<S42_Popup_4>();
+        S42_Popup_4 t_Popup = Popup<S42_Popup_4>(p => TestHelpers.Get<GameObject>(p, "m_ScreenOpen").SetActive(false));
         Obj_Door t_Door = Door(3, false);
         t_Door.gameObject.SetActive(false);
         Obj_Popup t_Opener = Open("Popup_DoorPuzzle", t_Popup, t_Door.gameObject);
 
         Dial(t_Popup, 8, 5, 1, 2, 1, 6);
         Assert.Same(List<Sprite>(t_Popup, "m_NumSpriteList")[8], List<UI2DSprite>(t_Popup, "m_NumList_1")[1].sprite2D);
+        Assert.True(TestHelpers.Get<GameObject>(t_Popup, "m_ScreenOpen").activeSelf);
         TestHelpers.Run(1.5f);
 
         Assert.False(t_Opener.gameObject.activeSelf);
@@ -635,6 +637,10 @@ public class Stages37to45Tests
         Obj_Door t_Door = Door();
         Open("Popup_Password", t_Popup, t_Door.gameObject);
 
+        Type(t_Popup, "0");
+        Assert.Equal(0, List<int>(t_Popup, "m_NumCountList")[0]);
+        Assert.Same(List<Sprite>(t_Popup, "m_NumImageList")[9], t_Nums[0].sprite2D);
+        t_Popup.Touch_NumPad_Del();
         Type(t_Popup, "9274");
         TestHelpers.Run(1.8f);
         Assert.DoesNotContain(t_Nums, n => n.gameObject.activeSelf);
