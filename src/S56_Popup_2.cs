@@ -18,20 +18,13 @@ public class S56_Popup_2 : UI_Popup_Base
     private List<GameObject> m_CheeseList = new List<GameObject>();
 
     /// <summary>
-    /// The flame animation starts once and cycles three sprites every 0.5 s, so each full cycle
-    /// takes 1.5 s and m_FireSpriteList needs at least 3 entries.
-    /// </summary>
-    void Start()
-    {
-        StartCoroutine("Loop");  
-    }
-
-    /// <summary>
-    /// The burner sound starts on each enable, and its index is stored as the loop index so
-    /// OnDisable can stop that same sound.
+    /// The burner sound and the flame animation start on each enable; the sound's index is stored
+    /// as the loop index so OnDisable can stop that same sound. The flame cycles three sprites
+    /// every 0.5 s, so each full cycle takes 1.5 s and m_FireSpriteList needs at least 3 entries.
     /// </summary>
     private void OnEnable()
     {
+        StartCoroutine("Loop");
         SoundManager.GetInstance().Play_Stage_SE(COMMON.eSE_InGame.eSE_S1_snd_e01);
 
         int l_Num = SoundManager.GetInstance().Get_SE_Index();

@@ -38,8 +38,8 @@ public class S57_Popup_1 : UI_Popup_Base
 
 	private void Start()
 	{
-		// All rows start at index 0, so the first LED of each row is expected to be active in the
-		// scene.
+		// Row 1 starts at its first LED, row 2 at its second and row 3 at its third; the scene shows
+		// those LEDs active.
 		m_Center_Ledindex_List.Add(0);
 		m_Center_Ledindex_List.Add(1);
 		m_Center_Ledindex_List.Add(2);

@@ -20,16 +20,13 @@ public class S58_Popup_4 : UI_Popup_Base
 	[SerializeField]
 	private List<GameObject> m_Bug3 = new List<GameObject>();
 
-	private void Start()
-	{
-		StartCoroutine("Loop");
-	}
-
 	/// <summary>
-	/// Starts a looping sound while open; its index is stored so OnDisable can stop the same loop.
+	/// Starts the bug animation and a looping sound while open; the sound's index is stored so
+	/// OnDisable can stop the same loop.
 	/// </summary>
 	private void OnEnable()
 	{
+		StartCoroutine("Loop");
 		int num = SoundManager.GetInstance().Play_Stage_SE_Loop(eSE_InGame.eSE_S13_snd_s113_01);
 		SoundManager.GetInstance().Set_LoopIndex(num);
 	}

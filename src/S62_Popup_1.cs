@@ -16,18 +16,17 @@ public class S62_Popup_1 : UI_Popup_Base
 
 	[SerializeField] List<Sprite> m_FlySpriteList = new List<Sprite>();
 
-	void Start()
-	{
-		StartCoroutine("Loop");
-	}
-
 	/// <summary>
-	/// Replays the sound each time the popup is shown while the fly is still there.
+	/// Replays the sound and restarts the sprite loop each time the popup is shown while the fly
+	/// is still there.
 	/// </summary>
 	void OnEnable()
 	{
 		if(m_Fly.gameObject.activeSelf == true)
+		{
 			SoundManager.GetInstance().Play_Stage_SE(COMMON.eSE_InGame.eSE_S1_snd_e01);
+			StartCoroutine("Loop");
+		}
 	}
 
 	IEnumerator Loop()

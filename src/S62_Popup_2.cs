@@ -20,7 +20,8 @@ public class S62_Popup_2 : UI_Popup_Base
 
 	[SerializeField] List<Sprite> m_SpiderSpriteList = new List<Sprite>();
 
-	void Start()
+	// Started on each enable, since hiding the popup stops it.
+	void OnEnable()
 	{
 		StartCoroutine("Loop");
 	}

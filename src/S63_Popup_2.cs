@@ -30,8 +30,8 @@ public class S63_Popup_2 : UI_Popup_Base
     public void Arrow_Up()
     {
         SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S1_snd_e01);
-        // Each press moves alpha by 0.05, so about ten presses from zero cross 0.5.
-        m_Moniter.color += new Color(0f, 0f, 0f, 0.05f);
+        // Each press moves alpha by 0.05 within 0 to 1, so about ten presses from zero cross 0.5.
+        m_Moniter.color = new Color(m_Moniter.color.r, m_Moniter.color.g, m_Moniter.color.b, Mathf.Clamp01(m_Moniter.color.a + 0.05f));
         // Above 0.5 reports 1 and at or below reports 0; every press past the threshold reports
         // again, not just the crossing.
         if (m_Moniter.color.a > 0.5f)
@@ -43,7 +43,7 @@ public class S63_Popup_2 : UI_Popup_Base
     public void Arrow_Down()
     {
         SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S1_snd_e01);
-        m_Moniter.color -= new Color(0f, 0f, 0f, 0.05f);
+        m_Moniter.color = new Color(m_Moniter.color.r, m_Moniter.color.g, m_Moniter.color.b, Mathf.Clamp01(m_Moniter.color.a - 0.05f));
         if (m_Moniter.color.a <= 0.5f)
         {
             m_SuccessFunc(0);

@@ -60,9 +60,8 @@ public class S63_Popup_3 : UI_Popup_Base
         if (m_NumListIndex + 1 <= 4)
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S2_snd_e15);
-            // Sprites here are offset by one, so digit 1 uses index 0; pressing 0 reads index -1
-            // and throws.
-            m_NumList[m_NumListIndex].sprite2D = m_NumImageList[_index - 1];
+            // Sprites here run 1 to 9 then 0, so digit 1 uses index 0 and digit 0 the last, index 9.
+            m_NumList[m_NumListIndex].sprite2D = m_NumImageList[_index == 0 ? 9 : _index - 1];
             m_NumList[m_NumListIndex].gameObject.SetActive(true);
             m_NumCountList[m_NumListIndex] = _index;
             m_NumListIndex++;

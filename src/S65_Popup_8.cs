@@ -266,7 +266,6 @@ public class S65_Popup_8 : UI_Popup_Base
         }
         m_ErrorTime = 1.66f;
         m_ErrorTimer = 0;
-        Common.Shared.m_isPopupAni = false;
 
         if (m_PuzzleIndex == 1)
         {
@@ -287,8 +286,8 @@ public class S65_Popup_8 : UI_Popup_Base
 
         yield return new WaitForSeconds(0.5f);
 
-        // m_PuzzleIndex only changes after the half-second wait. Until then, Set_Num still treats
-        // input as the first puzzle.
+        // m_PuzzleIndex only changes after the half-second wait, so input stays blocked until then.
+        Common.Shared.m_isPopupAni = false;
         if (m_PuzzleIndex == 1)
         {
             m_PuzzleIndex = 2;

@@ -653,7 +653,11 @@ public class Stages56to66Tests
         t_Item.enabled = false;
         GameObject t_FlyOnWeb = Go("fly_on_web"), t_InWeb = Go("in_web", true);
         TestHelpers.Run(1f);
-        Open("Popup_Web", t_Popup, t_FlyOnWeb, t_InWeb);
+        Obj_Popup t_Opener = Open("Popup_Web", t_Popup, t_FlyOnWeb, t_InWeb);
+        Press(t_Popup, "Popup_Close");
+        TestHelpers.Run(0.5f);
+        InGameScene.Tap(t_Opener.gameObject);
+        Assert.True(t_Popup.gameObject.activeSelf);
 
         InGameScene.UseItem("c6_s9_item_web_fly1");
         t_Popup.Use_Item();
@@ -760,8 +764,9 @@ public class Stages56to66Tests
         GameObject t_Closed = Go("closed", true), t_Opened = Go("opened");
         Open("Popup_Box", t_Popup, t_Closed, t_Opened);
 
-        Type(t_Popup, "38539");
+        Type(t_Popup, "38509");
         Assert.True(Part<List<UI2DSprite>>(t_Popup, "m_NumList")[3].gameObject.activeSelf);
+        Assert.Same(Part<List<Sprite>>(t_Popup, "m_NumImageList")[9], Part<List<UI2DSprite>>(t_Popup, "m_NumList")[3].sprite2D);
         Press(t_Popup, "Touch_NumPad_Del", "Touch_NumPad_2");
         TestHelpers.Run(1.5f);
 
@@ -985,7 +990,9 @@ public class Stages56to66Tests
         TestHelpers.Run(2f);
         Assert.False(Part<GameObject>(t_Popup, "m_Puzzle_2_Obj").activeSelf);
         Type(t_Popup, "860804");
-        TestHelpers.Run(2.5f);
+        TestHelpers.Run(1.8f);
+        Press(t_Popup, "Touch_NumPad_Enter");
+        TestHelpers.Run(0.7f);
         Assert.True(Part<GameObject>(t_Popup, "m_Puzzle_2_Obj").activeSelf && !Part<GameObject>(t_Popup, "m_Puzzle_1_Obj").activeSelf);
         Assert.True(t_Door.Get_IsPuzzle_UnLock());
         Type(t_Popup, "7958");
