@@ -18,7 +18,7 @@ public class Button_Inven : MonoBehaviour {
 	{
 		if (m_Spine_UseItemAni.activeSelf)
 		{
-			m_UseItem.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+			m_UseItem.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 		}
 	}
 }

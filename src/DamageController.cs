@@ -57,6 +57,11 @@ public class DamageController : MonoBehaviour
     /// </summary>
     public void Show_DamageType_1(int _typeIndex , vv_Handler _handler ) {
 
+        if (IsInvoking("DamageEnd"))
+        {
+            CancelInvoke("DamageEnd");
+            DamageEnd();
+        }
         Handler = _handler;
         m_isDamage = true;
 
@@ -74,8 +79,8 @@ public class DamageController : MonoBehaviour
             InGame_HpController.GetInstance().Damage(1);
         }
         InGame_CameraController.GetInstance().Set_DamageShake(false);
-        // A second call within two seconds overwrites Handler and m_Index, so only the latest
-        // handler runs and only the latest animation is hidden.
+        // A second call within two seconds first ends the previous damage: its handler runs and its
+        // animation is hidden.
         Invoke("DamageEnd", 2.0f);
     }
 

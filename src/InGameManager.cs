@@ -159,14 +159,13 @@ public class InGameManager : MonoBehaviour {
 
 	public void Set_MenuScene()
 	{
-		COMMON.Common.Shared.m_isPopupAni = false;
-
 		if (m_InGameClear.activeSelf) { //스테이지 클리어 시에는 팝업창 막는거 무시
 		} 
 		else if (COMMON.Common.Shared.m_isPopupAni) {
 			return;
 		}
 
+		COMMON.Common.Shared.m_isPopupAni = false;
 		SceneManager.LoadScene( "Scene_StageSelect" );
 	}
 

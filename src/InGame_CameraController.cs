@@ -92,13 +92,16 @@ public class InGame_CameraController : MonoBehaviour {
 
 		// While popup states are open, the camera transform itself is moved. Otherwise the
 		// CameraTarget object is moved.
-		if (AndroidButton_Manager.GetInstance ().Get_StateCount () > 0) {
-			m_DamageStartPos = this.transform.position;
-		} else {
-			m_DamageStartPos = m_CameraTarget.position;
-		}
+		// A running shake keeps the positions it started from.
+		if (!m_isDamageShake) {
+			if (AndroidButton_Manager.GetInstance ().Get_StateCount () > 0) {
+				m_DamageStartPos = this.transform.position;
+			} else {
+				m_DamageStartPos = m_CameraTarget.position;
+			}
 
-		m_DamageUIStartPos = m_UICamera.transform.position;
+			m_DamageUIStartPos = m_UICamera.transform.position;
+		}
 
 		if ( !_isBig ) {
 			m_ShakePowerAdd = 0.02f;

@@ -52,9 +52,12 @@ public class InGame_HpController : MonoBehaviour
     private float m_Damage = 1;
     public void Damage( int _damage = 1) {
         m_Damage = _damage;
-        // No floor: damage larger than the remaining lives makes the count negative, and then
-        // neither the last-life nor game-over branch fires.
+        // Floored at zero, so damage larger than the remaining lives still reaches game over.
         m_LifeCount -= _damage;
+        if (m_LifeCount < 0)
+        {
+            m_LifeCount = 0;
+        }
         m_Life.text = m_LifeCount.ToString();
         // Each hit starts another DamageLoop; overlapping loops all drain the same bar until each
         // reaches its own target.
@@ -152,8 +155,8 @@ public class InGame_HpController : MonoBehaviour
                 {
                     StopCoroutine("LifeColorLoop");
                     m_LifeBar.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-                    break;
                 }
+                break;
             } 
         }
     }

@@ -48,6 +48,7 @@ public class Inven_Slot : MonoBehaviour
 
     public void Set_Empty()
     {
+        Get_SpriteRenderer();
         m_isSelect = false;
         m_ItemIcon.gameObject.SetActive(false);
         m_ItemIcon.name = "Empty";
@@ -69,6 +70,7 @@ public class Inven_Slot : MonoBehaviour
 
     public string Get_ItemName()
     {
+        Get_SpriteRenderer();
         return m_ItemIcon.name;
     }
 

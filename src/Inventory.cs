@@ -313,6 +313,7 @@ public class Inventory : UI_Popup_Base
             if (m_UseItem == m_SelectItemList[i])
             {
                 CancelUseItem();
+                m_UseItem = null;
             }
 
             //20180713 ADD s3 예외처리//
@@ -359,6 +360,11 @@ public class Inventory : UI_Popup_Base
                     {
                         m_SlotList[i].Set_Item(m_SlotList[j].Get_ItemName());
                         m_SlotList[j].Set_Empty();
+                        // The equipped item follows its name to the new slot.
+                        if (m_UseItem == m_SlotList[j])
+                        {
+                            m_UseItem = m_SlotList[i];
+                        }
                         break;
                     }
                 }
@@ -405,6 +411,7 @@ public class Inventory : UI_Popup_Base
         if (m_UseItem == m_SelectItemList[0])
         {
             CancelUseItem();
+            m_UseItem = null;
         }
         m_SelectItemList[0].Set_Empty();
         Sort();

@@ -515,6 +515,7 @@ public class Obj_Door : Obj
 									{
                                         SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S2_snd_s2_01);
                                         TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName());
+                                        Inventory.Shared.RemoveUsingItem();
 										affectedObjs[0].SetActive(false);
 										affectedObjs[1].SetActive(true);
 									}

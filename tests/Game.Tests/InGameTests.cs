@@ -104,12 +104,15 @@ public class InGameTests
         TestHelpers.Reset();
         string dir = Path.Combine(AppContext.BaseDirectory, "Resources", "Stage_70");
         Directory.CreateDirectory(dir);
-        File.WriteAllText(Path.Combine(dir, "CombineData.xml"), "<CombineData><Item><Name>item_rope_hook</Name><NeedItem>item_rope,item_hook</NeedItem></Item></CombineData>");
+        File.WriteAllText(Path.Combine(dir, "CombineData.xml"), "<CombineData><Item><Name>item_rope_hook</Name><NeedItem>item_rope,item_hook</NeedItem></Item><Item><Name>item_box</Name><NeedItem>item_key,item_paper</NeedItem></Item></CombineData>");
         File.WriteAllText(Path.Combine(dir, "DismantleData.xml"), "<DismantleData><Item><Name>item_box</Name><ResultItem>item_key,item_paper</ResultItem></Item></DismantleData>");
         try
         {
             InGameScene.Build(70, "item_rope", "item_hook", "item_box", "item_rope_hook", "item_key", "item_paper");
             foreach (string item in new[] { "item_rope", "item_hook", "item_box" }) InGameScene.GiveItem(item);
+            Inven.m_SlotList[11].Set_Empty();
+            Assert.Equal("Empty", Inven.m_SlotList[10].Get_ItemName());
+            InGameScene.UseItem("item_box");
 
             InGameScene.Manager.Show_Inventory();
             Assert.True(Inven.transform.GetChild(0).gameObject.activeSelf);
@@ -126,6 +129,7 @@ public class InGameTests
             Inven.Click_CombineButton();
             TestHelpers.Run(3.1f);
             Assert.Equal(new[] { "item_box", "item_rope_hook", "Empty" }, Enumerable.Range(0, 3).Select(Slot));
+            Assert.True(Inven.IsUsingItem("item_box"));
 
             Inven.m_SlotList[0].Select_Item();
             Inven.m_SlotList[1].Select_Item();
@@ -137,6 +141,16 @@ public class InGameTests
             Inven.Click_DismantleButton();
             TestHelpers.Run(1.1f);
             Assert.Equal(new[] { "item_rope_hook", "item_key", "item_paper" }, Enumerable.Range(0, 3).Select(Slot));
+            Assert.False(Inven.IsExistUsingItem());
+
+            TestHelpers.Run(2f);
+            InGameScene.UseItem("item_key");
+            InGameScene.Manager.Show_Inventory();
+            Inven.m_SlotList[1].Select_Item();
+            Inven.m_SlotList[2].Select_Item();
+            Inven.Click_CombineButton();
+            TestHelpers.Run(1.1f);
+            Assert.False(Inven.IsExistUsingItem());
         }
         finally
         {
@@ -161,6 +175,11 @@ public class InGameTests
         Assert.True(Inven.IsUsingItem("s1_pendant1"));
         Assert.Equal(0, Popups);
         Assert.True(Inven.m_UseItemAni.activeSelf);
+        Button_Inven button = TestHelpers.Make<Button_Inven>("Button_UseItem", b => b.Set("m_Spine_UseItemAni", Inven.m_UseItemAni).Set("m_UseItem", Inven.m_UseItemImage.transform));
+        button.UseItemState_Press();
+        Assert.Equal(0.8f, Inven.m_UseItemImage.transform.localScale.x);
+        button.UseItemState_Release();
+        Assert.Equal(1f, Inven.m_UseItemImage.transform.localScale.x);
 
         InGameScene.Tap(holder.gameObject);
         Animator atFinger = InGameScene.Touch.m_Touch_UseItem;

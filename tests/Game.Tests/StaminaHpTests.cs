@@ -117,8 +117,10 @@ public class StaminaHpTests
         TestHelpers.Make<InGame_HpController>("Hp", c => c.Set("m_SpineHeart", t_Heart).Set("m_Life", t_Life)
             .Set("m_LifeBar", t_Bar).Set("m_InGame_GameOver", t_GameOver));
         SkeletonAnimation t_Effect = TestHelpers.Make<SkeletonAnimation>("Effect");
+        SkeletonAnimation t_Effect2 = TestHelpers.Make<SkeletonAnimation>("Effect2");
         t_Effect.gameObject.SetActive(false);
-        DamageController t_Damage = TestHelpers.Make<DamageController>("Damage", c => c.Set("m_SpineDamageList", new System.Collections.Generic.List<SkeletonAnimation> { t_Effect }));
+        t_Effect2.gameObject.SetActive(false);
+        DamageController t_Damage = TestHelpers.Make<DamageController>("Damage", c => c.Set("m_SpineDamageList", new System.Collections.Generic.List<SkeletonAnimation> { t_Effect, t_Effect2 }));
         TestHelpers.Run(0.1f);
 
         bool t_Ended = false;
@@ -141,6 +143,33 @@ public class StaminaHpTests
         Assert.Equal("2", t_Life.text);
         Assert.Equal(1f, t_Bar.fillAmount);
         Assert.Equal("ani_1_1", t_Heart.AnimationName);
+
+        // A second hit while the first still plays: each handler runs once, the flag holds until the last ends.
+        t_GameOver.SetActive(false);
+        int t_Ends = 0;
+        t_Damage.Show_DamageType_1(0, () => t_Ends++);
+        TestHelpers.Run(1f);
+        t_Damage.Show_DamageType_1(1, () => t_Ends++);
+        Assert.Equal(1, t_Ends);
+        Assert.False(t_Effect.gameObject.activeSelf);
+        TestHelpers.Run(1.1f);
+        Assert.True(DamageController.IsDamage);
+        Assert.True(t_Effect2.gameObject.activeSelf);
+        TestHelpers.Run(1f);
+        Assert.Equal(2, t_Ends);
+        Assert.False(DamageController.IsDamage);
+        Assert.False(t_Effect2.gameObject.activeSelf);
+        Assert.True(t_GameOver.activeSelf);
+
+        // Damage past the remaining lives still ends at zero and game over.
+        t_GameOver.SetActive(false);
+        InGame_HpController.GetInstance().Life_Reset();
+        TestHelpers.Run(1.1f);
+        InGame_HpController.GetInstance().Damage(3);
+        TestHelpers.Run(1f);
+        Assert.Equal("0", t_Life.text);
+        Assert.Equal(0f, t_Bar.fillAmount);
+        Assert.True(t_GameOver.activeSelf);
     }
 
     [Theory]
