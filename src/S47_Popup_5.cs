@@ -46,8 +46,9 @@ public class S47_Popup_5 : UI_Popup_Base
 
     private void OnEnable()
     {
-        // Reopening clears the typed digits and hides them.
+        // Reopening clears the typed digits and hides them, and hides the error screen.
         m_NumListIndex = 0;
+        m_ScreenError.SetActive(false);
         m_NumCountList.Add(-1);
         m_NumCountList.Add(-1);
         m_NumCountList.Add(-1);

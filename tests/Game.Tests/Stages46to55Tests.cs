@@ -97,6 +97,7 @@ public class Stages46to55Tests
         Assert.False(p.gameObject.activeSelf);
 
         InGameScene.Tap(m_Opener.gameObject);
+        Assert.False(TestHelpers.Get<GameObject>(p, "m_ScreenError").activeSelf);
         Press(p, "Touch_NumPad_6 Touch_NumPad_5 Touch_NumPad_3 Touch_NumPad_9 Touch_NumPad_Enter");
         TestHelpers.Run(1.5f);
         Assert.True(machine.enabled);
@@ -345,7 +346,8 @@ public class Stages46to55Tests
         p.Popup_Close();
         TestHelpers.Run(0.5f);
         InGameScene.Tap(m_Opener.gameObject);
-        foreach (string m in "U4 D4 D4 U1 D2 U4 D2 U3 U3 U2 D2 U3 D3 U1 D1 U2".Split(' '))
+        // Down_3 and Down_4 are pressed apart from their own repeats, so a row whose list turns the other way fails.
+        foreach (string m in "U1 U4 D4 U2 D2 D2 U3 D3 U4 U1 D3 U3 D2 U3 D3 U2".Split(' '))
             p.SendMessage((m[0] == 'U' ? "Set_Button_Up_" : "Set_Button_Down_") + m[1]);
         List<Transform> slots = TestHelpers.Get<List<Transform>>(p, "m_PuzzleList_1"), blocks = TestHelpers.Get<List<Transform>>(p, "m_PuzzleBlock");
         Assert.All(Enumerable.Range(0, 16), i => Assert.Same(blocks[i], slots[i].GetChild(0)));
