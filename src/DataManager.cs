@@ -11,8 +11,12 @@ public class DataManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        _container = null;
-        _instance = null;
+        // A duplicate destroyed in Awake leaves the kept instance in place.
+        if (_instance == this)
+        {
+            _container = null;
+            _instance = null;
+        }
     }
 
     /// <summary>
@@ -43,7 +47,10 @@ public class DataManager : MonoBehaviour
     private void Awake()
     {
         if (_instance != null)
+        {
             Destroy(this);
+            return;
+        }
 
         _instance = this;
         DontDestroyOnLoad(this); 

@@ -36,5 +36,6 @@ public class GDPR : MonoBehaviour
             byte[] results = www.downloadHandler.data;
         }
 
+        www.Dispose();
     }
 }

@@ -50,7 +50,11 @@ public class GameCenterManager : MonoBehaviour
     {
         m_Common = null;
         m_DataManager = null;
-        instance = null;
+        // A duplicate destroyed in Awake leaves the kept instance in place.
+        if (instance == this)
+        {
+            instance = null;
+        }
     }
 
     // Use this for initialization
@@ -62,6 +66,7 @@ public class GameCenterManager : MonoBehaviour
             return;
         }
 
+        instance = this;
         DontDestroyOnLoad(gameObject);
 
         m_Common = Common.Shared;
@@ -262,7 +267,7 @@ public class GameCenterManager : MonoBehaviour
     #endregion
     #region Cloud saving
     /// <summary>
-    /// On null, loadedData keeps whatever it held before.
+    /// On null, loadedData stays as the load left it (null), so nothing is passed on.
     /// </summary>
     private void ProcessCloudData(byte[] cloudData)
     {
@@ -301,17 +306,21 @@ public class GameCenterManager : MonoBehaviour
         // ReadCacheOrNetwork may return a cached copy. On conflict, the copy with the longest play
         // time wins.
         isProcessing = true;
+        loadedData = null;
         Debug.Log("Loading game progress from the cloud.");
 
         (Social.Active as PlayGamesPlatform).SavedGame.OpenWithAutomaticConflictResolution(m_saveFileName, GooglePlayGames.BasicApi.DataSource.ReadCacheOrNetwork,
         GooglePlayGames.BasicApi.SavedGame.ConflictResolutionStrategy.UseLongestPlaytime, OnFileOpenToLoad);
-        // Waits frame by frame until OnGameLoad clears isProcessing.
+        // Waits frame by frame until OnGameLoad, or a failed open, clears isProcessing.
         while (isProcessing)
         {
             yield return null;
         }
-        // If reading failed, this passes on whatever loadedData held before.
-        loadAction(loadedData);
+        // Only data read by this load is passed on; a failed open or read passes nothing.
+        if (loadedData != null)
+        {
+            loadAction(loadedData);
+        }
     }
     
     public void SaveToCloud(string dataToSave)
@@ -352,6 +361,7 @@ public class GameCenterManager : MonoBehaviour
         else
         {
             
+            isProcessing = false;
             StageSelectManager.GetInstance().m_Loading.SetActive(false);
             Debug.LogWarning("Error opening Saved Game" + status);
         }
@@ -367,6 +377,7 @@ public class GameCenterManager : MonoBehaviour
         else
         {
             
+            isProcessing = false;
             StageSelectManager.GetInstance().m_Loading.SetActive(false);
             Debug.LogWarning("Error opening Saved Game" + status);
         }

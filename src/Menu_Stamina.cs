@@ -119,8 +119,9 @@ public class Menu_Stamina : MonoBehaviour
 			}
 			else
 			{
-				// Stamina caught up offline is capped at 100, and the timer is cleared with "0".
-				UserData.stamina = 100;
+				// Stamina caught up offline stops at 100 (more bought stays), and the timer is
+				// cleared with "0".
+				UserData.stamina = System.Math.Max( UserData.stamina - count, 100 );
 				m_Text_Time.text = "MAX";
 				
 				if(m_Shop_Text_Time != null)
@@ -214,11 +215,12 @@ public class Menu_Stamina : MonoBehaviour
 				
 				time = m_Time - nowTime;
 				
-				// Only one point is added per due time; further points come on later one-second
-				// ticks.
+				// One point for each 120 s that has passed since the due time, as in Start;
+				// several points stop at 100.
 				if(time <= 0)
 				{
-					UserData.stamina ++ ;
+					int count = (int)( -time / 120 ) + 1;
+					UserData.stamina += System.Math.Max( 1, System.Math.Min( count, 100 - UserData.stamina ) );
 					
 					if( UserData.stamina >= 100 )
 					{
@@ -231,7 +233,7 @@ public class Menu_Stamina : MonoBehaviour
 					}
 					else
 					{
-						strTime = System.DateTime.Now.AddMinutes(2).Ticks.ToString ();
+						strTime = System.DateTime.Now.AddSeconds( time + count * 120 ).Ticks.ToString ();
 						
 						m_Time = (long)( long.Parse( strTime ) * 0.0000001 );
 						time = m_Time - nowTime;

@@ -70,6 +70,7 @@ public class PlatformToolsManager : MonoBehaviour
                         }
                         else
                         {
+                            launchIntent.Dispose();
                             return true;
                         }
                     }
@@ -94,7 +95,15 @@ public class PlatformToolsManager : MonoBehaviour
                 {
                     using (var packageManager = context.Call<AndroidJavaObject>("getPackageManager"))
                     {
-                        installerName = packageManager.Call<string>("getInstallerPackageName", "com.android.vending");
+                        try
+                        {
+                            installerName = packageManager.Call<string>("getInstallerPackageName", "com.android.vending");
+                        }
+                        catch (Exception)
+                        {
+                            // A device throws for a package that is not installed; the name stays
+                            // empty and the browser opens the page.
+                        }
                         
                         if (string.IsNullOrEmpty(installerName))
                         {
@@ -142,9 +151,19 @@ public class PlatformToolsManager : MonoBehaviour
     public string GetGDPRCountryCode()
     {
         string code = "none";
-        AndroidJavaObject manager = new AndroidJavaObject("android.telephony.TelephonyManager");
-        // The Java result replaces the "none" default.
-        code = manager.Call<string>("getNetworkCountryIso");
+
+        // TelephonyManager has no public constructor; the activity gives it as the "phone" service.
+        using (var jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            using (var cu = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                using (var manager = cu.Call<AndroidJavaObject>("getSystemService", "phone"))
+                {
+                    // The Java result replaces the "none" default.
+                    code = manager.Call<string>("getNetworkCountryIso");
+                }
+            }
+        }
 
         return code;
     }

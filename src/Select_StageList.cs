@@ -239,7 +239,9 @@ public class Select_StageList : MonoBehaviour
 
 	void AniEnd()
 	{
-		COMMON.Common.Shared.m_isPopupAni = false;
+		// A box animation still playing keeps taps blocked until BoxEnd.
+		if( !IsInvoking( "BoxEnd" ) )
+			COMMON.Common.Shared.m_isPopupAni = false;
 	}
 
 

@@ -102,13 +102,16 @@ public class Shop_Popup : UI_Popup_Base
                 }
                 else
                 {
-                    UserData.stamina = 100;
+                    // Stops at 100; stamina already above it (bought) stays.
+                    UserData.stamina = System.Math.Max(UserData.stamina - _add, 100);
                     m_Text_Time.text = "MAX";
 
                     DataManager.Shard.Save_Data("Stamina_Time", "0");
                 }
             }
 
+            // OnEnable has started the loop already; only one runs.
+            StopAllCoroutines();
             StartCoroutine("TimeLoop");
         }                
     }
@@ -182,7 +185,9 @@ public class Shop_Popup : UI_Popup_Base
 
                 if (_stamina_Time <= 0)
                 {
-                    UserData.stamina += 1;
+                    // One point for each 120 s passed since the due time, as in Start; several stop at 100.
+                    int _add = (int)(-_stamina_Time / 120) + 1;
+                    UserData.stamina += System.Math.Max(1, System.Math.Min(_add, 100 - UserData.stamina));
 
                     if (UserData.stamina >= 100)
                     {
@@ -191,7 +196,7 @@ public class Shop_Popup : UI_Popup_Base
                     }
                     else
                     {
-                        _Stamina_TimeString = System.DateTime.Now.AddMinutes(2).Ticks.ToString();
+                        _Stamina_TimeString = System.DateTime.Now.AddSeconds(_stamina_Time + _add * 120).Ticks.ToString();
 
                         m_Time = (long)(long.Parse(_Stamina_TimeString) * 1e-7);
                         _stamina_Time = m_Time - _CurrentTimeTicks;

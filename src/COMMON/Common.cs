@@ -68,8 +68,7 @@ namespace COMMON
         private StringBuilder m_Sb = new StringBuilder();
 
         /// <summary>
-        /// The list is never cleared, so calling this again appends 20 more entries after the first
-        /// 20.
+        /// Each call reads the 20 entries afresh, as the stage select loads again.
         /// </summary>
         public void Load_StageDataList()
         {
@@ -77,6 +76,8 @@ namespace COMMON
             {
                 m_DataManager = DataManager.Shard;
             }
+
+            m_StageDataList.Clear();
             
             for (int i = 1; i <= 10; i++)
             {
@@ -111,12 +112,14 @@ namespace COMMON
             // The key looks like "Chapter_2_UnlockStage_3".
             string t_UnlockData = m_DataManager.Load_Data(m_Sb.ToString());
 
-            // With no saved key, stage 1 of each chapter is stored as unlocked for later loads.
-            // This entry's m_IsOpen keeps its default.
+            // With no saved key, stage 1 of each chapter is stored and loaded as unlocked.
             if (t_UnlockData == null)
             {
                 if (_index == 1)
+                {
                     m_DataManager.Save_Data(m_Sb.ToString(), bool.TrueString);
+                    t_DataClass.m_IsOpen = true;
+                }
             }
             else
             {
@@ -185,12 +188,12 @@ namespace COMMON
             if (t_GetBoxData == null)
             {
                 // On first load, the box flag is seeded True for the listed stages and False for
-                // the rest. This entry's m_IsBox keeps its default until the next load reads the
-                // stored value.
+                // the rest, and this entry takes the seeded value.
                 if ((_chapter == 1 && (_index == 5 || _index == 6 || _index == 9 || _index == 10))
                 || (_chapter == 2 && (_index == 7 || _index == 8 || _index == 9 || _index == 10)))
                 {
                     m_DataManager.Save_Data(m_Sb.ToString(), bool.TrueString);
+                    t_DataClass.m_IsBox = true;
                 }
                 else
                 {

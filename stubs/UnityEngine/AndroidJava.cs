@@ -14,6 +14,8 @@ namespace UnityEngine
         public static string InstallerPackageName;
         /// <summary>Host: every intent given to the activity's startActivity, in order.</summary>
         public static readonly List<AndroidJavaObject> StartedActivities = new List<AndroidJavaObject>();
+        /// <summary>For a test's own call only: fail where a device fails — a TelephonyManager has no public constructor, and asking the installer of a package not installed throws.</summary>
+        public static bool DeviceErrors;
 
         static AndroidJavaObject()
         {
@@ -28,6 +30,7 @@ namespace UnityEngine
             InstalledPackages.AddRange((Environment.GetEnvironmentVariable("GAME_INSTALLED_PACKAGES") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
             InstallerPackageName = Environment.GetEnvironmentVariable("GAME_INSTALLER");
             StartedActivities.Clear();
+            DeviceErrors = false;
         }
 
         /// <summary>The Java class of this object, e.g. "android.content.Intent".</summary>
@@ -41,8 +44,11 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className, params object[] args)
         {
+            if (DeviceErrors && className == "android.telephony.TelephonyManager") throw new MissingMethodException(className, "<init>");
             JavaClass = className;
         }
+
+        private AndroidJavaObject() { }
 
         public T Call<T>(string methodName, params object[] args)
         {
@@ -60,10 +66,12 @@ namespace UnityEngine
             {
                 case "android.telephony.TelephonyManager.getNetworkCountryIso": return NetworkCountryIso;
                 case "android.app.Activity.getApplicationContext": return new AndroidJavaObject("android.content.Context");
+                case "android.app.Activity.getSystemService": return new AndroidJavaObject { JavaClass = "android.telephony.TelephonyManager" };
                 case "android.content.Context.getPackageManager": return new AndroidJavaObject("android.content.pm.PackageManager");
                 case "android.content.pm.PackageManager.getLaunchIntentForPackage":
                     return InstalledPackages.Contains((string)args[0]) ? new AndroidJavaObject("android.content.Intent") { Package = (string)args[0] } : null;
                 case "android.content.pm.PackageManager.getInstallerPackageName":
+                    if (DeviceErrors && !InstalledPackages.Contains((string)args[0])) throw new ArgumentException((string)args[0]);
                     return InstalledPackages.Contains((string)args[0]) ? InstallerPackageName : null;
                 case "android.content.Intent.setAction": Action = (string)args[0]; return this;
                 case "android.content.Intent.addCategory": Categories.Add((string)args[0]); return this;

@@ -148,8 +148,11 @@ public class ConsentGateTests
     public void Device_calls_answer_from_the_device_and_open_the_developer_page()
     {
         TestHelpers.Reset();
+        AndroidJavaObject.DeviceErrors = true;
         AndroidJavaObject.InstalledPackages.Add("com.android.vending");
+        AndroidJavaObject.NetworkCountryIso = "de";
         PlatformToolsManager tools = PlatformToolsManager.Instance;
+        Assert.Equal("de", tools.GetGDPRCountryCode());
         Assert.True(tools.IsAppInstalled("com.android.vending"));
         Assert.False(tools.IsAppInstalled("com.example.other"));
         Assert.Equal(Application.version, tools.GetAppBundleVersion());
@@ -165,5 +168,10 @@ public class ConsentGateTests
         AndroidJavaObject.InstallerPackageName = null;
         tools.OpenMoregame();
         Assert.Equal(new[] { DeveloperPage }, Application.OpenedURLs);
+
+        // Without the store app the installer query throws on a device; the browser opens the page.
+        AndroidJavaObject.InstalledPackages.Clear();
+        tools.OpenMoregame();
+        Assert.Equal(new[] { DeveloperPage, DeveloperPage }, Application.OpenedURLs);
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
 using Servers;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -193,6 +195,48 @@ public class SettingsTests
         Assert.True(Prefs.GetBoolean(PrefsKeys.isAgreeGDPR, false));
         Assert.Equal(1f, stage2.color.r);
         Assert.False(StageSelectManager.GetInstance().m_Loading.activeSelf);
+    }
+
+    [Fact]
+    public void A_failed_cloud_open_loads_nothing_and_later_loads_still_run()
+    {
+        Setting_Popup settings = Settings();
+        TestHelpers.Make<GameCenterManager>();
+        GameServices.Instance.LogIn();
+        UserData.coin = 120;
+        settings.Cloud_Save();
+        UserData.coin = 0;
+
+        // With saved games off on the platform, opening the file fails for a save and for a load.
+        PlayGamesPlatform.InitializeInstance(PlayGamesClientConfiguration.DefaultConfiguration);
+        PlayGamesPlatform.Activate();
+        settings.Cloud_Save();
+        settings.Cloud_Load();
+        TestHelpers.Run(0.1f);
+        Assert.Equal(0, UserData.coin);
+        Assert.False(StageSelectManager.GetInstance().m_Loading.activeSelf);
+
+        PlayGamesPlatform.InitializeInstance(new PlayGamesClientConfiguration.Builder().EnableSavedGames().Build());
+        PlayGamesPlatform.Activate();
+        settings.Cloud_Load();
+        TestHelpers.Run(0.1f);
+        Assert.Equal(120, UserData.coin);
+    }
+
+    [Fact]
+    public void A_second_Google_Play_manager_removes_itself_and_keeps_the_first()
+    {
+        TestHelpers.Reset();
+        GameCenterManager center = TestHelpers.Make<GameCenterManager>();
+        UnityEngine.SocialPlatforms.ISocialPlatform platform = Social.Active;
+        GameCenterManager second = TestHelpers.Make<GameCenterManager>();
+        TestHelpers.Run(0.02f);
+        GameCenterManager third = TestHelpers.Make<GameCenterManager>();
+        TestHelpers.Run(0.02f);
+        Assert.False(second);
+        Assert.False(third);
+        Assert.Same(center, GameCenterManager.GetInstance());
+        Assert.Same(platform, Social.Active);
     }
 
     [Fact]

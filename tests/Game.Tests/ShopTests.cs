@@ -221,4 +221,17 @@ public class ShopTests
         Assert.Equal("33/100", m_PopupStamina.text);
         Assert.Equal("11", m_ShopHp.text);
     }
+
+    [Fact]
+    public void InGameShopFirstOpenCatchesUpEveryStaminaPoint()
+    {
+        TestHelpers.Reset();
+        UserData.stamina = 50;
+        DataManager.Shard.Save_Data("Stamina_Time", System.DateTime.Now.AddSeconds(-250).Ticks.ToString());
+        MakeShop(true);
+        InGameManager.GetInstance().Show_ShopPopup();
+        TestHelpers.Run(0.1f);
+        Assert.Equal(53, UserData.stamina);
+        Assert.Equal("53/100", m_PopupStamina.text);
+    }
 }

@@ -103,6 +103,26 @@ public class StageSelectTests
     }
 
     [Fact]
+    public void A_first_launch_loads_each_chapters_first_stage_open_and_the_listed_boxes()
+    {
+        TestHelpers.Reset();
+        Build();
+        List<st_StageData> t_List = Common.Shared.m_StageDataList;
+        Assert.True(t_List[0].m_IsOpen && t_List[10].m_IsOpen);
+        Assert.False(t_List[1].m_IsOpen);
+        Assert.True(t_List[4].m_IsBox && t_List[16].m_IsBox);
+        Assert.False(t_List[3].m_IsBox);
+
+        // Back on the stage select once stage 2 is unlocked: the list is read again, not added to.
+        DataManager.Shard.Save_Data("Chapter_1_UnlockStage_2", bool.TrueString);
+        SceneManager.LoadScene("Scene_StageSelect");
+        TestHelpers.Run(0.02f);
+        Build();
+        Assert.Equal(20, t_List.Count);
+        Assert.True(t_List[1].m_IsOpen);
+    }
+
+    [Fact]
     public void A_swipe_moves_the_strip_a_page_and_stops_at_the_ends()
     {
         TestHelpers.Reset();

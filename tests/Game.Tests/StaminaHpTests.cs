@@ -55,10 +55,28 @@ public class StaminaHpTests
         Assert.Equal(54, UserData.stamina);
         Assert.Contains(m_Time.text, new[] { "02:00", "01:59" });
 
+        // Resumed after 250 s suspended: three points, and 110 s to the next.
+        SaveDue(-250);
+        TestHelpers.Run(1.1f);
+        Assert.Equal(57, UserData.stamina);
+        Assert.Contains(m_Time.text, new[] { "01:50", "01:49" });
+
         UserData.stamina = 99;
         SaveDue(-1);
         TestHelpers.Run(1.1f);
         Assert.Equal(100, UserData.stamina);
+        Assert.Equal("MAX", m_Time.text);
+        Assert.Equal("0", DataManager.Shard.Load_Data("Stamina_Time"));
+    }
+
+    [Fact]
+    public void StaminaBoughtAboveTheCapIsKeptOnRestart()
+    {
+        TestHelpers.Reset();
+        UserData.stamina = 150;
+        SaveDue(-250);
+        MakeStamina();
+        Assert.Equal(150, UserData.stamina);
         Assert.Equal("MAX", m_Time.text);
         Assert.Equal("0", DataManager.Shard.Load_Data("Stamina_Time"));
     }
