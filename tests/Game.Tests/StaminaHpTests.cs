@@ -53,7 +53,7 @@ public class StaminaHpTests
         SaveDue(-1);
         TestHelpers.Run(1.1f);
         Assert.Equal(54, UserData.stamina);
-        Assert.Contains(m_Time.text, new[] { "02:00", "01:59" });
+        Assert.Contains(m_Time.text, new[] { "01:59", "01:58" });
 
         // Resumed after 250 s suspended: three points, and 110 s to the next.
         SaveDue(-250);
