@@ -21,29 +21,29 @@ public class S9_BasePuzzle : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        var _indexArray = new List<int>();
-        _indexArray.Add(0);
-        _indexArray.Add(1);
-        _indexArray.Add(2);
-        _indexArray.Add(3);
+        var indexList = new List<int>();
+        indexList.Add(0);
+        indexList.Add(1);
+        indexList.Add(2);
+        indexList.Add(3);
 
         // Drawing from the shrinking list and removing the pick ensures no two buttons share an
         // order value.
-        int _index = Random.Range(0, _indexArray.Count);
-        m_ButtonList[0].Set_Index(_indexArray[_index]);
-        _indexArray.RemoveAt(_index);
+        int pick = Random.Range(0, indexList.Count);
+        m_ButtonList[0].Set_Index(indexList[pick]);
+        indexList.RemoveAt(pick);
 
-        _index = Random.Range(0, _indexArray.Count);
-        m_ButtonList[1].Set_Index(_indexArray[_index]);
-        _indexArray.RemoveAt(_index);
+        pick = Random.Range(0, indexList.Count);
+        m_ButtonList[1].Set_Index(indexList[pick]);
+        indexList.RemoveAt(pick);
 
-        _index = Random.Range(0, _indexArray.Count);
-        m_ButtonList[2].Set_Index(_indexArray[_index]);
-        _indexArray.RemoveAt(_index);
+        pick = Random.Range(0, indexList.Count);
+        m_ButtonList[2].Set_Index(indexList[pick]);
+        indexList.RemoveAt(pick);
 
-        _index = Random.Range(0, _indexArray.Count);
-        m_ButtonList[3].Set_Index(_indexArray[_index]);
-        _indexArray.RemoveAt(_index);
+        pick = Random.Range(0, indexList.Count);
+        m_ButtonList[3].Set_Index(indexList[pick]);
+        indexList.RemoveAt(pick);
     }
 
     /// <summary>
