@@ -43,13 +43,13 @@ public class S11_Popup_1 : UI_Popup_Base
         // Each wheel starts showing 9,0,1,2, so its checked digit starts at 0.
         for (int i = 0; i < 6; i++)
         {
-            List<int> DDD = new List<int>();
-            DDD.Add(9);
-            DDD.Add(0);
-            DDD.Add(1);
-            DDD.Add(2);
+            List<int> wheelDigits = new List<int>();
+            wheelDigits.Add(9);
+            wheelDigits.Add(0);
+            wheelDigits.Add(1);
+            wheelDigits.Add(2);
 
-            m_NumListIndex.Add(DDD);
+            m_NumListIndex.Add(wheelDigits);
         }
     }
 
