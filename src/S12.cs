@@ -43,29 +43,29 @@ public class S12_BasePuzzle : MonoBehaviour
 
         // Each button draws a distinct index 0..5 without replacement, so the six buttons always
         // hold a permutation and the solution order changes every run.
-        int DDD = Random.Range(0, StartIndexList.Count);
-        m_ButtonList[0].Set_Index(StartIndexList[DDD]);
-        StartIndexList.RemoveAt(DDD);
+        int pick = Random.Range(0, StartIndexList.Count);
+        m_ButtonList[0].Set_Index(StartIndexList[pick]);
+        StartIndexList.RemoveAt(pick);
 
-        DDD = Random.Range(0, StartIndexList.Count);
-        m_ButtonList[1].Set_Index(StartIndexList[DDD]);
-        StartIndexList.RemoveAt(DDD);
+        pick = Random.Range(0, StartIndexList.Count);
+        m_ButtonList[1].Set_Index(StartIndexList[pick]);
+        StartIndexList.RemoveAt(pick);
 
-        DDD = Random.Range(0, StartIndexList.Count);
-        m_ButtonList[2].Set_Index(StartIndexList[DDD]);
-        StartIndexList.RemoveAt(DDD);
+        pick = Random.Range(0, StartIndexList.Count);
+        m_ButtonList[2].Set_Index(StartIndexList[pick]);
+        StartIndexList.RemoveAt(pick);
 
-        DDD = Random.Range(0, StartIndexList.Count);
-        m_ButtonList[3].Set_Index(StartIndexList[DDD]);
-        StartIndexList.RemoveAt(DDD);
+        pick = Random.Range(0, StartIndexList.Count);
+        m_ButtonList[3].Set_Index(StartIndexList[pick]);
+        StartIndexList.RemoveAt(pick);
 
-        DDD = Random.Range(0, StartIndexList.Count);
-        m_ButtonList[4].Set_Index(StartIndexList[DDD]);
-        StartIndexList.RemoveAt(DDD);
+        pick = Random.Range(0, StartIndexList.Count);
+        m_ButtonList[4].Set_Index(StartIndexList[pick]);
+        StartIndexList.RemoveAt(pick);
 
-        DDD = Random.Range(0, StartIndexList.Count);
-        m_ButtonList[5].Set_Index(StartIndexList[DDD]);
-        StartIndexList.RemoveAt(DDD);
+        pick = Random.Range(0, StartIndexList.Count);
+        m_ButtonList[5].Set_Index(StartIndexList[pick]);
+        StartIndexList.RemoveAt(pick);
 
         // The coroutine runs for the object's lifetime and only acts while m_isChainMove is set.
         StartCoroutine("ChainLoop");
@@ -111,18 +111,18 @@ public class S12_BasePuzzle : MonoBehaviour
             m_isChainMove = true;
         }
 
-        bool DDD = true;
+        bool isAllOn = true;
         for (int i = 0; i < m_ButtonList.Count; i++)
         {
             if (m_ButtonList[i].Get_IsButtonOn() == false)
             {
-                DDD = false;
+                isAllOn = false;
                 break;
             }
         }
 
         // All six lit means every press was correct, since any wrong press turns every button off.
-        if (DDD)
+        if (isAllOn)
         {
             for (int i = 0; i < m_ButtonList.Count; i++)
             {
