@@ -446,7 +446,7 @@ public class S13_Popup_7 : UI_Popup_Base
     {
         SoundManager.GetInstance().Play_Stage_SE(COMMON.eSE_InGame.eSE_S13_snd_s44_01);
 
-        float m_MoveTimer = 0;
+        float moveTimer = 0;
 
         while (true)
         {
@@ -454,10 +454,10 @@ public class S13_Popup_7 : UI_Popup_Base
 
             // Time goes from 0 to 1 at a rate of 2 per second, so each turn takes about 0.5 s. The
             // last line snaps the plate to the exact target.
-            m_PlateTF.localEulerAngles = Vector3.Lerp(m_curEulerAngles, m_nextEulerAngles, m_MoveTimer);
-            m_MoveTimer += 2.0f * Time.deltaTime;
+            m_PlateTF.localEulerAngles = Vector3.Lerp(m_curEulerAngles, m_nextEulerAngles, moveTimer);
+            moveTimer += 2.0f * Time.deltaTime;
 
-            if (m_MoveTimer >= 1.0f)
+            if (moveTimer >= 1.0f)
                 break;
         }
 
