@@ -147,23 +147,22 @@ public class S18_SlotPuzzle : MonoBehaviour {
             // Once stopped, every frame snaps the five symbols to exact rows so float drift from
             // Lerp cannot accumulate; rows are 0.8 apart around the current index.
             if (m_Next_Slot_1_Index <= 0) {
-                var z = 0;
                 m_Slot_1[m_Cur_Slot_1_Index].localPosition = new Vector3(m_Slot_1[m_Cur_Slot_1_Index].localPosition.x, -0.114f, 0);
-                z = m_Cur_Slot_1_Index + 1;
-                if (z > 4) z = 0;
-                m_Slot_1[z].localPosition = new Vector3(m_Slot_1[z].localPosition.x, 0.686f, 0);
+                var symbol = m_Cur_Slot_1_Index + 1;
+                if (symbol > 4) symbol = 0;
+                m_Slot_1[symbol].localPosition = new Vector3(m_Slot_1[symbol].localPosition.x, 0.686f, 0);
 
-                z++;
-                if (z > 4) z = 0;
-                m_Slot_1[z].localPosition = new Vector3(m_Slot_1[z].localPosition.x, 1.4860001f, 0);
+                symbol++;
+                if (symbol > 4) symbol = 0;
+                m_Slot_1[symbol].localPosition = new Vector3(m_Slot_1[symbol].localPosition.x, 1.4860001f, 0);
 
-                z++;
-                if (z > 4) z = 0;
-                m_Slot_1[z].localPosition = new Vector3(m_Slot_1[z].localPosition.x, -1.714f, 0);
+                symbol++;
+                if (symbol > 4) symbol = 0;
+                m_Slot_1[symbol].localPosition = new Vector3(m_Slot_1[symbol].localPosition.x, -1.714f, 0);
 
-                z++;
-                if (z > 4) z = 0;
-                m_Slot_1[z].localPosition = new Vector3(m_Slot_1[z].localPosition.x, -0.914f, 0);
+                symbol++;
+                if (symbol > 4) symbol = 0;
+                m_Slot_1[symbol].localPosition = new Vector3(m_Slot_1[symbol].localPosition.x, -0.914f, 0);
             }
 
             if (m_Next_Slot_2_Index > 0) {
@@ -195,23 +194,22 @@ public class S18_SlotPuzzle : MonoBehaviour {
             }
 
             if (m_Next_Slot_2_Index <= 0) {
-                var z = 0;
                 m_Slot_2[m_Cur_Slot_2_Index].localPosition = new Vector3(m_Slot_2[m_Cur_Slot_2_Index].localPosition.x, -0.114f, 0);
-                z = m_Cur_Slot_2_Index + 1;
-                if (z > 4) z = 0;
-                m_Slot_2[z].localPosition = new Vector3(m_Slot_2[z].localPosition.x, 0.686f, 0);
+                var symbol = m_Cur_Slot_2_Index + 1;
+                if (symbol > 4) symbol = 0;
+                m_Slot_2[symbol].localPosition = new Vector3(m_Slot_2[symbol].localPosition.x, 0.686f, 0);
 
-                z++;
-                if (z > 4) z = 0;
-                m_Slot_2[z].localPosition = new Vector3(m_Slot_2[z].localPosition.x, 1.4860001f, 0);
+                symbol++;
+                if (symbol > 4) symbol = 0;
+                m_Slot_2[symbol].localPosition = new Vector3(m_Slot_2[symbol].localPosition.x, 1.4860001f, 0);
 
-                z++;
-                if (z > 4) z = 0;
-                m_Slot_2[z].localPosition = new Vector3(m_Slot_2[z].localPosition.x, -1.714f, 0);
+                symbol++;
+                if (symbol > 4) symbol = 0;
+                m_Slot_2[symbol].localPosition = new Vector3(m_Slot_2[symbol].localPosition.x, -1.714f, 0);
 
-                z++;
-                if (z > 4) z = 0;
-                m_Slot_2[z].localPosition = new Vector3(m_Slot_2[z].localPosition.x, -0.914f, 0);
+                symbol++;
+                if (symbol > 4) symbol = 0;
+                m_Slot_2[symbol].localPosition = new Vector3(m_Slot_2[symbol].localPosition.x, -0.914f, 0);
             }
 
             if (m_Next_Slot_3_Index > 0) {
@@ -243,23 +241,22 @@ public class S18_SlotPuzzle : MonoBehaviour {
             }
 
             if (m_Next_Slot_3_Index <= 0) {
-                var z = 0;
                 m_Slot_3[m_Cur_Slot_3_Index].localPosition = new Vector3(m_Slot_3[m_Cur_Slot_3_Index].localPosition.x, -0.114f, 0);
-                z = m_Cur_Slot_3_Index + 1;
-                if (z > 4) z = 0;
-                m_Slot_3[z].localPosition = new Vector3(m_Slot_3[z].localPosition.x, 0.686f, 0);
+                var symbol = m_Cur_Slot_3_Index + 1;
+                if (symbol > 4) symbol = 0;
+                m_Slot_3[symbol].localPosition = new Vector3(m_Slot_3[symbol].localPosition.x, 0.686f, 0);
 
-                z++;
-                if (z > 4) z = 0;
-                m_Slot_3[z].localPosition = new Vector3(m_Slot_3[z].localPosition.x, 1.4860001f, 0);
+                symbol++;
+                if (symbol > 4) symbol = 0;
+                m_Slot_3[symbol].localPosition = new Vector3(m_Slot_3[symbol].localPosition.x, 1.4860001f, 0);
 
-                z++;
-                if (z > 4) z = 0;
-                m_Slot_3[z].localPosition = new Vector3(m_Slot_3[z].localPosition.x, -1.714f, 0);
+                symbol++;
+                if (symbol > 4) symbol = 0;
+                m_Slot_3[symbol].localPosition = new Vector3(m_Slot_3[symbol].localPosition.x, -1.714f, 0);
 
-                z++;
-                if (z > 4) z = 0;
-                m_Slot_3[z].localPosition = new Vector3(m_Slot_3[z].localPosition.x, -0.914f, 0);
+                symbol++;
+                if (symbol > 4) symbol = 0;
+                m_Slot_3[symbol].localPosition = new Vector3(m_Slot_3[symbol].localPosition.x, -0.914f, 0);
             }
 
             // Loop ends only when all three reels reach exactly zero steps.
