@@ -154,14 +154,14 @@ public class S32_Popup_1 : UI_Popup_Base
 		{
 			return;
 		}
-		bool flag = false;
+		bool isRejected = false;
 		if (this.m_Left_Select_Button_Num > -1)
 		{
 			for (int i = 0; i < this.m_Left_Button_Connect_Color_List.Count; i++)
 			{
 				if (this.m_Left_Button_Connect_Color_List[this.m_Left_Select_Button_Num] > -1 || this.m_Left_Button_Connect_Color_List[i] == _index)
 				{
-					flag = true;
+					isRejected = true;
 					break;
 				}
 			}
@@ -176,7 +176,7 @@ public class S32_Popup_1 : UI_Popup_Base
 			{
 				if (this.m_Right_Button_Connect_Color_List[this.m_Right_Select_Button_Num] > -1 || this.m_Right_Button_Connect_Color_List[j] == _index)
 				{
-					flag = true;
+					isRejected = true;
 					break;
 				}
 			}
@@ -185,7 +185,7 @@ public class S32_Popup_1 : UI_Popup_Base
 		}
 		// On rejection the selection state is cleared so the next colour press does nothing until
 		// a new button is picked.
-		if (flag)
+		if (isRejected)
 		{
 			this.m_Left_Select_Button_Num = -1;
 			this.m_Right_Select_Button_Num = -1;
@@ -331,16 +331,16 @@ public class S32_Popup_1 : UI_Popup_Base
 		{
 			return;
 		}
-		bool flag = true;
+		bool isFullyWired = true;
 		for (int i = 0; i < this.m_Left_Button_Connect_Color_List.Count; i++)
 		{
 			if (this.m_Left_Button_Connect_Color_List[i] == -1)
 			{
-				flag = false;
+				isFullyWired = false;
 				break;
 			}
 		}
-		if (!flag)
+		if (!isFullyWired)
 		{
 			return;
 		}
@@ -348,25 +348,25 @@ public class S32_Popup_1 : UI_Popup_Base
 		{
 			if (this.m_Right_Button_Connect_Color_List[j] == -1)
 			{
-				flag = false;
+				isFullyWired = false;
 				break;
 			}
 		}
-		if (!flag)
+		if (!isFullyWired)
 		{
 			return;
 		}
-		bool flag2 = false;
+		bool isSuccess = false;
 		// The one accepted layout: a colour index for each left button 0–4 and each right button
 		// 0–4, compared in order.
 		if (this.m_Left_Button_Connect_Color_List[0] == 4 && this.m_Left_Button_Connect_Color_List[1] == 2 && this.m_Left_Button_Connect_Color_List[2] == 0 && this.m_Left_Button_Connect_Color_List[3] == 3 && this.m_Left_Button_Connect_Color_List[4] == 1 && this.m_Right_Button_Connect_Color_List[0] == 2 && this.m_Right_Button_Connect_Color_List[1] == 1 && this.m_Right_Button_Connect_Color_List[2] == 3 && this.m_Right_Button_Connect_Color_List[3] == 4 && this.m_Right_Button_Connect_Color_List[4] == 0)
 		{
-			flag2 = true;
+			isSuccess = true;
 		}
 		// Set before either outcome, so the player's input is blocked both during the one-second
 		// success delay and during the error fade.
 		Common.Shared.m_isPopupAni = true;
-		if (flag2)
+		if (isSuccess)
 		{
 			SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S6_snd_e14);
 			this.m_IsSuccess = true;

@@ -96,16 +96,16 @@ public class S32_Popup_3 : UI_Popup_Base
 		{
 			return;
 		}
-		bool flag = false;
+		bool isSuccess = false;
 		// Success needs these five specific lamps lit. Because exactly five are lit at this point,
 		// no other lamp can be on.
 		if (this.m_NumOn_List[3].activeSelf && this.m_NumOn_List[2].activeSelf && this.m_NumOn_List[0].activeSelf && this.m_NumOn_List[4].activeSelf && this.m_NumOn_List[7].activeSelf)
 		{
-			flag = true;
+			isSuccess = true;
 		}
 		// Blocks input during the success delay or the error fade.
 		Common.Shared.m_isPopupAni = true;
-		if (flag)
+		if (isSuccess)
 		{
 			SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S6_snd_e14);
 			this.m_IsSuccess = true;

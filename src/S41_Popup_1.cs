@@ -402,14 +402,14 @@ public class S41_Popup_1 : UI_Popup_Base
 		{
 			return;
 		}
-		bool flag = false;
+		bool isSuccess = false;
 		// Must match m_SolutionNumCountList entry for entry; editing only one of them desyncs the
 		// puzzle.
 		if (m_NumCountList[0] == 3 && m_NumCountList[1] == 8 && m_NumCountList[2] == 9 && m_NumCountList[3] == 4 && m_NumCountList[4] == 6 && m_NumCountList[5] == 5)
 		{
-			flag = true;
+			isSuccess = true;
 		}
-		if (flag)
+		if (isSuccess)
 		{
 			m_IsSuccess = true;
 			Common.Shared.m_isPopupAni = true;

@@ -70,24 +70,24 @@ public class S42_Popup_3 : UI_Popup_Base
 			return;
 		}
 		// Every wire must be cut before the outcome is decided.
-		bool flag = true;
+		bool allCut = true;
 		for (int i = 0; i < m_Botton_Off_List.Count; i++)
 		{
 			if (m_Botton_Off_List[i].activeSelf)
 			{
-				flag = false;
+				allCut = false;
 			}
 		}
-		if (flag)
+		if (allCut)
 		{
-			bool flag2 = true;
+			bool isMagicSolved = true;
 			// Depends on a scene object named Magic_Success being active, since GameObject.Find
 			// skips inactive objects; renaming it makes every attempt fail.
 			if (GameObject.Find("Magic_Success") == null)
 			{
-				flag2 = false;
+				isMagicSolved = false;
 			}
-			if (flag2)
+			if (isMagicSolved)
 			{
 				m_IsSuccess = true;
 				m_ButtonListObj.SetActive(false);

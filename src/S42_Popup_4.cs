@@ -45,13 +45,13 @@ public class S42_Popup_4 : UI_Popup_Base
 		m_Solution.Add(6);
 		for (int i = 0; i < 6; i++)
 		{
-			List<int> list = new List<int>();
+			List<int> digits = new List<int>();
 			// Starts at 9,0,1,2, so every dial reads 0 at the start.
-			list.Add(9);
-			list.Add(0);
-			list.Add(1);
-			list.Add(2);
-			m_NumListIndex.Add(list);
+			digits.Add(9);
+			digits.Add(0);
+			digits.Add(1);
+			digits.Add(2);
+			m_NumListIndex.Add(digits);
 		}
 	}
 
@@ -136,18 +136,18 @@ public class S42_Popup_4 : UI_Popup_Base
 		{
 			return;
 		}
-		bool flag = true;
+		bool isSuccess = true;
 		for (int i = 0; i < m_NumListIndex.Count; i++)
 		{
 			// Compares the middle digit of each dial; the answer 8,5,1,2,1,6 takes 8, 5, 1, 2, 1
 			// and 6 taps.
 			if (m_Solution[i] != m_NumListIndex[i][1])
 			{
-				flag = false;
+				isSuccess = false;
 				break;
 			}
 		}
-		if (flag)
+		if (isSuccess)
 		{
 			Common.Shared.m_isPopupAni = true;
 			m_IsSuccess = true;
