@@ -136,7 +136,7 @@ public class S31_Popup_4 : UI_Popup_Base
 		// Blocks all input until ErrorLoop or SuccessEnd clears the flag. Every handler returns
 		// early while it is set.
 		Common.Shared.m_isPopupAni = true;
-		if ("31371".Equals(this.m_SolutionString.ToString()))
+		if (m_Solution.Equals(this.m_SolutionString.ToString()))
 		{
 			SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_s8_01);
 			this.m_IsSuccess = true;

@@ -72,7 +72,7 @@ public class S33_Popup_3 : UI_Popup_Base
 				this.m_SolutionString.Append(this.m_NumCountList[i]);
 			}
 		}
-		if ("9075".Equals(this.m_SolutionString.ToString()))
+		if (m_Solution.Equals(this.m_SolutionString.ToString()))
 		{
 			this.m_IsSuccess = true;
 			// Blocks input only after a match, during the one-second delay before SuccessEnd runs.
