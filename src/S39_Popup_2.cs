@@ -29,13 +29,13 @@ public class S39_Popup_2 : UI_Popup_Base
 	/// <summary>
 	/// The sawtooth index placed in each of the three slots, or -1 while the slot is still empty.
 	/// </summary>
-	private List<int> m_Solution = new List<int>();
+	private List<int> m_PlacedGearList = new List<int>();
 
 	private void Start()
 	{
-		m_Solution.Add(-1);
-		m_Solution.Add(-1);
-		m_Solution.Add(-1);
+		m_PlacedGearList.Add(-1);
+		m_PlacedGearList.Add(-1);
+		m_PlacedGearList.Add(-1);
 	}
 
 	public void Use_Item_1()
@@ -91,10 +91,10 @@ public class S39_Popup_2 : UI_Popup_Base
 
 			m_DeviceList[0].gameObject.SetActive(true);
 			m_DeviceList[0].sprite2D = m_DeviceSpriteList[index];
-			m_Solution[0] = index;
+			m_PlacedGearList[0] = index;
 
 			// The device runs only once all three slots are filled.
-			if(m_Solution[0] > -1 && m_Solution[1] > -1 && m_Solution[2] > -1)
+			if(m_PlacedGearList[0] > -1 && m_PlacedGearList[1] > -1 && m_PlacedGearList[2] > -1)
 			{
 				Start_Ani();
 			}
@@ -150,9 +150,9 @@ public class S39_Popup_2 : UI_Popup_Base
 
 			m_DeviceList[1].gameObject.SetActive(true);
 			m_DeviceList[1].sprite2D = m_DeviceSpriteList[index];
-			m_Solution[1] = index;
+			m_PlacedGearList[1] = index;
 
-			if(m_Solution[0] > -1 && m_Solution[1] > -1 && m_Solution[2] > -1)
+			if(m_PlacedGearList[0] > -1 && m_PlacedGearList[1] > -1 && m_PlacedGearList[2] > -1)
 			{
 				Start_Ani();
 			}
@@ -208,9 +208,9 @@ public class S39_Popup_2 : UI_Popup_Base
 
 			m_DeviceList[2].gameObject.SetActive(true);
 			m_DeviceList[2].sprite2D = m_DeviceSpriteList[index];
-			m_Solution[2] = index;
+			m_PlacedGearList[2] = index;
 
-			if(m_Solution[0] > -1 && m_Solution[1] > -1 && m_Solution[2] > -1)
+			if(m_PlacedGearList[0] > -1 && m_PlacedGearList[1] > -1 && m_PlacedGearList[2] > -1)
 			{
 				Start_Ani();
 			}
@@ -232,7 +232,7 @@ public class S39_Popup_2 : UI_Popup_Base
 		bool isSuccess = false;
 
 		// The only accepted order is red, black, yb, matching indices 2, 5 and 6.
-		if(m_Solution[0] == 2 && m_Solution[1] == 5 && m_Solution[2] == 6)
+		if(m_PlacedGearList[0] == 2 && m_PlacedGearList[1] == 5 && m_PlacedGearList[2] == 6)
 		{
 			isSuccess = true;
 		}
