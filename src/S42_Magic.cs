@@ -26,24 +26,24 @@ public class S42_Magic : Obj_ExistHidedItem
 	private GameObject m_Success;
 
 	/// <summary>
-	/// Next free slot in m_Index, moved past the end once the check has run; it has no upper
+	/// Next free slot in m_PourOrder, moved past the end once the check has run; it has no upper
 	/// guard, so a sixth potion after five would index out of range.
 	/// </summary>
-	private int _index;
+	private int m_PourCount;
 
 	/// <summary>
 	/// Records the order potions were poured as colour codes: R=0, Y=1, G=2, B=3, P=4; -1 means
 	/// empty.
 	/// </summary>
-	private List<int> m_Index = new List<int>();
+	private List<int> m_PourOrder = new List<int>();
 
 	private void Start()
 	{
-		m_Index.Add(-1);
-		m_Index.Add(-1);
-		m_Index.Add(-1);
-		m_Index.Add(-1);
-		m_Index.Add(-1);
+		m_PourOrder.Add(-1);
+		m_PourOrder.Add(-1);
+		m_PourOrder.Add(-1);
+		m_PourOrder.Add(-1);
+		m_PourOrder.Add(-1);
 	}
 
 	protected override bool IsCanFind()
@@ -60,8 +60,8 @@ public class S42_Magic : Obj_ExistHidedItem
 			TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName());
 			Inventory.Shared.RemoveUsingItem();
 			m_R.SetActive(true);
-			m_Index[_index] = 0;
-			_index++;
+			m_PourOrder[m_PourCount] = 0;
+			m_PourCount++;
 		}
 		else if (Inventory.Shared.IsUsingItem("c4_s6_item_potion_2"))
 		{
@@ -69,8 +69,8 @@ public class S42_Magic : Obj_ExistHidedItem
 			TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName());
 			Inventory.Shared.RemoveUsingItem();
 			m_B.SetActive(true);
-			m_Index[_index] = 3;
-			_index++;
+			m_PourOrder[m_PourCount] = 3;
+			m_PourCount++;
 		}
 		else if (Inventory.Shared.IsUsingItem("c4_s6_item_potion_3"))
 		{
@@ -78,8 +78,8 @@ public class S42_Magic : Obj_ExistHidedItem
 			TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName());
 			Inventory.Shared.RemoveUsingItem();
 			m_G.SetActive(true);
-			m_Index[_index] = 2;
-			_index++;
+			m_PourOrder[m_PourCount] = 2;
+			m_PourCount++;
 		}
 		else if (Inventory.Shared.IsUsingItem("c4_s6_item_potion_4"))
 		{
@@ -87,8 +87,8 @@ public class S42_Magic : Obj_ExistHidedItem
 			TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName());
 			Inventory.Shared.RemoveUsingItem();
 			m_P.SetActive(true);
-			m_Index[_index] = 4;
-			_index++;
+			m_PourOrder[m_PourCount] = 4;
+			m_PourCount++;
 		}
 		else if (Inventory.Shared.IsUsingItem("c4_s6_item_potion_5"))
 		{
@@ -96,14 +96,14 @@ public class S42_Magic : Obj_ExistHidedItem
 			TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName());
 			Inventory.Shared.RemoveUsingItem();
 			m_Y.SetActive(true);
-			m_Index[_index] = 1;
-			_index++;
+			m_PourOrder[m_PourCount] = 1;
+			m_PourCount++;
 		}
 		// The check fires only once, as the fifth potion is poured, not earlier or later.
-		if (_index == 5)
+		if (m_PourCount == 5)
 		{
 			SuccessCheck();
-			_index++;
+			m_PourCount++;
 		}
 		return true;
 	}
@@ -119,7 +119,7 @@ public class S42_Magic : Obj_ExistHidedItem
 		m_B.SetActive(false);
 		m_Y.SetActive(false);
 		m_P.SetActive(false);
-		if (m_Index[0] == 0 && m_Index[1] == 1 && m_Index[2] == 2 && m_Index[3] == 3 && m_Index[4] == 4)
+		if (m_PourOrder[0] == 0 && m_PourOrder[1] == 1 && m_PourOrder[2] == 2 && m_PourOrder[3] == 3 && m_PourOrder[4] == 4)
 		{
 			SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_s113_01);
 			m_Success.SetActive(true);
