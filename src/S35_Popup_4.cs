@@ -173,7 +173,7 @@ public class S35_Popup_4 : UI_Popup_Base
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_s113_01);
 
-            m_ScreenError.gameObject.SetActive(true);
+            m_ScreenError.SetActive(true);
 
             StartCoroutine("ErrorLoop");
         }
@@ -209,7 +209,7 @@ public class S35_Popup_4 : UI_Popup_Base
         m_ErrorTime = 1.66f;
         m_ErrorTimer = 0f;
 
-        m_ScreenError.gameObject.SetActive(false);
+        m_ScreenError.SetActive(false);
 
         Common.Shared.m_isPopupAni = false;
     }

@@ -205,7 +205,7 @@ public class S36_Popup_9 : UI_Popup_Base
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_e14);
 
-            m_ScreenError.gameObject.SetActive(true);
+            m_ScreenError.SetActive(true);
 
             StartCoroutine("ErrorLoop");
         }
@@ -239,7 +239,7 @@ public class S36_Popup_9 : UI_Popup_Base
         m_ErrorTime = 1.66f;
         m_ErrorTimer = 0f;
 
-        m_ScreenError.gameObject.SetActive(false);
+        m_ScreenError.SetActive(false);
 
         Common.Shared.m_isPopupAni = false;
     }

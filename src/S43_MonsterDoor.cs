@@ -21,31 +21,31 @@ public class S43_MonsterDoor : Obj_ExistHidedItem
 		SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_s44_01);
 		// m_SoilList needs at least four entries; each step hides the previous stage and shows the
 		// next.
-		m_SoilList[0].SetActive(value: true);
+		m_SoilList[0].SetActive(true);
 		Invoke("Set_Door_2", 300f);
 	}
 
 	private void Set_Door_2()
 	{
 		SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_s44_01);
-		m_SoilList[0].SetActive(value: false);
-		m_SoilList[1].SetActive(value: true);
+		m_SoilList[0].SetActive(false);
+		m_SoilList[1].SetActive(true);
 		Invoke("Set_Door_3", 300f);
 	}
 
 	private void Set_Door_3()
 	{
 		SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_s44_01);
-		m_SoilList[1].SetActive(value: false);
-		m_SoilList[2].SetActive(value: true);
+		m_SoilList[1].SetActive(false);
+		m_SoilList[2].SetActive(true);
 		Invoke("Set_Door_4", 300f);
 	}
 
 	private void Set_Door_4()
 	{
 		SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S2_snd_e15);
-		m_SoilList[2].SetActive(value: false);
-		m_SoilList[3].SetActive(value: true);
+		m_SoilList[2].SetActive(false);
+		m_SoilList[3].SetActive(true);
 		InGame_GameOver.GetInstance().Show_GameOver();
 	}
 

@@ -34,7 +34,7 @@ public class S44_Popup_1 : UI_Popup_Base
             // from the inventory here.
             SoundManager.GetInstance().Play_Stage_SE(COMMON.eSE_InGame.eSE_S2_snd_e15);
             TouchController.GetInstance().Set_Touch_UseItemSprite(Inventory.Shared.Get_UsingItemName(), true);
-            m_DriverArea.SetActive(false); ;
+            m_DriverArea.SetActive(false);
             // The cover becomes touchable only after this step, which keeps Open_Cover unreachable
             // before it.
             m_Cover_Collider.enabled = true;

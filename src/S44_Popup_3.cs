@@ -186,7 +186,7 @@ public class S44_Popup_3 : UI_Popup_Base
         else
         {
             SoundManager.GetInstance().Play_Stage_SE(COMMON.eSE_InGame.eSE_S13_snd_e13);
-            m_ScreenError.gameObject.SetActive(true);
+            m_ScreenError.SetActive(true);
             StartCoroutine("ErrorLoop");
         }
     }
@@ -221,7 +221,7 @@ public class S44_Popup_3 : UI_Popup_Base
         }
         m_ErrorTime = 1.66f;
         m_ErrorTimer = 0f;
-        m_ScreenError.gameObject.SetActive(false);
+        m_ScreenError.SetActive(false);
         COMMON.Common.Shared.m_isPopupAni = false;
     }
 
