@@ -173,12 +173,12 @@ public class S48_Popup_3 : UI_Popup_Base
 	/// </summary>
 	private void SuccessCheck()
 	{
-		bool flag = false;
+		bool isSwapped = false;
 		if (this.m_SuccessList[0] == 2 && this.m_SuccessList[1] == 2 && this.m_SuccessList[2] == 2 && this.m_SuccessList[3] == 1 && this.m_SuccessList[4] == 0 && this.m_SuccessList[5] == 0 && this.m_SuccessList[6] == 0)
 		{
-			flag = true;
+			isSwapped = true;
 		}
-		if (flag)
+		if (isSwapped)
 		{
 			SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S48_snd_e03);
 			this.m_IsSuccess = true;

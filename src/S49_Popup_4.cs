@@ -299,14 +299,14 @@ public class S49_Popup_4 : UI_Popup_Base
 		{
 			return;
 		}
-		bool flag = false;
+		bool isSolved = false;
 		// Solved when the plus shape around the centre cell 12 (cells 7, 11, 12, 13, 17) is all
 		// red. The other cells do not matter.
 		if (this.m_GemIndexList[7] == 1 && this.m_GemIndexList[11] == 1 && this.m_GemIndexList[12] == 1 && this.m_GemIndexList[13] == 1 && this.m_GemIndexList[17] == 1)
 		{
-			flag = true;
+			isSolved = true;
 		}
-		if (flag)
+		if (isSolved)
 		{
 			SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S12_snd_e43_02);
 			this.m_IsSuccess = true;

@@ -81,16 +81,16 @@ public class S63_Popup_6 : UI_Popup_Base
         {
             return;
         }
-        bool flag = true;
+        bool isMatch = true;
         for (int i = 0; i < m_NumCountList.Count; i++)
         {
             if (m_SuccessList[i] != m_NumCountList[i])
             {
-                flag = false;
+                isMatch = false;
                 break;
             }
         }
-        if (flag)
+        if (isMatch)
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S6_snd_e08);
             m_IsSuccess = true;
