@@ -28,10 +28,7 @@ public class S49_Popup_3 : UI_Popup_Base
 			return;
 		}
 		SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S3_snd_s3_01);
-		List<int> numCountList = this.m_NumCountList;
-		int index = _index;
-		int num = numCountList[index];
-		numCountList[index] = num + 1;
+		this.m_NumCountList[_index]++;
 		if (this.m_NumCountList[_index] > 9)
 		{
 			this.m_NumCountList[_index] = 0;
