@@ -73,7 +73,7 @@ public class S49_Popup_3 : UI_Popup_Base
 				this.m_SolutionString.Append(this.m_NumCountList[i]);
 			}
 		}
-		if ("3795".Equals(this.m_SolutionString.ToString()))
+		if (m_Solution.Equals(this.m_SolutionString.ToString()))
 		{
 			SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S12_snd_e43_02);
 			this.m_IsSuccess = true;

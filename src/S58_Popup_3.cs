@@ -149,14 +149,14 @@ public class S58_Popup_3 : UI_Popup_Base
 		// Blocks input while the result sound plays; the invoked callback clears this flag.
 		COMMON.Common.Shared.m_isPopupAni = true;
 		// A code already accepted falls through to the error branch when entered again.
-		if (!m_IsSolution_1 && "570990".Equals(m_SolutionString.ToString()))
+		if (!m_IsSolution_1 && m_Solution.Equals(m_SolutionString.ToString()))
 		{
 			SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S2_snd_e15);
 			m_IsSolution_1 = true;
 			COMMON.Common.Shared.m_isPopupAni = true;
 			Invoke("Succes1_Sound", 3.4f);
 		}
-		else if (!m_IsSolution_2 && "430696".Equals(m_SolutionString.ToString()))
+		else if (!m_IsSolution_2 && m_Solution2.Equals(m_SolutionString.ToString()))
 		{
 			SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S2_snd_e15);
 			m_IsSolution_2 = true;

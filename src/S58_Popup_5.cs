@@ -86,7 +86,7 @@ public class S58_Popup_5 : UI_Popup_Base
 			}
 		}
 		// The code is checked after every turn; no enter is needed.
-		if ("2864".Equals(m_SolutionString.ToString()))
+		if (m_Solution.Equals(m_SolutionString.ToString()))
 		{
 			SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S5_snd_s5_02);
 			m_IsSuccess = true;
