@@ -370,7 +370,7 @@ public class S51_Popup_6 : UI_Popup_Base
         m_CountObjList[m_CountIndex].SetActive(false);
         m_CountIndex++;
 
-        bool m_isSolution = true;
+        bool isSolution = true;
 
         for (int i = 0; i < 5; i++)
         {
@@ -378,12 +378,12 @@ public class S51_Popup_6 : UI_Popup_Base
             {
                 if (!m_ButtonIndexList[i][j])
                 {
-                    m_isSolution = false;
+                    isSolution = false;
                     break;
                 }
             }
 
-            if (!m_isSolution)
+            if (!isSolution)
             {
                 break;
             }
@@ -391,7 +391,7 @@ public class S51_Popup_6 : UI_Popup_Base
 
         // Success is tested before the move limit, so solving the grid on the final allowed move
         // still counts as a win.
-        if (m_isSolution)
+        if (isSolution)
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_s41_01);
 

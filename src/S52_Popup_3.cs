@@ -43,7 +43,7 @@ public class S52_Popup_3 : UI_Popup_Base
 
         // Any of the eight pieces can go in any slot. Only the name check in SolutionCheck decides
         // correctness.
-        bool m_isUsing = false;
+        bool isPlaced = false;
 
         if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Aqu"))
         {
@@ -51,53 +51,53 @@ public class S52_Popup_3 : UI_Popup_Base
             // Get_Box handlers read it back from the name.
             m_Box_1.name = "c5_s5_item_wood_Aqu";
             m_Box_1.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[0];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Ari"))
         {
             m_Box_1.name = "c5_s5_item_wood_Ari";
             m_Box_1.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[1];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Gem"))
         {
             m_Box_1.name = "c5_s5_item_wood_Gem";
             m_Box_1.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[2];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Leo"))
         {
             m_Box_1.name = "c5_s5_item_wood_Leo";
             m_Box_1.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[3];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Lib"))
         {
             m_Box_1.name = "c5_s5_item_wood_Lib";
             m_Box_1.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[4];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Pis"))
         {
             m_Box_1.name = "c5_s5_item_wood_Pis";
             m_Box_1.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[5];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Tau"))
         {
             m_Box_1.name = "c5_s5_item_wood_Tau";
             m_Box_1.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[6];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Vir"))
         {
             m_Box_1.name = "c5_s5_item_wood_Vir";
             m_Box_1.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[7];
-            m_isUsing = true;
+            isPlaced = true;
         }
 
         // If no wooden piece is selected, nothing happens and the held item is kept.
-        if (m_isUsing)
+        if (isPlaced)
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S6_snd_e14);
             
@@ -129,58 +129,58 @@ public class S52_Popup_3 : UI_Popup_Base
             return;
         }
 
-        bool m_isUsing = false;
+        bool isPlaced = false;
 
         if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Aqu"))
         {
             m_Box_2.name = "c5_s5_item_wood_Aqu";
             m_Box_2.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[0];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Ari"))
         {
             m_Box_2.name = "c5_s5_item_wood_Ari";
             m_Box_2.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[1];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Gem"))
         {
             m_Box_2.name = "c5_s5_item_wood_Gem";
             m_Box_2.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[2];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Leo"))
         {
             m_Box_2.name = "c5_s5_item_wood_Leo";
             m_Box_2.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[3];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Lib"))
         {
             m_Box_2.name = "c5_s5_item_wood_Lib";
             m_Box_2.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[4];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Pis"))
         {
             m_Box_2.name = "c5_s5_item_wood_Pis";
             m_Box_2.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[5];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Tau"))
         {
             m_Box_2.name = "c5_s5_item_wood_Tau";
             m_Box_2.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[6];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Vir"))
         {
             m_Box_2.name = "c5_s5_item_wood_Vir";
             m_Box_2.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[7];
-            m_isUsing = true;
+            isPlaced = true;
         }
 
-        if (m_isUsing)
+        if (isPlaced)
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S6_snd_e14);
 
@@ -210,58 +210,58 @@ public class S52_Popup_3 : UI_Popup_Base
             return;
         }
 
-        bool m_isUsing = false;
+        bool isPlaced = false;
 
         if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Aqu"))
         {
             m_Box_3.name = "c5_s5_item_wood_Aqu";
             m_Box_3.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[0];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Ari"))
         {
             m_Box_3.name = "c5_s5_item_wood_Ari";
             m_Box_3.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[1];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Gem"))
         {
             m_Box_3.name = "c5_s5_item_wood_Gem";
             m_Box_3.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[2];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Leo"))
         {
             m_Box_3.name = "c5_s5_item_wood_Leo";
             m_Box_3.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[3];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Lib"))
         {
             m_Box_3.name = "c5_s5_item_wood_Lib";
             m_Box_3.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[4];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Pis"))
         {
             m_Box_3.name = "c5_s5_item_wood_Pis";
             m_Box_3.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[5];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Tau"))
         {
             m_Box_3.name = "c5_s5_item_wood_Tau";
             m_Box_3.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[6];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Vir"))
         {
             m_Box_3.name = "c5_s5_item_wood_Vir";
             m_Box_3.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[7];
-            m_isUsing = true;
+            isPlaced = true;
         }
 
-        if (m_isUsing)
+        if (isPlaced)
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S6_snd_e14);
 
@@ -290,58 +290,58 @@ public class S52_Popup_3 : UI_Popup_Base
             return;
         }
 
-        bool m_isUsing = false;
+        bool isPlaced = false;
 
         if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Aqu"))
         {
             m_Box_4.name = "c5_s5_item_wood_Aqu";
             m_Box_4.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[0];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Ari"))
         {
             m_Box_4.name = "c5_s5_item_wood_Ari";
             m_Box_4.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[1];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Gem"))
         {
             m_Box_4.name = "c5_s5_item_wood_Gem";
             m_Box_4.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[2];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Leo"))
         {
             m_Box_4.name = "c5_s5_item_wood_Leo";
             m_Box_4.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[3];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Lib"))
         {
             m_Box_4.name = "c5_s5_item_wood_Lib";
             m_Box_4.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[4];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Pis"))
         {
             m_Box_4.name = "c5_s5_item_wood_Pis";
             m_Box_4.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[5];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Tau"))
         {
             m_Box_4.name = "c5_s5_item_wood_Tau";
             m_Box_4.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[6];
-            m_isUsing = true;
+            isPlaced = true;
         }
         else if (Inventory.Shared.IsUsingItem("c5_s5_item_wood_Vir"))
         {
             m_Box_4.name = "c5_s5_item_wood_Vir";
             m_Box_4.GetComponent<UI2DSprite>().sprite2D = m_BoxSpriteList[7];
-            m_isUsing = true;
+            isPlaced = true;
         }
 
-        if (m_isUsing)
+        if (isPlaced)
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S6_snd_e14);
 
@@ -375,7 +375,7 @@ public class S52_Popup_3 : UI_Popup_Base
             return;
         }
 
-        bool m_isSolution = false;
+        bool isSolution = false;
 
         // Order matters: the same four pieces in different slots do not solve the puzzle.
         if (m_Box_1.name.Equals("c5_s5_item_wood_Aqu") &&
@@ -383,10 +383,10 @@ public class S52_Popup_3 : UI_Popup_Base
             m_Box_3.name.Equals("c5_s5_item_wood_Lib") &&
             m_Box_4.name.Equals("c5_s5_item_wood_Tau"))
         {
-            m_isSolution = true;
+            isSolution = true;
         }        
 
-        if (m_isSolution)
+        if (isSolution)
         {
             SoundManager.GetInstance().Play_Stage_SE(eSE_InGame.eSE_S13_snd_s41_01);
 
