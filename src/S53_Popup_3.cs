@@ -31,8 +31,8 @@ public class S53_Popup_3 : UI_Popup_Base
     {
         // The oven only counts as lit if an active object named "Fire" exists anywhere in the
         // scene when the popup opens.
-        GameObject temp = GameObject.Find("Fire");
-        if (temp != null && temp.activeSelf)
+        GameObject fire = GameObject.Find("Fire");
+        if (fire != null && fire.activeSelf)
             m_OvenOn.SetActive(true);
          
     }

@@ -27,8 +27,8 @@ public class S56_Popup_2 : UI_Popup_Base
         StartCoroutine("Loop");
         SoundManager.GetInstance().Play_Stage_SE(COMMON.eSE_InGame.eSE_S1_snd_e01);
 
-        int l_Num = SoundManager.GetInstance().Get_SE_Index();
-        SoundManager.GetInstance().Set_LoopIndex(l_Num);
+        int l_LoopIndex = SoundManager.GetInstance().Get_SE_Index();
+        SoundManager.GetInstance().Set_LoopIndex(l_LoopIndex);
     }
 
     private void OnDisable()

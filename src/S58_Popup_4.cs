@@ -27,8 +27,8 @@ public class S58_Popup_4 : UI_Popup_Base
 	private void OnEnable()
 	{
 		StartCoroutine("Loop");
-		int num = SoundManager.GetInstance().Play_Stage_SE_Loop(eSE_InGame.eSE_S13_snd_s113_01);
-		SoundManager.GetInstance().Set_LoopIndex(num);
+		int loopIndex = SoundManager.GetInstance().Play_Stage_SE_Loop(eSE_InGame.eSE_S13_snd_s113_01);
+		SoundManager.GetInstance().Set_LoopIndex(loopIndex);
 	}
 
 	private void OnDisable()

@@ -154,11 +154,11 @@ public class S62_Popup_4 : UI_Popup_Base
         while (m_ErrorTimer <= m_ErrorTime)
         {
             yield return null;
-            for (int i2 = 0; i2 < m_ScreenErrorList.Count; i2++)
+            for (int j = 0; j < m_ScreenErrorList.Count; j++)
             {
                 // The curve is sampled with elapsed/duration, so it is read over 0 to 1 on its x
                 // axis.
-                m_ScreenErrorList[i2].color = Color.Lerp(new Color(1f, 1f, 1f, 1f), new Color(1f, 1f, 1f, 0f), m_AnimationCurve.Evaluate(m_ErrorTimer / m_ErrorTime));
+                m_ScreenErrorList[j].color = Color.Lerp(new Color(1f, 1f, 1f, 1f), new Color(1f, 1f, 1f, 0f), m_AnimationCurve.Evaluate(m_ErrorTimer / m_ErrorTime));
             }
             m_ErrorTimer += Time.deltaTime;
         }
@@ -185,9 +185,9 @@ public class S62_Popup_4 : UI_Popup_Base
         while (m_ErrorTimer <= m_ErrorTime)
         {
             yield return null;
-            for (int i2 = 0; i2 < m_ScreenOpenList.Count; i2++)
+            for (int j = 0; j < m_ScreenOpenList.Count; j++)
             {
-                m_ScreenOpenList[i2].color = Color.Lerp(new Color(1f, 1f, 1f, 1f), new Color(1f, 1f, 1f, 0f), m_AnimationCurve.Evaluate(m_ErrorTimer / m_ErrorTime));
+                m_ScreenOpenList[j].color = Color.Lerp(new Color(1f, 1f, 1f, 1f), new Color(1f, 1f, 1f, 0f), m_AnimationCurve.Evaluate(m_ErrorTimer / m_ErrorTime));
             }
             m_ErrorTimer += Time.deltaTime;
         }
