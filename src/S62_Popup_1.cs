@@ -10,7 +10,7 @@ public class S62_Popup_1 : UI_Popup_Base
 	[SerializeField] Collider2D m_FlyCollider;
 	[SerializeField] UI2DSprite m_Fly;
 
-	int _index = 0;
+	int m_SpriteIndex = 0;
 
 	[SerializeField] GameObject m_Item_Fly;
 
@@ -37,13 +37,13 @@ public class S62_Popup_1 : UI_Popup_Base
 		{
 			yield return _WaitForSeconds;
 			
-			m_Fly.sprite2D = m_FlySpriteList[_index];
+			m_Fly.sprite2D = m_FlySpriteList[m_SpriteIndex];
 			
-			_index++;
+			m_SpriteIndex++;
 			
 			// Loops over sprites 0 to 2; m_FlySpriteList needs at least three entries.
-			if(_index > 2)
-				_index = 0;
+			if(m_SpriteIndex > 2)
+				m_SpriteIndex = 0;
 		}
 	}
 

@@ -12,7 +12,7 @@ public class S62_Popup_2 : UI_Popup_Base
 	[SerializeField] UI2DSprite m_Spider;
 	[SerializeField] GameObject m_Fly;
 
-	int _index = 0;
+	int m_SpriteIndex = 0;
 
 	int m_AniIndex = 0;
 
@@ -35,26 +35,26 @@ public class S62_Popup_2 : UI_Popup_Base
 		{
 			yield return _WaitForSeconds;
 			
-			m_Spider.sprite2D = m_SpiderSpriteList[_index];
+			m_Spider.sprite2D = m_SpiderSpriteList[m_SpriteIndex];
 			
-			_index += 1;
+			m_SpriteIndex += 1;
 			
-			if(_index > 2)
-				_index = 0;
+			if(m_SpriteIndex > 2)
+				m_SpriteIndex = 0;
 		}
 		
-		_index = 3;
+		m_SpriteIndex = 3;
 
 		// Phase 1 plays sprites 3 to 6 once.
 		while (m_AniIndex == 1)
 		{
 			yield return _WaitForSeconds;
 			
-			m_Spider.sprite2D = m_SpiderSpriteList[_index];
+			m_Spider.sprite2D = m_SpiderSpriteList[m_SpriteIndex];
 			
-			_index++;
+			m_SpriteIndex++;
 			
-			if(_index > 6)
+			if(m_SpriteIndex > 6)
 			{
 				m_AniIndex = 2;
 				break;
@@ -67,7 +67,7 @@ public class S62_Popup_2 : UI_Popup_Base
 		float _time = 0;
 		int _aniFrameCount = 0;
 
-		_index = 10;
+		m_SpriteIndex = 10;
 
 		while (m_AniIndex == 2)
 		{
@@ -86,12 +86,12 @@ public class S62_Popup_2 : UI_Popup_Base
 			{
 				_aniFrameCount = 0;
 
-				m_Spider.sprite2D = m_SpiderSpriteList[_index];
+				m_Spider.sprite2D = m_SpiderSpriteList[m_SpriteIndex];
 				
-				_index--;
+				m_SpriteIndex--;
 				
-				if(_index < 6)
-					_index = 10;
+				if(m_SpriteIndex < 6)
+					m_SpriteIndex = 10;
 			}
 			
 			if(_time > 1f)
@@ -101,18 +101,18 @@ public class S62_Popup_2 : UI_Popup_Base
 			}
 		}
 
-		_index = 6;
+		m_SpriteIndex = 6;
 
 		while (m_AniIndex == 3)
 		{
 			yield return _WaitForSeconds;
 			
-			m_Spider.sprite2D = m_SpiderSpriteList[_index];
+			m_Spider.sprite2D = m_SpiderSpriteList[m_SpriteIndex];
 			
-			_index--;
+			m_SpriteIndex--;
 			
 			// Plays sprites 6 down to 3, then goes back to idle.
-			if(_index < 3)
+			if(m_SpriteIndex < 3)
 			{
 				m_AniIndex = 4;
 				break;
@@ -128,12 +128,12 @@ public class S62_Popup_2 : UI_Popup_Base
 		{
 			yield return _WaitForSeconds;
 			
-			m_Spider.sprite2D = m_SpiderSpriteList[_index];
+			m_Spider.sprite2D = m_SpiderSpriteList[m_SpriteIndex];
 			
-			_index += 1;
+			m_SpriteIndex += 1;
 			
-			if(_index > 2)
-				_index = 0;
+			if(m_SpriteIndex > 2)
+				m_SpriteIndex = 0;
 		}
 	}
 
