@@ -34,7 +34,7 @@ public class S48_Popup_2 : UI_Popup_Base
         if (m_SuccessList[m_Index] == 0)
         {
             m_Index++;
-            if (m_Index == 6)
+            if (m_Index == m_SuccessList.Count)
             {
                 SuccessCheck();
             }
@@ -54,7 +54,7 @@ public class S48_Popup_2 : UI_Popup_Base
         if (m_SuccessList[m_Index] == 1)
         {
             m_Index++;
-            if (m_Index == 6)
+            if (m_Index == m_SuccessList.Count)
             {
                 SuccessCheck();
             }
@@ -74,7 +74,7 @@ public class S48_Popup_2 : UI_Popup_Base
         if (m_SuccessList[m_Index] == 2)
         {
             m_Index++;
-            if (m_Index == 6)
+            if (m_Index == m_SuccessList.Count)
             {
                 SuccessCheck();
             }
@@ -94,7 +94,7 @@ public class S48_Popup_2 : UI_Popup_Base
         if (m_SuccessList[m_Index] == 3)
         {
             m_Index++;
-            if (m_Index == 6)
+            if (m_Index == m_SuccessList.Count)
             {
                 SuccessCheck();
             }
@@ -114,7 +114,7 @@ public class S48_Popup_2 : UI_Popup_Base
         if (m_SuccessList[m_Index] == 4)
         {
             m_Index++;
-            if (m_Index == 6)
+            if (m_Index == m_SuccessList.Count)
             {
                 SuccessCheck();
             }
@@ -134,7 +134,7 @@ public class S48_Popup_2 : UI_Popup_Base
         if (m_SuccessList[m_Index] == 5)
         {
             m_Index++;
-            if (m_Index == 6)
+            if (m_Index == m_SuccessList.Count)
             {
                 SuccessCheck();
             }
@@ -154,7 +154,7 @@ public class S48_Popup_2 : UI_Popup_Base
         if (m_SuccessList[m_Index] == 6)
         {
             m_Index++;
-            if (m_Index == 6)
+            if (m_Index == m_SuccessList.Count)
             {
                 SuccessCheck();
             }
@@ -174,7 +174,7 @@ public class S48_Popup_2 : UI_Popup_Base
         if (m_SuccessList[m_Index] == 7)
         {
             m_Index++;
-            if (m_Index == 6)
+            if (m_Index == m_SuccessList.Count)
             {
                 SuccessCheck();
             }

@@ -29,8 +29,8 @@ public class S51_Popup_3 : UI_Popup_Base
 
 	#region PRIVATE_METHOD
 	/// <summary>
-	/// The required order of line numbers (1-5). Its six entries match the ==6 checks in each
-	/// Set_Line method.
+	/// The required order of line numbers (1-5). Each Set_Line method compares progress with its
+	/// Count, six.
 	/// </summary>
 	private void Start()
 	{
@@ -63,7 +63,7 @@ public class S51_Popup_3 : UI_Popup_Base
 		StopCoroutine("Line_1_Loop");
 		StartCoroutine("Line_1_Loop");
 
-		if(m_NumCountIndex == 6)
+		if(m_NumCountIndex == m_NumCountList.Count)
 			SolutionCheck();
 	}
 
@@ -105,7 +105,7 @@ public class S51_Popup_3 : UI_Popup_Base
 		StopCoroutine("Line_2_Loop");
 		StartCoroutine("Line_2_Loop");
 		
-		if(m_NumCountIndex == 6)
+		if(m_NumCountIndex == m_NumCountList.Count)
 			SolutionCheck();
 	}
 	
@@ -144,7 +144,7 @@ public class S51_Popup_3 : UI_Popup_Base
 		StopCoroutine("Line_3_Loop");
 		StartCoroutine("Line_3_Loop");
 		
-		if(m_NumCountIndex == 6)
+		if(m_NumCountIndex == m_NumCountList.Count)
 			SolutionCheck();
 	}
 	
@@ -182,7 +182,7 @@ public class S51_Popup_3 : UI_Popup_Base
 		StopCoroutine("Line_4_Loop");
 		StartCoroutine("Line_4_Loop");
 		
-		if(m_NumCountIndex == 6)
+		if(m_NumCountIndex == m_NumCountList.Count)
 			SolutionCheck();
 	}
 	
@@ -221,7 +221,7 @@ public class S51_Popup_3 : UI_Popup_Base
 		StopCoroutine("Line_5_Loop");
 		StartCoroutine("Line_5_Loop");
 		
-		if(m_NumCountIndex == 6)
+		if(m_NumCountIndex == m_NumCountList.Count)
 			SolutionCheck();
 	}
 	
