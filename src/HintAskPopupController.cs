@@ -22,8 +22,8 @@ public class HintAskPopupController : MonoBehaviour
         m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eGodHandAskPopupTitle);
         m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eGodHandAskPopupText);
 
-        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
 
         if (!m_UI_Popup_Base.gameObject.activeSelf)
         {

@@ -8,7 +8,7 @@ public class Popup_Review : UI_Popup_Base {
 
 	void Start()
 	{
-		m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(27);
+		m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eReview_Text);
 	}
 
 	public void Set_Yes()
