@@ -147,9 +147,7 @@ public class InGameManager : MonoBehaviour {
 		// stops later showings.
 		if( COMMON.Common.Shared.m_SelectStage == 5 && Application.internetReachability != NetworkReachability.NotReachable )
 		{
-			string LoadData = DataManager.Shard.Load_Data ("Review");
-
-			if( LoadData == null )
+			if( DataManager.Shard.Load_Data ("Review") == null )
 			{
 				m_InGameReview.Show_Popup ();
 				DataManager.Shard.Save_Data ("Review", true.ToString ());

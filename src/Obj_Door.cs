@@ -91,8 +91,7 @@ public class Obj_Door : Obj
 	{
 		// The puzzle lock wins over every stage rule below.
 		if (m_isPuzzleLock == true) return false;
-		int curStage = InGameManager.CurStage;
-		switch (curStage)
+		switch (InGameManager.CurStage)
 		{
 			// On these stages the clear door opens without a key. Setting m_isOpen here lets the
 			// same tap go on to DoorOpen in Find.
@@ -405,10 +404,9 @@ public class Obj_Door : Obj
                                 m_Sb.Append("Stage_");
                                 m_Sb.Append(StageNum.ToString());
                                 m_Sb.Append("_Open");
-                                string _CId = DataManager.Shard.Load_Data(m_Sb.ToString());
                                 // Written only when nothing is stored yet, so replaying a cleared
                                 // stage leaves an existing value untouched.
-                                if (_CId == null)
+                                if (DataManager.Shard.Load_Data(m_Sb.ToString()) == null)
                                 {
                                     DataManager.Shard.Save_Data(m_Sb.ToString(), bool.TrueString);
                                 }

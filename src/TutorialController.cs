@@ -57,8 +57,7 @@ public class TutorialController : MonoBehaviour
         HandlerFuc = _handlerFunc;
 
         // The text enum value is used directly as the ask-popup data index.
-        string Text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)m_eTutorial_Text);
-        m_Text.text = Text;
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)m_eTutorial_Text);
     }
 
     void TutoTouchAni_On()
@@ -99,8 +98,7 @@ public class TutorialController : MonoBehaviour
     {
         m_eTutorial_Text = _eTutorial_Text;
 
-        string Text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)m_eTutorial_Text);
-        m_Text.text = Text;
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)m_eTutorial_Text);
     }
 
     /// <summary>
