@@ -398,11 +398,11 @@ public class Obj_Door : Obj
                             {
                                 // Unlock key for the following stage; for example, m_SelectStage
                                 // 20 gives "Stage_21_Open".
-                                int StageNum = COMMON.Common.Shared.m_SelectStage;
-                                ++StageNum;
+                                int nextStage = COMMON.Common.Shared.m_SelectStage;
+                                ++nextStage;
                                 m_Sb.Remove(0, m_Sb.Length);
                                 m_Sb.Append("Stage_");
-                                m_Sb.Append(StageNum.ToString());
+                                m_Sb.Append(nextStage.ToString());
                                 m_Sb.Append("_Open");
                                 // Written only when nothing is stored yet, so replaying a cleared
                                 // stage leaves an existing value untouched.

@@ -40,19 +40,19 @@ public class Popup_Clear : UI_Popup_Base {
 		TouchController.GetInstance().IsNoTouch = false;
 		COMMON.Common.Shared.m_isPopupAni = false;
 
-		string LoadData = DataManager.Shard.Load_Data("Stage_7_Clear");
-		string LoadData_2 = DataManager.Shard.Load_Data("Stage_15_Clear");
-		string LoadData_3 = DataManager.Shard.Load_Data("Stage_29_Clear");
-		string LoadData_4 = DataManager.Shard.Load_Data("Stage_37_Clear");
-		string LoadData_5 = DataManager.Shard.Load_Data("Stage_48_Clear");
-		string LoadData_6 = DataManager.Shard.Load_Data("Stage_54_Clear");
-		string LoadData_7 = DataManager.Shard.Load_Data("Stage_64_Clear");
+		string stage7Clear = DataManager.Shard.Load_Data("Stage_7_Clear");
+		string stage15Clear = DataManager.Shard.Load_Data("Stage_15_Clear");
+		string stage29Clear = DataManager.Shard.Load_Data("Stage_29_Clear");
+		string stage37Clear = DataManager.Shard.Load_Data("Stage_37_Clear");
+		string stage48Clear = DataManager.Shard.Load_Data("Stage_48_Clear");
+		string stage54Clear = DataManager.Shard.Load_Data("Stage_54_Clear");
+		string stage64Clear = DataManager.Shard.Load_Data("Stage_64_Clear");
 
 
 		// One stored key is enough. Once any listed stage is cleared, an interstitial is shown on
 		// every Home, Next or Replay.
-		if (LoadData != null || LoadData_2 != null || LoadData_3 != null || LoadData_4 != null || LoadData_5 != null
-			|| LoadData_6 != null || LoadData_7 != null)
+		if (stage7Clear != null || stage15Clear != null || stage29Clear != null || stage37Clear != null || stage48Clear != null
+			|| stage54Clear != null || stage64Clear != null)
 		{
 			AdsManager.GetInstance().ShowInterstitialAd();
 		}
@@ -68,17 +68,17 @@ public class Popup_Clear : UI_Popup_Base {
 		// Incremented before the reload, so Scene_InGame starts the following stage.
 		COMMON.Common.Shared.m_SelectStage ++;
 
-		string LoadData = DataManager.Shard.Load_Data ("Stage_7_Clear");
-		string LoadData_2 = DataManager.Shard.Load_Data ("Stage_15_Clear");
-		string LoadData_3 = DataManager.Shard.Load_Data ("Stage_29_Clear");
-		string LoadData_4 = DataManager.Shard.Load_Data ("Stage_37_Clear");
-		string LoadData_5 = DataManager.Shard.Load_Data ("Stage_48_Clear");
-		string LoadData_6 = DataManager.Shard.Load_Data ("Stage_54_Clear");
-		string LoadData_7 = DataManager.Shard.Load_Data ("Stage_64_Clear");
+		string stage7Clear = DataManager.Shard.Load_Data ("Stage_7_Clear");
+		string stage15Clear = DataManager.Shard.Load_Data ("Stage_15_Clear");
+		string stage29Clear = DataManager.Shard.Load_Data ("Stage_29_Clear");
+		string stage37Clear = DataManager.Shard.Load_Data ("Stage_37_Clear");
+		string stage48Clear = DataManager.Shard.Load_Data ("Stage_48_Clear");
+		string stage54Clear = DataManager.Shard.Load_Data ("Stage_54_Clear");
+		string stage64Clear = DataManager.Shard.Load_Data ("Stage_64_Clear");
 
 
-		if (LoadData != null || LoadData_2 != null || LoadData_3 != null || LoadData_4 != null || LoadData_5 != null
-		    || LoadData_6 != null || LoadData_7 != null) {
+		if (stage7Clear != null || stage15Clear != null || stage29Clear != null || stage37Clear != null || stage48Clear != null
+		    || stage54Clear != null || stage64Clear != null) {
 			AdsManager.GetInstance ().ShowInterstitialAd ();
 		}
 
@@ -91,17 +91,17 @@ public class Popup_Clear : UI_Popup_Base {
 		TouchController.GetInstance().IsNoTouch = false;
 		COMMON.Common.Shared.m_isPopupAni = false;
 
-		string LoadData = DataManager.Shard.Load_Data("Stage_7_Clear");
-		string LoadData_2 = DataManager.Shard.Load_Data("Stage_15_Clear");
-		string LoadData_3 = DataManager.Shard.Load_Data("Stage_29_Clear");
-		string LoadData_4 = DataManager.Shard.Load_Data("Stage_37_Clear");
-		string LoadData_5 = DataManager.Shard.Load_Data("Stage_48_Clear");
-		string LoadData_6 = DataManager.Shard.Load_Data("Stage_54_Clear");
-		string LoadData_7 = DataManager.Shard.Load_Data("Stage_64_Clear");
+		string stage7Clear = DataManager.Shard.Load_Data("Stage_7_Clear");
+		string stage15Clear = DataManager.Shard.Load_Data("Stage_15_Clear");
+		string stage29Clear = DataManager.Shard.Load_Data("Stage_29_Clear");
+		string stage37Clear = DataManager.Shard.Load_Data("Stage_37_Clear");
+		string stage48Clear = DataManager.Shard.Load_Data("Stage_48_Clear");
+		string stage54Clear = DataManager.Shard.Load_Data("Stage_54_Clear");
+		string stage64Clear = DataManager.Shard.Load_Data("Stage_64_Clear");
 
 
-		if (LoadData != null || LoadData_2 != null || LoadData_3 != null || LoadData_4 != null || LoadData_5 != null
-			|| LoadData_6 != null || LoadData_7 != null)
+		if (stage7Clear != null || stage15Clear != null || stage29Clear != null || stage37Clear != null || stage48Clear != null
+			|| stage54Clear != null || stage64Clear != null)
 		{
 			AdsManager.GetInstance().ShowInterstitialAd();
 		}

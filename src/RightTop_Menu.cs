@@ -115,10 +115,10 @@ public class RightTop_Menu : MonoBehaviour
     void Use_GodHand()
     {
         // 퍼즐 게임 자동 성공
-        GameObject UI_Popu = GameObject.FindWithTag("PuzzlePopup");
+        GameObject Puzzle = GameObject.FindWithTag("PuzzlePopup");
         // Assumes a PuzzlePopup-tagged object exists here; with none, FindWithTag returns null and
         // this call throws.
-        UI_Popu.SendMessage("Use_GodHand");
+        Puzzle.SendMessage("Use_GodHand");
 
         // 신의한수 비활성화
         m_GodHandOff.SetActive(true);

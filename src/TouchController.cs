@@ -111,7 +111,7 @@ public class TouchController : MonoBehaviour
             // Drags are ignored.
             if (Vector3.Distance(m_TouchBegan, touchEnd) <= 0.05f)
             {
-                Vector3 tmpPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 m_Touch.GetComponent<TouchHand>().CastRay();
                 if ( m_isUseItemTouch )
                 {
@@ -123,12 +123,12 @@ public class TouchController : MonoBehaviour
                         m_Touch_UseItem.gameObject.layer = LayerMask.NameToLayer("Default");
                     }
                     m_Touch_UseItem.gameObject.SetActive(true);
-                    m_Touch_UseItem.transform.position = new Vector3(tmpPos.x, tmpPos.y, 0f);
+                    m_Touch_UseItem.transform.position = new Vector3(worldPos.x, worldPos.y, 0f);
                     m_Touch_UseItem.SetTrigger("Show");
                 }
                 else
                 {
-                    m_Touch.transform.position = new Vector3(tmpPos.x, tmpPos.y, 0f);
+                    m_Touch.transform.position = new Vector3(worldPos.x, worldPos.y, 0f);
                     // Clearing the name first makes "touch" restart even when it is already the
                     // current animation.
                     m_Spine_Touch.AnimationName = "<None>";
