@@ -16,10 +16,10 @@ public class Inven_Slot : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        Get_SpriteRenderer();
+        Get_ItemIcon();
 	}
 
-    private void Get_SpriteRenderer()
+    private void Get_ItemIcon()
     {
         // Slot methods can be called before Start, so the icon is looked up lazily on every
         // access.
@@ -31,7 +31,7 @@ public class Inven_Slot : MonoBehaviour
 
     public void Set_Item(string _itemName)
     {
-        Get_SpriteRenderer();
+        Get_ItemIcon();
         m_isSelect = false;
         m_ItemIcon.gameObject.SetActive(true);
         m_ItemIcon.sprite2D = InGame_DataList.GetInstance().Get_InvenItem(_itemName);
@@ -40,7 +40,7 @@ public class Inven_Slot : MonoBehaviour
 
     public bool Get_IsEmpty()
     {
-        Get_SpriteRenderer(); // 20181113 nullCheck//
+        Get_ItemIcon(); // 20181113 nullCheck//
         // Emptiness is read from the icon's name, so a slot is only empty after Set_Empty has been
         // called on it.
         return m_ItemIcon.name.Equals("Empty");
@@ -48,7 +48,7 @@ public class Inven_Slot : MonoBehaviour
 
     public void Set_Empty()
     {
-        Get_SpriteRenderer();
+        Get_ItemIcon();
         m_isSelect = false;
         m_ItemIcon.gameObject.SetActive(false);
         m_ItemIcon.name = "Empty";
@@ -70,7 +70,7 @@ public class Inven_Slot : MonoBehaviour
 
     public string Get_ItemName()
     {
-        Get_SpriteRenderer();
+        Get_ItemIcon();
         return m_ItemIcon.name;
     }
 
