@@ -79,9 +79,9 @@ public class DataManager : MonoBehaviour
 
 
 
-    public void Save_KoreanData(string _key, string _valud)
+    public void Save_KoreanData(string _key, string _value)
     {
-        PlayerPrefs.SetString(_key, _valud);
+        PlayerPrefs.SetString(_key, _value);
     }
 
     /// <summary>

@@ -129,11 +129,11 @@ public class ShopAskPopupController : MonoBehaviour
         AndroidButton_Manager.GetInstance().PopState();
     }
 
-    public void Show_HpAskPopup(eShopCoin _eShopStamina, vv_Handler _handlerFunc)
+    public void Show_HpAskPopup(eShopCoin _eShopType, vv_Handler _handlerFunc)
     {
         m_Text.transform.parent.gameObject.SetActive(true);
 
-        m_eShopType = _eShopStamina;
+        m_eShopType = _eShopType;
 
         HandlerFuc = _handlerFunc;
 
