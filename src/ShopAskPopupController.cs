@@ -26,15 +26,11 @@ public class ShopAskPopupController : MonoBehaviour
 
         HandlerFuc = _handlerFunc;
 
-        string Title = XmlManager.GetInstance().LoadAskPopupDataByIndex(3);
-        string Text = XmlManager.GetInstance().LoadAskPopupDataByIndex(4);
-        m_Title.text = Title;
-        m_Text.text = Text;
+        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(3);
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(4);
 
-        string Yes = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        string No = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
-        m_Yes.text = Yes;
-        m_No.text = No;
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
 
         // Plays the sound and opens only when hidden, so a second request while open just replaces
         // the content and callback.
@@ -65,15 +61,11 @@ public class ShopAskPopupController : MonoBehaviour
 
         HandlerFuc = _handlerFunc;
 
-        string Title = XmlManager.GetInstance().LoadAskPopupDataByIndex(16);
-        string Text = XmlManager.GetInstance().LoadAskPopupDataByIndex(17);
-        m_Title.text = Title;
-        m_Text.text = Text;
+        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(16);
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(17);
 
-        string Yes = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        string No = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
-        m_Yes.text = Yes;
-        m_No.text = No;
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
 
         if (!m_UI_Popup_Base.gameObject.activeSelf)
         {
@@ -89,15 +81,11 @@ public class ShopAskPopupController : MonoBehaviour
 
         HandlerFuc = _handlerFunc;
 
-        string Title = XmlManager.GetInstance().LoadAskPopupDataByIndex(20);
-        string Text = XmlManager.GetInstance().LoadAskPopupDataByIndex(21);
-        m_Title.text = Title;
-        m_Text.text = Text;
+        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(20);
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(21);
 
-        string Yes = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        string No = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
-        m_Yes.text = Yes;
-        m_No.text = No;
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
 
         if (!m_UI_Popup_Base.gameObject.activeSelf)
         {
@@ -137,15 +125,11 @@ public class ShopAskPopupController : MonoBehaviour
 
         HandlerFuc = _handlerFunc;
 
-        string Title = XmlManager.GetInstance().LoadAskPopupDataByIndex(24);
-        string Text = XmlManager.GetInstance().LoadAskPopupDataByIndex(25);
-        m_Title.text = Title;
-        m_Text.text = Text;
+        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(24);
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(25);
 
-        string Yes = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        string No = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
-        m_Yes.text = Yes;
-        m_No.text = No;
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
 
         if (!m_UI_Popup_Base.gameObject.activeSelf)
         {
@@ -176,15 +160,11 @@ public class ShopAskPopupController : MonoBehaviour
 
         HandlerFuc = _handlerFunc;
 
-        string Title = XmlManager.GetInstance().LoadAskPopupDataByIndex(22);
-        string Text = XmlManager.GetInstance().LoadAskPopupDataByIndex(23);
-        m_Title.text = Title;
-        m_Text.text = Text;
+        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(22);
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(23);
 
-        string Yes = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        string No = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
-        m_Yes.text = Yes;
-        m_No.text = No;
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
 
         if (!m_UI_Popup_Base.gameObject.activeSelf)
         {
@@ -201,15 +181,11 @@ public class ShopAskPopupController : MonoBehaviour
         HandlerFuc = _handlerFunc;
 
         // The exit dialog has no title, only body text.
-        string Title = string.Empty;
-        string Text = XmlManager.GetInstance().LoadAskPopupDataByIndex(26);
-        m_Title.text = Title;
-        m_Text.text = Text;
+        m_Title.text = string.Empty;
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(26);
 
-        string Yes = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        string No = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
-        m_Yes.text = Yes;
-        m_No.text = No;
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
 
         if (!m_UI_Popup_Base.gameObject.activeSelf)
         {
