@@ -78,11 +78,11 @@ public class Pause_Popup : UI_Popup_Base
 
 		// The text indexes refer to the ask-popup text table; they must match the same indexes in
 		// Set_Language.
-		m_Text_Title.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (18);
-		m_Text_BGM.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (9);
-		m_Text_SE.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (10);
-		m_Text_LanguageTitle.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (11);
-		m_Text_MainMenu.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (19);
+		m_Text_Title.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.ePause_Title);
+		m_Text_BGM.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eSetting_BGM);
+		m_Text_SE.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eSetting_SE);
+		m_Text_LanguageTitle.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eSetting_LanguageTitle);
+		m_Text_MainMenu.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.ePause_MainMenu);
 	}
 
 
@@ -146,11 +146,11 @@ public class Pause_Popup : UI_Popup_Base
 
 		// Texts are reloaded after the language changes, because the loaded text depends on
 		// UserData.language.
-		m_Text_Title.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (18);
-		m_Text_BGM.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (9);
-		m_Text_SE.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (10);
-		m_Text_LanguageTitle.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (11);
-		m_Text_MainMenu.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (19);
+		m_Text_Title.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.ePause_Title);
+		m_Text_BGM.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eSetting_BGM);
+		m_Text_SE.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eSetting_SE);
+		m_Text_LanguageTitle.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eSetting_LanguageTitle);
+		m_Text_MainMenu.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.ePause_MainMenu);
 
 
 		m_language = UserData.language;

@@ -22,14 +22,14 @@ public class Popup_ContactUsCheck : UI_Popup_Base
 
 		if( _success )
 		{
-			m_Title.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (33);
-			m_Text.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (34);
+			m_Title.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eContactUsPopup_Success_Title);
+			m_Text.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eContactUsPopup_Success_Text);
 			m_CoinCount.text = _coins.ToString ();
 		}
 		else
 		{
-			m_Title.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (35);
-			m_Text.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (36);
+			m_Title.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eContactUsPopup_Fail_Title);
+			m_Text.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eContactUsPopup_Fail_Text);
 		}
 	}
 }

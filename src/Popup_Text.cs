@@ -30,7 +30,7 @@ public class Popup_Text : UI_Popup_Base
 		m_RewardObj.SetActive( true );
 
 		m_CoinCount.text = _count.ToString ();
-		m_CoinText.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (37);
+		m_CoinText.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eText_Reward_Success_Text);
 
 	}
 
@@ -39,7 +39,7 @@ public class Popup_Text : UI_Popup_Base
 		m_RewardObj.SetActive (false );
 		m_NormalObj.SetActive (true );
 
-		m_NormalText.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (38);
+		m_NormalText.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eText_Reward_Failed_Text);
 	}
 
 	public void Set_Network_Failed()
@@ -47,6 +47,6 @@ public class Popup_Text : UI_Popup_Base
 		m_RewardObj.SetActive (false);
 		m_NormalObj.SetActive (true);
 
-		m_NormalText.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex (39);
+		m_NormalText.text = XmlManager.GetInstance ().LoadAskPopupDataByIndex ((int)COMMON.eTextData.eText_Network_Failed_Text);
 	}
 }

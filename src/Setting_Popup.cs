@@ -54,26 +54,26 @@ public class Setting_Popup : UI_Popup_Base
     {
         if (m_language != UserData.language)
         {
-            m_Text_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(8);
-            m_Text_BGM.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(9);
-            m_Text_SE.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(10);
-            m_Text_LanguageTitle.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(11);
+            m_Text_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_Title);
+            m_Text_BGM.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_BGM);
+            m_Text_SE.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_SE);
+            m_Text_LanguageTitle.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_LanguageTitle);
 
             if (m_Text_Privacy != null)    
-                m_Text_Privacy.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(12);
+                m_Text_Privacy.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_Privacy);
 
             if (m_Text_Service != null)
-                m_Text_Service.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(13);
+                m_Text_Service.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_Service);
 
             if (m_Text_CantactUs != null)
-                m_Text_CantactUs.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(14);
+                m_Text_CantactUs.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_CantactUs);
 
             if (m_Text_CantactUsCheck != null)
-                m_Text_CantactUsCheck.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(32);
+                m_Text_CantactUsCheck.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eContactUsCheckButton);
 
             if (m_Text_UserID != null)
             {
-                m_Text_UserID.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(31);
+                m_Text_UserID.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eUserID);
                 m_Text_UserID.text += csUserUUID;
             }
 
@@ -134,26 +134,26 @@ public class Setting_Popup : UI_Popup_Base
         m_language = UserData.language;
 
         //Language        
-        m_Text_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(8);
-        m_Text_BGM.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(9);
-        m_Text_SE.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(10);
-        m_Text_LanguageTitle.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(11);
+        m_Text_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_Title);
+        m_Text_BGM.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_BGM);
+        m_Text_SE.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_SE);
+        m_Text_LanguageTitle.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_LanguageTitle);
 
         if (m_Text_Privacy != null)    
-            m_Text_Privacy.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(12);
+            m_Text_Privacy.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_Privacy);
 
         if (m_Text_Service != null)
-            m_Text_Service.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(13);
+            m_Text_Service.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_Service);
 
         if (m_Text_CantactUs != null)
-            m_Text_CantactUs.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(14);
+            m_Text_CantactUs.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eSetting_CantactUs);
 
         if (m_Text_CantactUsCheck != null)
-            m_Text_CantactUsCheck.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(32);
+            m_Text_CantactUsCheck.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eContactUsCheckButton);
         
         if (m_Text_UserID != null)
         {
-            m_Text_UserID.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(31);
+            m_Text_UserID.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eUserID);
             m_Text_UserID.text += csUserUUID;
         }            
 

@@ -26,11 +26,11 @@ public class ShopAskPopupController : MonoBehaviour
 
         HandlerFuc = _handlerFunc;
 
-        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(3);
-        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(4);
+        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eAskPopupCoinFailTitle);
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eAskPopupCoinFailText);
 
-        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
 
         // Plays the sound and opens only when hidden, so a second request while open just replaces
         // the content and callback.
@@ -61,11 +61,11 @@ public class ShopAskPopupController : MonoBehaviour
 
         HandlerFuc = _handlerFunc;
 
-        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(16);
-        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(17);
+        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eAskPopupStaminaFailTitle);
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eAskPopupStaminaFailText);
 
-        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
 
         if (!m_UI_Popup_Base.gameObject.activeSelf)
         {
@@ -81,11 +81,11 @@ public class ShopAskPopupController : MonoBehaviour
 
         HandlerFuc = _handlerFunc;
 
-        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(20);
-        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(21);
+        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eAskPopupMainMenuTitle);
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eAskPopupMainMenuText);
 
-        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
 
         if (!m_UI_Popup_Base.gameObject.activeSelf)
         {
@@ -125,11 +125,11 @@ public class ShopAskPopupController : MonoBehaviour
 
         HandlerFuc = _handlerFunc;
 
-        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(24);
-        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(25);
+        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eShop_HpBuyTitle);
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eShop_HpBuyText);
 
-        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
 
         if (!m_UI_Popup_Base.gameObject.activeSelf)
         {
@@ -160,11 +160,11 @@ public class ShopAskPopupController : MonoBehaviour
 
         HandlerFuc = _handlerFunc;
 
-        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(22);
-        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(23);
+        m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eShop_StaminaBuyTitle);
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eShop_StaminaBuyText);
 
-        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
 
         if (!m_UI_Popup_Base.gameObject.activeSelf)
         {
@@ -182,10 +182,10 @@ public class ShopAskPopupController : MonoBehaviour
 
         // The exit dialog has no title, only body text.
         m_Title.text = string.Empty;
-        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(26);
+        m_Text.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)eTextData.eExit_Text);
 
-        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex(0);
-        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex(0);
+        m_Yes.text = XmlManager.GetInstance().LoadAskPopupData_FirstBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
+        m_No.text = XmlManager.GetInstance().LoadAskPopupData_SecondBtn_ByIndex((int)eTextButtonData.eYesNoAskPopup);
 
         if (!m_UI_Popup_Base.gameObject.activeSelf)
         {

@@ -27,7 +27,7 @@ public class Shop_Popup : UI_Popup_Base
     {
         if (m_language != UserData.language)
         {
-            m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex(7);
+            m_Title.text = XmlManager.GetInstance().LoadAskPopupDataByIndex((int)COMMON.eTextData.eShop_Title);
 
             m_language = UserData.language;
         }       
