@@ -33,71 +33,71 @@ public class Stage_Detail_Controller : MonoBehaviour {
 
     /// <summary>
     /// Tints each stage sprite by whether a "Stage_&lt;number&gt;_Open" entry exists. A chapter of
-    /// 0 falls back to Common.Shared.m_SelectChapter; an unlisted chapter leaves num at its last
-    /// value, or 0 if none was set.
+    /// 0 falls back to Common.Shared.m_SelectChapter; an unlisted chapter leaves _firstStage at its
+    /// last value, or 0 if none was set.
     /// </summary>
     public void Setting(int _chapter = 0) {
         // First stage number shown on page i, e.g. chapter 2, page 1 gives 14 + 5*1 + 1 = 20, so
         // that page covers stages 20, 21, and so on. These offsets must stay equal to the ones in
         // SelectStageLoop, or the tint and the loaded stage disagree.
-        int num = 0;
+        int _firstStage = 0;
         for (int i = 0; i < m_Page_List.Count; i++) {
             if (_chapter != 0) {
                 if (_chapter == 1) {
-                    num = 5 * i + 1;
+                    _firstStage = 5 * i + 1;
                 }
                 else if (_chapter == 2) {
-                    num = 14 + 5 * i + 1;
+                    _firstStage = 14 + 5 * i + 1;
                 }
                 else if (_chapter == 3) {
-                    num = 28 + 3 * i + 1;
+                    _firstStage = 28 + 3 * i + 1;
                 }
                 else if (_chapter == 4) {
-                    num = 36 + 3 * i + 1;
+                    _firstStage = 36 + 3 * i + 1;
                 }
                 else if (_chapter == 5) {
-                    num = 47 + 3 * i + 1;
+                    _firstStage = 47 + 3 * i + 1;
                 }
                 else if (_chapter == 6) {
-                    num = 53 + 3 * i + 1;
+                    _firstStage = 53 + 3 * i + 1;
                 }
                 else if (_chapter == 7) {
-                    num = 63 + 3 * i + 1;
+                    _firstStage = 63 + 3 * i + 1;
                 }
             }
             else {
                 if (Common.Shared.m_SelectChapter == 1) {
-                    num = 5 * i + 1;
+                    _firstStage = 5 * i + 1;
                 }
                 else if (Common.Shared.m_SelectChapter == 2) {
-                    num = 14 + 5 * i + 1;
+                    _firstStage = 14 + 5 * i + 1;
                 }
                 else if (Common.Shared.m_SelectChapter == 3) {
-                    num = 28 + 3 * i + 1;
+                    _firstStage = 28 + 3 * i + 1;
                 }
                 else if (Common.Shared.m_SelectChapter == 4) {
-                    num = 36 + 3 * i + 1;
+                    _firstStage = 36 + 3 * i + 1;
                 }
                 else if (Common.Shared.m_SelectChapter == 5) {
-                    num = 47 + 3 * i + 1;
+                    _firstStage = 47 + 3 * i + 1;
                 }
                 else if (Common.Shared.m_SelectChapter == 6) {
-                    num = 53 + 3 * i + 1;
+                    _firstStage = 53 + 3 * i + 1;
                 }
                 else if (Common.Shared.m_SelectChapter == 7) {
-                    num = 63 + 3 * i + 1;
+                    _firstStage = 63 + 3 * i + 1;
                 }
             }
 
-            // The stage numbers for this page's buttons run num + j, with j following the list
-            // order.
+            // The stage numbers for this page's buttons run _firstStage + j, with j following the
+            // list order.
             if (i == 0) {
                 for (int j = 0; j < m_Page_1_StageList.Count; j++) {
                     // Clears the shared builder so the key from the previous stage is not carried
                     // into this one.
                     m_Sb.Remove(0, m_Sb.Length);
                     m_Sb.Append("Stage_");
-                    m_Sb.Append((num + j).ToString());
+                    m_Sb.Append((_firstStage + j).ToString());
                     m_Sb.Append("_Open");
                     string _data = DataManager.Shard.Load_Data(m_Sb.ToString());
                     // A null result means the stage is locked. It is drawn at 0.3 grey, and
@@ -115,7 +115,7 @@ public class Stage_Detail_Controller : MonoBehaviour {
                 for (int j = 0; j < m_Page_2_StageList.Count; j++) {
                     m_Sb.Remove(0, m_Sb.Length);
                     m_Sb.Append("Stage_");
-                    m_Sb.Append((num + j).ToString());
+                    m_Sb.Append((_firstStage + j).ToString());
                     m_Sb.Append("_Open");
                     string _data = DataManager.Shard.Load_Data(m_Sb.ToString());
                     if (_data == null) {
@@ -130,7 +130,7 @@ public class Stage_Detail_Controller : MonoBehaviour {
                 for (int j = 0; j < m_Page_3_StageList.Count; j++) {
                     m_Sb.Remove(0, m_Sb.Length);
                     m_Sb.Append("Stage_");
-                    m_Sb.Append((num + j).ToString());
+                    m_Sb.Append((_firstStage + j).ToString());
                     m_Sb.Append("_Open");
                     string _data = DataManager.Shard.Load_Data(m_Sb.ToString());
                     if (_data == null) {
@@ -145,7 +145,7 @@ public class Stage_Detail_Controller : MonoBehaviour {
                 for (int j = 0; j < m_Page_4_StageList.Count; j++) {
                     m_Sb.Remove(0, m_Sb.Length);
                     m_Sb.Append("Stage_");
-                    m_Sb.Append((num + j).ToString());
+                    m_Sb.Append((_firstStage + j).ToString());
                     m_Sb.Append("_Open");
                     string _data = DataManager.Shard.Load_Data(m_Sb.ToString());
                     if (_data == null) {
