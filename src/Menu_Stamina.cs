@@ -167,23 +167,23 @@ public class Menu_Stamina : MonoBehaviour
 
 		if(UserData.stamina < 100)
 		{
-			string strTime2 = DataManager.Shard.Load_Data("Stamina_Time");
+			string strTime = DataManager.Shard.Load_Data("Stamina_Time");
 			
 			// A refill timer starts only when none is pending, so a running countdown is not reset
 			// when stamina changes.
-			if( strTime2 != null && strTime2.Equals( "0" ))
+			if( strTime != null && strTime.Equals( "0" ))
 			{
-				strTime2 = System.DateTime.Now.AddMinutes(2).Ticks.ToString ();
+				strTime = System.DateTime.Now.AddMinutes(2).Ticks.ToString ();
 				
-				m_Time = (long)( long.Parse( strTime2 ) * 0.0000001 );
+				m_Time = (long)( long.Parse( strTime ) * 0.0000001 );
 				
-				long time = (long)(System.DateTime.Now.Ticks * 0.0000001);
+				long nowTime = (long)(System.DateTime.Now.Ticks * 0.0000001);
 				
-				long time2 = m_Time - time;
+				long time = m_Time - nowTime;
 				
-				int hours = Mathf.FloorToInt((time2 % 86400) / 3600);
-				int minutes = Mathf.FloorToInt((time2 % 86400 - hours * 3600) / 60);
-				int seconds = Mathf.FloorToInt(time2 % 60 );
+				int hours = Mathf.FloorToInt((time % 86400) / 3600);
+				int minutes = Mathf.FloorToInt((time % 86400 - hours * 3600) / 60);
+				int seconds = Mathf.FloorToInt(time % 60 );
 
 				m_Text_Time.text = string.Format ("{0:00}", minutes );
 				m_Text_Time.text += string.Format(":{0:00}",  seconds );
@@ -192,7 +192,7 @@ public class Menu_Stamina : MonoBehaviour
 				if(m_Shop_Text_Time != null)
 					m_Shop_Text_Time.text = m_Text_Time.text;
 
-				DataManager.Shard.Save_Data( "Stamina_Time", strTime2 );
+				DataManager.Shard.Save_Data( "Stamina_Time", strTime );
 			}
 		}
 	}
