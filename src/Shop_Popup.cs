@@ -56,29 +56,29 @@ public class Shop_Popup : UI_Popup_Base
 
             Set_Stamina();
 
-            long _Current_time = 0;
+            long _stamina_Time = 0;
             int _add = 0;
 
             var _Stamina_TimeString = DataManager.Shard.Load_Data("Stamina_Time");
 
             m_Time = (long)(long.Parse(_Stamina_TimeString) * 1e-7);
 
-            var _CurrentTimeTicks = (long)(System.DateTime.Now.Ticks * 1e-7);
-            _Current_time = m_Time - _CurrentTimeTicks;
+            var _CurrentSeconds = (long)(System.DateTime.Now.Ticks * 1e-7);
+            _stamina_Time = m_Time - _CurrentSeconds;
 
             if (long.Parse(_Stamina_TimeString) > 0)
             {
                 while (true)
                 {
-                    if (_Current_time + 120 <= 0)
+                    if (_stamina_Time + 120 <= 0)
                     {
                         _add += 1;
-                        _Current_time += 120;
+                        _stamina_Time += 120;
                     }
-                    else if (_Current_time + 120 > 0 && _Current_time < 0)
+                    else if (_stamina_Time + 120 > 0 && _stamina_Time < 0)
                     {
                         _add += 1;
-                        _Current_time += 120;
+                        _stamina_Time += 120;
                     }
                     else
                         break;
@@ -91,14 +91,14 @@ public class Shop_Popup : UI_Popup_Base
 
                 if (UserData.stamina < 100)
                 {
-                    int hour = Mathf.FloorToInt((_Current_time % 86400) / 3600);
-                    int min = Mathf.FloorToInt(((_Current_time % 86400) - hour * 3600) / 60);
-                    int sec = Mathf.FloorToInt((_Current_time % 60));
+                    int hour = Mathf.FloorToInt((_stamina_Time % 86400) / 3600);
+                    int min = Mathf.FloorToInt(((_stamina_Time % 86400) - hour * 3600) / 60);
+                    int sec = Mathf.FloorToInt((_stamina_Time % 60));
 
                     m_Text_Time.text = string.Format("{0:00}", min);
                     m_Text_Time.text += string.Format(":{0:00}", sec);
 
-                    DataManager.Shard.Save_Data("Stamina_Time", System.DateTime.Now.AddSeconds(_Current_time).Ticks.ToString());
+                    DataManager.Shard.Save_Data("Stamina_Time", System.DateTime.Now.AddSeconds(_stamina_Time).Ticks.ToString());
                 }
                 else
                 {
@@ -154,8 +154,8 @@ public class Shop_Popup : UI_Popup_Base
 
                 m_Time = (long)(long.Parse(_Stamina_TimeString) * 1e-7);
 
-                var _CurrentTimeTicks = (long)(System.DateTime.Now.Ticks * 1e-7);
-                var _stamina_Time = m_Time - _CurrentTimeTicks;
+                var _CurrentSeconds = (long)(System.DateTime.Now.Ticks * 1e-7);
+                var _stamina_Time = m_Time - _CurrentSeconds;
 
                 int hour = Mathf.FloorToInt((_stamina_Time % 86400) / 3600);
                 int min = Mathf.FloorToInt(((_stamina_Time % 86400) - hour * 3600) / 60);
@@ -180,8 +180,8 @@ public class Shop_Popup : UI_Popup_Base
             {
                 m_Time = (long)(long.Parse(_Stamina_TimeString) * 1e-7);
 
-                var _CurrentTimeTicks = (long)(System.DateTime.Now.Ticks * 1e-7);
-                _stamina_Time = m_Time - _CurrentTimeTicks;
+                var _CurrentSeconds = (long)(System.DateTime.Now.Ticks * 1e-7);
+                _stamina_Time = m_Time - _CurrentSeconds;
 
                 if (_stamina_Time <= 0)
                 {
@@ -199,7 +199,7 @@ public class Shop_Popup : UI_Popup_Base
                         _Stamina_TimeString = System.DateTime.Now.AddSeconds(_stamina_Time + _add * 120).Ticks.ToString();
 
                         m_Time = (long)(long.Parse(_Stamina_TimeString) * 1e-7);
-                        _stamina_Time = m_Time - _CurrentTimeTicks;
+                        _stamina_Time = m_Time - _CurrentSeconds;
 
                         int hour = Mathf.FloorToInt((_stamina_Time % 86400) / 3600);
                         int min = Mathf.FloorToInt(((_stamina_Time % 86400) - hour * 3600) / 60);
