@@ -45,11 +45,11 @@ public class PlatformToolsManager : MonoBehaviour
     {
         AndroidJavaObject launchIntent = null;
 
-        using (var jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (var cu = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                using (var context = cu.Call<AndroidJavaObject>("getApplicationContext"))
+                using (var context = currentActivity.Call<AndroidJavaObject>("getApplicationContext"))
                 {
                     using (var packageManager = context.Call<AndroidJavaObject>("getPackageManager"))
                     {
@@ -87,11 +87,11 @@ public class PlatformToolsManager : MonoBehaviour
     {
         string installerName = string.Empty;
 
-        using (var jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (var cu = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                using (var context = cu.Call<AndroidJavaObject>("getApplicationContext"))
+                using (var context = currentActivity.Call<AndroidJavaObject>("getApplicationContext"))
                 {
                     using (var packageManager = context.Call<AndroidJavaObject>("getPackageManager"))
                     {
@@ -124,7 +124,7 @@ public class PlatformToolsManager : MonoBehaviour
                                         launchIntent.Call<AndroidJavaObject>("addCategory", "android.intent.category.BROWSABLE");
                                         launchIntent.Call<AndroidJavaObject>("setData", myUri);
                                     
-                                        cu.Call("startActivity", launchIntent);
+                                        currentActivity.Call("startActivity", launchIntent);
                                     }
                                 }
                             }
@@ -153,11 +153,11 @@ public class PlatformToolsManager : MonoBehaviour
         string code = "none";
 
         // TelephonyManager has no public constructor; the activity gives it as the "phone" service.
-        using (var jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (var cu = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                using (var manager = cu.Call<AndroidJavaObject>("getSystemService", "phone"))
+                using (var manager = currentActivity.Call<AndroidJavaObject>("getSystemService", "phone"))
                 {
                     // The Java result replaces the "none" default.
                     code = manager.Call<string>("getNetworkCountryIso");
