@@ -142,10 +142,7 @@ public class PlatformToolsManager : MonoBehaviour
     /// </summary>
     public string GetDeviceUUID()
     {
-        string uuid = string.Empty;
-        uuid = Guid.NewGuid().ToString().ToUpper();
-
-        return uuid;
+        return Guid.NewGuid().ToString().ToUpper();
     }
 
     public string GetGDPRCountryCode()
