@@ -349,13 +349,13 @@ public class Setting_Popup : UI_Popup_Base
 
                 for (int i = 1; i <= 66; ++i)
                 {                    
-                    StringBuilder _DataCount = new StringBuilder();
+                    StringBuilder _Key = new StringBuilder();
 
-                    _DataCount.Append("Stage_");    //Front
-                    _DataCount.Append(i.ToString());    // 1, 2, 3
-                    _DataCount.Append("_Open");       //End
+                    _Key.Append("Stage_");    //Front
+                    _Key.Append(i.ToString());    // 1, 2, 3
+                    _Key.Append("_Open");       //End
 
-                    string _Get_Open_Data = DataManager.Shard.Load_Data(_DataCount.ToString());
+                    string _Get_Open_Data = DataManager.Shard.Load_Data(_Key.ToString());
 
                     if (_Get_Open_Data == null)
                     {                        
@@ -368,12 +368,12 @@ public class Setting_Popup : UI_Popup_Base
                         _Data.Append(',');
                     }
 
-                    _DataCount.Remove(0, _DataCount.Length);
-                    _DataCount.Append("Stage_");    //Front
-                    _DataCount.Append(i.ToString());    // 1, 2, 3
-                    _DataCount.Append("_Clear");       //End
+                    _Key.Remove(0, _Key.Length);
+                    _Key.Append("Stage_");    //Front
+                    _Key.Append(i.ToString());    // 1, 2, 3
+                    _Key.Append("_Clear");       //End
 
-                    string _Get_Clear_Data = DataManager.Shard.Load_Data(_DataCount.ToString());
+                    string _Get_Clear_Data = DataManager.Shard.Load_Data(_Key.ToString());
 
                     if (_Get_Clear_Data == null)
                     {                        
@@ -388,14 +388,14 @@ public class Setting_Popup : UI_Popup_Base
 
                     for (int j = 0; j <= 2; ++j)
                     {
-                        _DataCount.Remove(0, _DataCount.Length);
-                        _DataCount.Append("Stage_");    //Front
-                        _DataCount.Append(i.ToString());    // 1, 2, 3
-                        _DataCount.Append("_Hint_");
-                        _DataCount.Append(j.ToString());       // 0, 1, 2                       
-                        _DataCount.Append("_Buy");       //End
+                        _Key.Remove(0, _Key.Length);
+                        _Key.Append("Stage_");    //Front
+                        _Key.Append(i.ToString());    // 1, 2, 3
+                        _Key.Append("_Hint_");
+                        _Key.Append(j.ToString());       // 0, 1, 2                       
+                        _Key.Append("_Buy");       //End
 
-                        string _Get_Buy_Data = DataManager.Shard.Load_Data(_DataCount.ToString());
+                        string _Get_Buy_Data = DataManager.Shard.Load_Data(_Key.ToString());
 
                         if (_Get_Buy_Data == null)
                         {                        
@@ -447,43 +447,43 @@ public class Setting_Popup : UI_Popup_Base
 
                     for (int i = 1; i <= 66; ++i)
                     {
-                        StringBuilder _DataCount = new StringBuilder();
+                        StringBuilder _Key = new StringBuilder();
 
-                        _DataCount.Append("Stage_");    //Front
-                        _DataCount.Append(i.ToString());    // 1, 2, 3
-                        _DataCount.Append("_Open");       //End
+                        _Key.Append("Stage_");    //Front
+                        _Key.Append(i.ToString());    // 1, 2, 3
+                        _Key.Append("_Open");       //End
 
                         if (!_Splited_Data[_idx].Equals("-1"))
                         {
-                            DataManager.Shard.Save_Data(_DataCount.ToString(), _Splited_Data[_idx]);                            
+                            DataManager.Shard.Save_Data(_Key.ToString(), _Splited_Data[_idx]);                            
                         }
                         
                         _idx++;
 
-                        _DataCount.Remove(0, _DataCount.Length);
-                        _DataCount.Append("Stage_");    //Front
-                        _DataCount.Append(i.ToString());    // 1, 2, 3
-                        _DataCount.Append("_Clear");       //End
+                        _Key.Remove(0, _Key.Length);
+                        _Key.Append("Stage_");    //Front
+                        _Key.Append(i.ToString());    // 1, 2, 3
+                        _Key.Append("_Clear");       //End
 
                         if (!_Splited_Data[_idx].Equals("-1"))
                         {
-                            DataManager.Shard.Save_Data(_DataCount.ToString(), _Splited_Data[_idx]);                            
+                            DataManager.Shard.Save_Data(_Key.ToString(), _Splited_Data[_idx]);                            
                         }
                         
                         _idx++;
 
                         for (int j = 0; j <= 2; ++j)
                         {                            
-                            _DataCount.Remove(0, _DataCount.Length);
-                            _DataCount.Append("Stage_");    //Front
-                            _DataCount.Append(i.ToString());    // 1, 2, 3
-                            _DataCount.Append("_Hint_");
-                            _DataCount.Append(j.ToString());       // 0, 1, 2                       
-                            _DataCount.Append("_Buy");       //End
+                            _Key.Remove(0, _Key.Length);
+                            _Key.Append("Stage_");    //Front
+                            _Key.Append(i.ToString());    // 1, 2, 3
+                            _Key.Append("_Hint_");
+                            _Key.Append(j.ToString());       // 0, 1, 2                       
+                            _Key.Append("_Buy");       //End
 
                             if (!_Splited_Data[_idx].Equals("-1"))
                             {
-                                DataManager.Shard.Save_Data(_DataCount.ToString(), _Splited_Data[_idx]);                                
+                                DataManager.Shard.Save_Data(_Key.ToString(), _Splited_Data[_idx]);                                
                             }   
 
                             _idx++;
