@@ -277,8 +277,7 @@ public class GameCenterManager : MonoBehaviour
             return;
         }
 
-        string stringData = BytesToString(cloudData);
-        loadedData = stringData;
+        loadedData = BytesToString(cloudData);
     }
 
 
@@ -353,8 +352,7 @@ public class GameCenterManager : MonoBehaviour
             byte[] dataToSave = StringToBytes(loadedData);
 
             // This metadata update is built with no fields set.
-            SavedGameMetadataUpdate.Builder b = new SavedGameMetadataUpdate.Builder();
-            SavedGameMetadataUpdate updatedMetadata = b.Build();
+            SavedGameMetadataUpdate updatedMetadata = new SavedGameMetadataUpdate.Builder().Build();
 
             (Social.Active as PlayGamesPlatform).SavedGame.CommitUpdate(metaData, updatedMetadata, dataToSave, OnGameSave);
         }
