@@ -59,7 +59,7 @@ public class GDPRController : MonoBehaviour
 
         bool isStartGDPR = false;
         // An unknown or missing country code skips consent and goes straight through PassGDPR.
-        if(Velrovo.Common.gdprCountryCode == "none" || Velrovo.Common.gdprCountryCode == "UN" || Velrovo.Common.gdprCountryCode == string.Empty || Velrovo.Common.gdprCountryCode == string.Empty)
+        if(Velrovo.Common.gdprCountryCode == "none" || Velrovo.Common.gdprCountryCode == "UN" || Velrovo.Common.gdprCountryCode == string.Empty)
         {
             if(debugLabel.gameObject.activeInHierarchy)
             {
