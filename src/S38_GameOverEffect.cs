@@ -19,11 +19,6 @@ using COMMON;
 /// </summary>
 public class S38_GameOverEffect : MonoBehaviour
 {
-	public S38_GameOverEffect()
-	{
-
-	}
-
 	public void GameOver()
 	{
 		InGame_GameOver.GetInstance().Show_GameOver();

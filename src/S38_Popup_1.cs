@@ -19,11 +19,6 @@ public class S38_Popup_1 : UI_Popup_Base
 	[SerializeField]
 	private GameObject m_Hint;
 
-	public S38_Popup_1()
-	{
-
-	}
-
 	/// <summary>
 	/// Accepts only the powder item; the item is removed and the hint shown before success is
 	/// reported.

@@ -19,11 +19,6 @@ public class S39_Popup_1 : UI_Popup_Base
 	[SerializeField]
 	private GameObject m_Obj;
 
-	public S39_Popup_1()
-	{
-
-	}
-
 	public void Use_Item()
 	{
 		if(m_IsSuccess == true || Common.Shared.m_isPopupAni == true)

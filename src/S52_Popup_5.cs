@@ -10,8 +10,6 @@ public class S52_Popup_5 : UI_Popup_Base
 {
     [SerializeField] private GameObject m_Book;
 
-    public S52_Popup_5() { }
-
     public void Use_Item()
     {
         if (Inventory.Shared.IsUsingItem("c5_s5_item_book"))

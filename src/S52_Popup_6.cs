@@ -15,8 +15,6 @@ public class S52_Popup_6 : UI_Popup_Base
     [SerializeField] private List<Transform> m_PuzzleBlock = new List<Transform>();
     private List<int> m_PuzzleIndexList = new List<int>();
 
-    public S52_Popup_6() { }
-
     /// <summary>
     /// Fills the 16 starting entries. Each later change overwrites them by index, so the list must
     /// hold exactly 16 items.

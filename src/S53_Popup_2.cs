@@ -16,8 +16,6 @@ public class S53_Popup_2 : UI_Popup_Base
     private List<int> m_NumCountList = new List<int>();
     private StringBuilder m_SolutionString = new StringBuilder();
 
-    public S53_Popup_2() { }
-
 	/// <summary>
 	/// Creates four wheels at 0. Set_Num indexes this list, so it needs these entries before the
 	/// first touch.

@@ -25,8 +25,6 @@ public class S53_Popup_3 : UI_Popup_Base
     private float m_ErrorTime = 1.66f;
     private float m_ErrorTimer = 0.0f;
 
-    public S53_Popup_3() { }
-
     private void OnEnable()
     {
         // The oven only counts as lit if an active object named "Fire" exists anywhere in the

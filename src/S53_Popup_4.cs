@@ -14,8 +14,6 @@ public class S53_Popup_4 : UI_Popup_Base
         _collider2d;
     [SerializeField] private List<GameObject> m_PotList = new List<GameObject>();
 
-    public S53_Popup_4() { }
-
     public void Use_Item()
     {
         if (m_IsSuccess || Common.Shared.m_isPopupAni)
